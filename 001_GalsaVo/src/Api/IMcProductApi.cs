@@ -1,0 +1,12 @@
+using System.Threading.Tasks;
+using GalsaVo.Model.Transport;
+using Refit;
+
+namespace GalsaVo.Api
+{
+    public interface IMcProductApi
+    {
+        [Get("/products")]
+        Task<SuggestionResponse> GetSuggestionResponse(string keyword);
+    }
+}

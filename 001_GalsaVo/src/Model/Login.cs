@@ -1,0 +1,11 @@
+namespace GalsaVo.Model
+{
+    /// <summary>
+    /// Credentials sent at sign-in.
+    /// </summary>
+    public class Login
+    {
+        public string Username { get; set; }
+        public string Password { get; set; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace GalsaVo.Shared
+{
+	/// <summary>
+	/// Platform-specific device details, implemented per platform.
+	/// </summary>
+	public interface IDeviceInfo
+	{
+		string GetModel();
+	}
+}

@@ -1,0 +1,13 @@
+namespace GalsaVo.ViewModels
+{
+    /// <summary>
+    /// Order confirmation screen; it needs nothing beyond the base.
+    /// </summary>
+    public class CartOrderSuccessViewModel : BaseViewModel
+    {
+        public CartOrderSuccessViewModel()
+        {
+            
+        }
+    }
+}
