@@ -55,7 +55,7 @@ namespace GalsaVo
             DependencyService.Register<ImageService>();
 
             // Emulators only get the simulator notice page; real devices start at LauncherPage.
-            if (DeviceInfo.DeviceType == DeviceType.Virtual)
+            if (Xamarin.Essentials.DeviceInfo.DeviceType == DeviceType.Virtual)
            
                 MainPage = new GalsaVo.Views.SimulatorPage();
             else

@@ -15,7 +15,7 @@ namespace GalsaVo
     {
         MainMasterDetailPageMasterViewModel _viewModel;
 
-        public ListView ListView => MenuItemsListView;
+        public Xamarin.Forms.ListView ListView => MenuItemsListView;
         public MainMasterDetailPageMasterViewModel ViewModel => _viewModel;
 
 

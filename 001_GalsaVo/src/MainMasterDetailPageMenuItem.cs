@@ -88,4 +88,12 @@ namespace GalsaVo
         public bool IsLangugageChanged { get; set; }
         public Action Callback { get; set; }
     }
+
+    public enum MainMasterDetailMenuType
+    {
+        UserWishList,
+        UserOrders,
+        UserReminders,
+        UserDeleteAccount
+    }
 }

@@ -6,9 +6,6 @@ using System.Threading.Tasks;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
-using Android.Gms.Common.Apis;
-using Android.Gms.Extensions;
-using Android.Locations;
 using Android.OS;
 using Android.Runtime;
 using Android.Util;
@@ -18,9 +15,6 @@ using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using Xamarin.Essentials;
 using Xamarin.CommunityToolkit.Initializer;
-using AndroidX.Core.Content;
-using AndroidX.Core.App;
-using AndroidX.Core.Graphics.Drawable;
 using Rg.Plugins.Popup;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -32,15 +26,9 @@ using FFImageLoading.Forms.Platform;
 using Xamarin.Forms.GoogleMaps;
 using Plugin.CurrentActivity;
 using System.Net.Http;
-using GalsaVo.Helpers;
 using Plugin.FirebasePushNotification;
 using Xamarin.CommunityToolkit.Helpers;
-using GalsaVo.Resources;
 using static Plugin.CurrentActivity.CrossCurrentActivity;
-using Android.Provider;
-using AndroidX.AppCompat.App;
-
-using Java.Net;
 using Xamarin.Forms;
 
 namespace GalsaVo.Droid

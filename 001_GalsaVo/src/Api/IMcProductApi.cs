@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using GalsaVo.Model.Transport;
+using GalsaVo.Services.Models;
 using Refit;
 
 namespace GalsaVo.Api

@@ -1,5 +1,6 @@
 using GalsaVo.DataAccess.Abstraction;
 using GalsaVo.Model.Transport;
+using Microsoft.Extensions.Caching.Memory;
 using MoreLinq;
 using System.Collections.Generic;
 using System.Linq;

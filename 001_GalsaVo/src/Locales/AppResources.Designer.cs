@@ -1288,5 +1288,53 @@ namespace GalsaVo.Locales {
                 return ResourceManager.GetString("UploadPrescriptionDetail", resourceCulture);
             }
         }
+        
+        internal static string ExpiredSession {
+            get {
+                return ResourceManager.GetString("ExpiredSession", resourceCulture);
+            }
+        }
+        
+        internal static string AddedAsFavorite {
+            get {
+                return ResourceManager.GetString("AddedAsFavorite", resourceCulture);
+            }
+        }
+        
+        internal static string GalnoViaRegistered {
+            get {
+                return ResourceManager.GetString("GalnoViaRegistered", resourceCulture);
+            }
+        }
+        
+        internal static string AccessCamaraTitle {
+            get {
+                return ResourceManager.GetString("AccessCamaraTitle", resourceCulture);
+            }
+        }
+        
+        internal static string AccessCamaraDescription {
+            get {
+                return ResourceManager.GetString("AccessCamaraDescription", resourceCulture);
+            }
+        }
+        
+        internal static string ProductAdded {
+            get {
+                return ResourceManager.GetString("ProductAdded", resourceCulture);
+            }
+        }
+        
+        internal static string AccessCamaraTakePhoto {
+            get {
+                return ResourceManager.GetString("AccessCamaraTakePhoto", resourceCulture);
+            }
+        }
+        
+        internal static string UrlNotValid {
+            get {
+                return ResourceManager.GetString("UrlNotValid", resourceCulture);
+            }
+        }
     }
 }

@@ -19,10 +19,12 @@ namespace GalsaVo.Services
     /// </summary>
     public class AddressService: BaseService, IAddressService
     {
+        static readonly string MapsUrl = Environment.GetEnvironmentVariable("GALSAVO_MAPS_URL") ?? "https://maps.googleapis.com/";
+
         public async Task<List<State>> GetStates()
         {
 
-            ServiceResponse<List<State>> result = await Call<IAddressApi, List<State>>(
+            ServiceResult<List<State>> result = await Call<IAddressApi, List<State>>(
                 (d) => d.GetStates());
             return result.Data;
         }
@@ -30,7 +32,7 @@ namespace GalsaVo.Services
         public async Task<List<City>> GetCities(int idState)
         {
 
-            ServiceResponse<List<City>> result = await Call<IAddressApi, List<City>>(
+            ServiceResult<List<City>> result = await Call<IAddressApi, List<City>>(
                 (d) => d.GetCities(idState));
             return result.Data;
         }
@@ -46,7 +48,7 @@ namespace GalsaVo.Services
             try
             {
                 var httpClient = new HttpClient();
-                string requestedURL = $"https://maps.googleapis.com/maps/api/place/findplacefromtext/json?input={Uri.EscapeDataString(address.Full ?? string.Empty)}&inputtype=textquery&fields=geometry&key={Configuration.GoogleApiKey}";
+                string requestedURL = $"{MapsUrl}maps/api/place/findplacefromtext/json?input={Uri.EscapeDataString(address.Full ?? string.Empty)}&inputtype=textquery&fields=geometry&key={Configuration.GoogleApiKey}";
                 var response = await httpClient.GetStringAsync(requestedURL);
                 var result = Newtonsoft.Json.JsonConvert.DeserializeObject<FindPlaceResult>(response);
                 var place = result.Candidates.FirstOrDefault();
@@ -67,7 +69,7 @@ namespace GalsaVo.Services
                 // Invariant culture keeps the decimal separator a dot, giving 19.43,-99.13 rather
                 // than 19,43,-99,13. The key is appended after logging, so the logged URL omits
                 // it.
-                var stringURL = $"https://maps.googleapis.com/maps/api/geocode/json?latlng={latitude.ToString(CultureInfo.InvariantCulture)},{longitude.ToString(CultureInfo.InvariantCulture)}&key=";
+                var stringURL = $"{MapsUrl}maps/api/geocode/json?latlng={latitude.ToString(CultureInfo.InvariantCulture)},{longitude.ToString(CultureInfo.InvariantCulture)}&key=";
                 Logs.Log("Google Map URL", stringURL);
                 var response = await httpClient.GetStringAsync(stringURL + Configuration.GoogleApiKey);
                 var result = Newtonsoft.Json.JsonConvert.DeserializeObject<Geocode>(response);

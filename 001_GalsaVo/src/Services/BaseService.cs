@@ -7,7 +7,6 @@ using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using GalsaVo.Api;
 using GalsaVo.Model;
-using GalsaVo.Model.McProducts.Transport;
 using GalsaVo.Util;
 using Microsoft.AppCenter.Crashes;
 using Newtonsoft.Json;
@@ -98,7 +97,7 @@ namespace GalsaVo.Services
         /// check Success rather than catch.
         /// </summary>
         public static async Task<ServiceResult<TResult>> Call<TService, TResult>(
-            Func<TService, Task<TResult>> action, HttpStatusCode[] allowedStatus = null)
+            Func<TService, Task<TResult>> action, params HttpStatusCode[] allowedStatus)
         {
             if (!await HasInternet())
                 return ServiceResult<TResult>.GetErrorResult("No internet");
@@ -199,7 +198,7 @@ namespace GalsaVo.Services
         /// To be used when consuming MC
         /// </summary>
         public static async Task<ServiceResult<TResult>> CallProductsMc<TService, TResult>(
-            Func<TService, Task<TResult>> action, HttpStatusCode[] allowedStatus = null)
+            Func<TService, Task<TResult>> action, params HttpStatusCode[] allowedStatus)
         {
             if (!await HasInternet())
                 return ServiceResult<TResult>.GetErrorResult("No internet");

@@ -1,6 +1,7 @@
 using GalsaVo.Api;
 using GalsaVo.DataAccess.Abstraction;
 using GalsaVo.Model;
+using GalsaVo.Services.Models;
 using GalsaVo.Model.Transport;
 using GalsaVo.Services.Abstraction;
 

@@ -74,7 +74,7 @@ namespace GalsaVo.Services
                 await GetUserId();
 
                 // Actualizamos el saldo DE la galnovia
-                await GalnoVia.SaveGalnoViaBalace();
+                await Util.GalnoVia.SaveGalnoViaBalace();
 
                 // Reading the push token can throw when the push plugin is not ready; sign-in
                 // still succeeds without it.
@@ -251,10 +251,10 @@ namespace GalsaVo.Services
             return await Call<IUserApi, GenericResponse>(api => api.DeleteAddress(idClient, idAddress), HttpStatusCode.BadRequest);
         }
 
-        public async Task<GalnoVia> GetAffiliation(string card)
+        public async Task<Model.GalnoVia> GetAffiliation(string card)
         {
             var idClient = await GetUserId();
-            var result = await Call<IUserApi, GalnoVia>(api => api.GetAffiliation(idClient, card), null);
+            var result = await Call<IUserApi, Model.GalnoVia>(api => api.GetAffiliation(idClient, card), null);
             return result.Data;
         }
 

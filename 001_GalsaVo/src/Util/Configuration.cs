@@ -27,8 +27,8 @@ namespace GalsaVo.Util
         /// Instance properties, unlike the static settings above, so an instance is needed to read
         /// the endpoints.
         /// </summary>
-        public string McProductsUrl { get; set; } = "https://search.shop.example/";
-        public string BaseUrl { get; set; } = "https://api.shop.example/";
+        public string McProductsUrl { get; set; } = Environment.GetEnvironmentVariable("GALSAVO_SEARCH_URL") ?? "https://search.shop.example/";
+        public string BaseUrl { get; set; } = Environment.GetEnvironmentVariable("GALSAVO_API_URL") ?? "https://api.shop.example/";
         #endregion endpoints
     }
 }

@@ -1,4 +1,3 @@
-using GalsaVo.Model.Filters;
 using GalsaVo.Model.Transport;
 using GalsaVo.Services;
 using GalsaVo.Services.Abstraction;

@@ -1,7 +1,6 @@
 using GalsaVo.Model;
 using GalsaVo.Model.Transport;
 using GalsaVo.Services;
-using GalsaVo.Views.Controls;
 using GalsaVo.Util;
 using System;
 using System.Linq;

@@ -10,6 +10,7 @@ namespace GalsaVo.ViewModels
     public class AccountViewModel : BaseViewModel
     {
         private string name = string.Empty;
+        private bool isSession;
 
         /// <summary>
         /// Rebuilt from scratch on every CreateMenu call, so repeated calls never duplicate
@@ -26,6 +27,12 @@ namespace GalsaVo.ViewModels
             }
         }
 
+        public bool IsSession
+        {
+            get => isSession;
+            set => SetProperty(ref isSession, value);
+        }
+
         public AccountViewModel()
         {
             this.MenuItemsPrivate = new ObservableCollection<MainMasterDetailPageMenuItem>();
@@ -34,6 +41,7 @@ namespace GalsaVo.ViewModels
         public void CreateMenu()
         {
             MenuItemsPrivate.Clear();
+            IsSession = GalsaVo.Util.TokenStore.IsValidToken();
             foreach (var item in this.GetSessionMenu())
             {
                 MenuItemsPrivate.Add(item);

@@ -1,9 +1,6 @@
 using GalsaVo.Model;
 using GalsaVo.Model.Transport;
-using GalsaVo.Util.State;
 using GalsaVo.Views;
-using GalsaVo.Views.CheckoutCard;
-using GalsaVo.Views.UploadPrescription;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -1,7 +1,6 @@
 using GalsaVo.Model;
 using GalsaVo.Model.Transport;
 using GalsaVo.Util;
-using GalsaVo.Util.State;
 using GalsaVo.Views;
 using System;
 using System.Collections.Generic;

@@ -4,7 +4,6 @@ using System.Windows.Input;
 using GalsaVo.Model.Transport;
 using GalsaVo.Util;
 using GalsaVo.Util.Extensions;
-using GalsaVo.Util.State;
 using Xamarin.Forms;
 
 

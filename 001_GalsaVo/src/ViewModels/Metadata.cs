@@ -6,11 +6,11 @@ namespace GalsaVo.ViewModels
     /// Attached property that lets any bindable element carry a free-form string tag; it defaults
     /// to null.
     /// </summary>
-    public class Metadata
+    public static class Metadata
     {
         public static readonly BindableProperty TagProperty = BindableProperty.Create("Tag", typeof(string), typeof(Metadata), null);
 
-        public static string GetTag(BindableObject bindable)
+        public static string GetTag(this BindableObject bindable)
         {
             return (string)bindable.GetValue(TagProperty);
         }

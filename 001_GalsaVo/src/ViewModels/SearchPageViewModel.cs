@@ -151,7 +151,7 @@ namespace GalsaVo.ViewModels
                             string section = group.Key;
                             // Each row carries its section name along with the item, so the item
                             // template can tell suggestions from products.
-                            var finalList = from item in @group from i in item select new { section, Item = i };
+                            var finalList = from item in @group from i in item select new { Section = section, Item = i };
                             return new Xamarin.CommunityToolkit.ObjectModel.Grouping<string, object>(group.Key, finalList);
                         });
 
@@ -187,7 +187,7 @@ namespace GalsaVo.ViewModels
                     var result = (from history in memory select new Xamarin.CommunityToolkit.ObjectModel.Grouping<string, object>(Search.Historial, new List<object> { history })).GroupBy(item => item.Key)
                         .Select(group =>
                         {
-                            var resultList = from item in @group from i in item select new { section = @group.Key, Item = i };
+                            var resultList = from item in @group from i in item select new { Section = @group.Key, Item = i };
                             var pp = from item in resultList orderby item.Item ascending select item;
                             return new Xamarin.CommunityToolkit.ObjectModel.Grouping<string, object>(group.Key, pp);
                         });
@@ -258,7 +258,7 @@ namespace GalsaVo.ViewModels
                 (from history in memory select new Xamarin.CommunityToolkit.ObjectModel.Grouping<string, object>(Search.Historial, new List<object> { history })).GroupBy(item => item.Key)
                         .Select(group =>
                         {
-                            var resultList = from item in @group from i in item select new { section = @group.Key, Item = i };
+                            var resultList = from item in @group from i in item select new { Section = @group.Key, Item = i };
                             var pp = from item in resultList orderby item.Item ascending select item;
                             return new Xamarin.CommunityToolkit.ObjectModel.Grouping<string, object>(group.Key, pp);
                         }).ToList().ForEach(GroupingSuggestions.Add);

@@ -10,11 +10,13 @@ using Xamarin.Forms.Xaml.Internals;
 
 namespace GalsaVo.Views
 {
-    [XamlFilePath("Views/CartAddressPage.xaml")]
     public partial class CartAddressPage : ContentPage
     {
         private sealed partial class bf
         {
+            // The parents the cell's markup values resolve against, after the cell itself: the list and the page.
+            internal object[] parentValues;
+
             /// <summary>
             /// Builds one list cell for a saved address: a rounded, shadowed card whose colour
             /// binds to the item's Background, holding a location icon beside the Alias and Full

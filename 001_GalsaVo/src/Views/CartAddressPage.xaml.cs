@@ -23,6 +23,8 @@ namespace GalsaVo.Views
         public CartAddressPage(CartViewModel cartViewModel)
         {
             InitializeComponent();
+            // The address rows: the card cell that CartAddressPage.3.xaml.cs builds.
+            ItemsCollectionView.ItemTemplate = new DataTemplate(() => new bf { parentValues = new object[] { ItemsCollectionView, this } }.LoadDataTemplate());
 
             BindingContext = _vm = new CartAddressViewModel(cartViewModel);
 
@@ -34,7 +36,7 @@ namespace GalsaVo.Views
         {
             if (null == _vm.SelectedAddress)
             {         
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["AddressRequired"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["AddressRequired"]);
                 return;
             }
 

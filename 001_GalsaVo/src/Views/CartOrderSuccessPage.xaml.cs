@@ -14,13 +14,13 @@ namespace GalsaVo.Views
     public partial class CartOrderSuccessPage : ContentPage
     {
         private OrderSuccessViewModel _viewModel;
-        private Action _callback;
+        private System.Action _callback;
 
         /// <summary>
         /// Page shown after an order is created; the caller decides what closing it does, since
         /// only the callback runs on close and a null callback makes close do nothing.
         /// </summary>
-        public CartOrderSuccessPage(CreateOrderResponse createOrderResponse, Action callback)
+        public CartOrderSuccessPage(CreateOrderResponse createOrderResponse, System.Action callback)
         {
             InitializeComponent();
 
@@ -48,7 +48,7 @@ namespace GalsaVo.Views
 
             // Runs on every appearance, so the stored card balance is refreshed again each time
             // the page returns to view.
-            await GalnoVia.SaveGalnoViaBalace();
+            await Util.GalnoVia.SaveGalnoViaBalace();
         }
 
         private async void NextButton_Clicked(object sender, EventArgs e)

@@ -12,6 +12,15 @@ namespace GalsaVo.Views
 {
     public partial class CartPage : ContentPage
     {
+        // The list this layout builds (what x:Name would declare in XAML).
+        private CollectionView ItemsCollectionView;
+
+        /// <summary>
+        /// One row of ItemsCollectionView: the card of CartPage.cs, whose taps reach this page's handlers and whose
+        /// resource lookups climb from the list to the page ("inverter") and the application.
+        /// </summary>
+        private object LoadItemTemplate() => new CartItemTemplate { root = this, parentValues = new object[] { ItemsCollectionView, this } }.LoadDataTemplate();
+
         /// <summary>
         /// Builds the view tree in code rather than XAML; "inverter" must be added to Resources
         /// before the continue button's IsBusy binding looks it up, or the lookup throws.

@@ -12,6 +12,10 @@ namespace GalsaVo.Views {
 
         private sealed partial class CartItemTemplate {
 
+            // The page whose handlers the row's taps call, and the parents the row's markup values resolve against.
+            internal CartPage root;
+            internal object[] parentValues;
+
             internal object LoadDataTemplate() {
                 var card = new ContentView();
                 var cardFrame = new Xamarin.Forms.PancakeView.PancakeView();

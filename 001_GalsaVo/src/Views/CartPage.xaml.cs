@@ -63,17 +63,17 @@ namespace GalsaVo.Views
                 // by the service.
                 if (result == null)
                 {
-                    await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["GalnoViaNoCode"]);
+                    await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["GalnoViaNoCode"]);
                     return;
                 }
 
                 if (result.Errorid > 0)
                 {
-                    await DisplayAlert.ShowErrorAsync(result.Message);
+                    await Util.DisplayAlert.ShowErrorAsync(result.Message);
                     return;
                 }
 
-                await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["GalnoViaRegistered"]);
+                await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["GalnoViaRegistered"]);
 
             }, null), true);
         }
@@ -102,11 +102,11 @@ namespace GalsaVo.Views
                         // exactly one.
                         if (units > 1)
                         {
-                            await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["ProductsAdded"]);
+                            await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["ProductsAdded"]);
                         }
                         else
                         {
-                            await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["ProductAdded"]);
+                            await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["ProductAdded"]);
                         }
 
                         _analyticsService?.LogEvent("add_to_cart", new Dictionary<string, string>
@@ -141,7 +141,7 @@ namespace GalsaVo.Views
                 if (productsWithOutOfStock.Count() == 1)
                 {
                     var product = productsWithOutOfStock.FirstOrDefault();
-                    await DisplayAlert.ShowErrorAsync(string.Format(LocalizationResourceManager.Instance["ProductOutOfStock"], product.Description));
+                    await Util.DisplayAlert.ShowErrorAsync(string.Format(LocalizationResourceManager.Instance["ProductOutOfStock"], product.Description));
                 }
                 else
                 {
@@ -152,7 +152,7 @@ namespace GalsaVo.Views
                     {
                         productsListMessage += Environment.NewLine + "- " + p.Description + " ";
                     });
-                    await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["ProductsOutOfStock"] + " " + productsListMessage);
+                    await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["ProductsOutOfStock"] + " " + productsListMessage);
                 } 
 
                 return;
@@ -183,7 +183,7 @@ namespace GalsaVo.Views
                     }
                     else
                     {
-                        await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["MedicalPrescriptionNeeded"]);
+                        await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["MedicalPrescriptionNeeded"]);
                     }
 
                 }, productsWithPrescription.ToList()), true);
@@ -316,7 +316,7 @@ namespace GalsaVo.Views
 
                 if(!was && result.Success)
                 {
-                    await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["AddedAsFavorite"]);
+                    await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["AddedAsFavorite"]);
                 }
             }
             else

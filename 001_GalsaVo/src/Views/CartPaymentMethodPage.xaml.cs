@@ -83,7 +83,7 @@ namespace GalsaVo.Views
 
             // This runs on every disappearance, including a push to the billing or summary page,
             // so the last split is remembered even when the order goes ahead.
-            await TokenStore.SaveData<LastPaymentAmounts>(
+            await TokenStore.SaveData(
                 "LastOnlineMethodSaved",
                 new LastPaymentAmounts() {
                     BankCardAmount = _vm.BankCardAmount,

@@ -77,7 +77,7 @@ namespace GalsaVo.Views
         {
             // The card balance is refreshed before the business-hours check, so a slow balance
             // call delays the scheduling redirect.
-            await GalnoVia.SaveGalnoViaBalace();
+            await Util.GalnoVia.SaveGalnoViaBalace();
             _viewModel.LoadImagesCommand.Execute(null);
             IsOutOfBussinesHours = await OutOfServiceHelper.IsOutOfService();
             if (SelectedScheduleHour == null && IsOutOfBussinesHours)

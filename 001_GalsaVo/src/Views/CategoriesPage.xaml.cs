@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using GalsaVo.Models;
 using GalsaVo.Services.Abstraction;
 using GalsaVo.Util;
 using GalsaVo.ViewModels;
@@ -9,17 +8,14 @@ using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
-using static GalsaVo.Util.Constants;
 using GalsaVo.Shared;
 using ZXing.Net.Mobile.Forms;
 using System.Threading;
 using ZXing;
-using GalsaVo.Settings;
 using GalsaVo.Controls;
 using Microsoft.AppCenter.Crashes;
 using Microsoft.AppCenter.Analytics;
 using Plugin.Messaging;
-using GalsaVo.Presenters;
 using Plugin.Permissions.Abstractions;
 using Plugin.Permissions;
 

@@ -73,13 +73,13 @@ namespace GalsaVo.Views
             if (result.Success)
             {
                 //sucesso            
-                await DisplayAlert.ShowAsync(_viewModel.Units > 1 ? LocalizationResourceManager.Instance["ProductsAdded"] : LocalizationResourceManager.Instance["ProductAdded"]);
+                await Util.DisplayAlert.ShowAsync(_viewModel.Units > 1 ? LocalizationResourceManager.Instance["ProductsAdded"] : LocalizationResourceManager.Instance["ProductAdded"]);
 
                 await Navigation.PopAsync();
             }
             else
             {
-                await DisplayAlert.ShowErrorAsync(result.Message);
+                await Util.DisplayAlert.ShowErrorAsync(result.Message);
             }
 
             _viewModel.IsBusy = false;

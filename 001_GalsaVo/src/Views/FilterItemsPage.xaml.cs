@@ -26,7 +26,7 @@ namespace GalsaVo.Views
             InitializeComponent();
             FillFilter(minPrice, maxPrice, brands);
             CountOffAppliedFilters();
-            Logs.Log(name: "brands", value: brands);
+            Logs.Log("brands", brands);
         }
 
         public async void OnSubmitFilters(object sender, EventArgs e)

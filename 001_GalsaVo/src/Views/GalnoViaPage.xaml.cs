@@ -34,11 +34,11 @@ namespace GalsaVo.Views
                 // raises an error alert.
                 if (!result.RegisterSuccess && !string.IsNullOrEmpty(result.Message))
                 {
-                    await DisplayAlert.ShowErrorAsync(result.Message);
+                    await Util.DisplayAlert.ShowErrorAsync(result.Message);
                 }
                 else if (result.RegisterSuccess)
                 {
-                    await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["GalnoViaRegistered"]);
+                    await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["GalnoViaRegistered"]);
                     // Reloads from TokenStore so the page switches to the card view once
                     // registration has stored the card data.
                     await LoadCard();

@@ -8,6 +8,7 @@ using System.Text.RegularExpressions;
 
 namespace GalsaVo.Views
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestGalnoViaPage : ContentPage
     {
         /// <summary>

@@ -9,10 +9,7 @@ using MoreLinq;
 using Newtonsoft.Json;
 
 using GalsaVo.ViewModels;
-using GalsaVo.Models;
 using GalsaVo.Services;
-using GalsaVo.Services.Products;
-using GalsaVo.Services.Stores;
 
 using FFImageLoading.Forms;
 using Lottie.Forms;
@@ -22,11 +19,11 @@ namespace GalsaVo.Views
 {
     public partial class HomePage : ContentPage
     {
-        void LoadDataTemplate()
+        DataTemplate LoadDataTemplate()
         {
             // Builds each product card entirely in code; every call of the factory creates a fresh
             // set of views, handlers and bindings for one item.
-            DataTemplate = new DataTemplate(() =>
+            return new DataTemplate(() =>
             {
                 // A new recognizer is created for every card because a gesture recognizer belongs
                 // to a single view.

@@ -1,6 +1,5 @@
 using System;
 using Acr.UserDialogs;
-using GalsaVo.View_Models;
 using FFImageLoading.Forms;
 using Microsoft.AppCenter.Crashes;
 using Microsoft.AppCenter.Analytics;

@@ -1,6 +1,8 @@
+using GalsaVo.Locales;
 using GalsaVo.Model.Transport;
 using GalsaVo.Services.Abstraction;
 using GalsaVo.ViewModels;
+using FFImageLoading.Forms;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using Rg.Plugins.Popup.Services;
@@ -36,6 +38,10 @@ namespace GalsaVo.Views
             // controls such as FeaturedProductsDynamicStack that exist only after
             // InitializeComponent.
             InitializeComponent();
+            MainCarousel.ItemTemplate = CreateMainCarouselItemTemplate();
+            FeaturedProductsDynamicStack.ItemTemplate = LastShoppingDynamicStack.ItemTemplate = TopRankingDynamicStack.ItemTemplate = LoadDataTemplate();
+            ActionsDynamicStack.ItemTemplate = CreateActionTemplate();
+            AlliancesDynamicStack.ItemTemplate = CreateImageLinkTemplate();
             NavigationPage.SetHasNavigationBar(this, false);
             BindingContext = _viewModel = new HomeViewModel();
             _viewModel.LoadedComplete += ViewModel_LoadedComplete;
@@ -535,7 +541,7 @@ namespace GalsaVo.Views
                         await this.Navigation.PopModalAsync();
                         if (result != null && !string.IsNullOrEmpty(result.Text))
                         {
-                            await Util.TabNavigation.TabbedPage.Navigation.PushAsync(new SearchPage(result.Text, Util.BarcodeScannerConfiguration.IsBoxBarcode));
+                            await Util.TabNavigation.TabbedPage.Navigation.PushAsync(new SearchPage(result.Text));
                         }
                     });
                 };
@@ -597,6 +603,83 @@ namespace GalsaVo.Views
         {
             // An empty query opens the search page with no initial term.
             await Util.TabNavigation.TabbedPage.Navigation.PushAsync(new SearchPage(""));
+        }
+
+        private DataTemplate CreateMainCarouselItemTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                // Each templated item gets its own recognizer, and all of them share one handler
+                // that reads the tapped banner from the sender's BindingContext.
+                var tapGestureRecognizer = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+                tapGestureRecognizer.Tapped += MainCarouselGestureRecognizer_Tapped;
+
+                var image = new Image
+                {
+                    Aspect = Aspect.AspectFill,
+                    HeightRequest = 216,
+                    Margin = Device.RuntimePlatform == Device.iOS ? new Thickness(-1, -1, 0, 0) : new Thickness(0)
+                };
+                image.SetBinding(Image.SourceProperty, "ImageRoute");
+
+                var layout = new StackLayout
+                {
+                    Padding = new Thickness(0),
+                    Margin = new Thickness(0),
+                    Spacing = 0
+                };
+                layout.GestureRecognizers.Add(tapGestureRecognizer);
+                layout.Children.Add(image);
+
+                return layout;
+            });
+        }
+
+        private DataTemplate CreateActionTemplate()
+        {
+            return new DataTemplate(() =>
+            {
+                // Each created tile gets its own recognizer, and every one forwards to the same
+                // TapAction_Tapped handler.
+                var tapAction = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+                tapAction.Tapped += TapAction_Tapped;
+
+                var image = new CachedImage
+                {
+                    Aspect = Aspect.AspectFit,
+                    DownsampleToViewSize = true,
+                    ErrorPlaceholder = ImageSource.FromUri(new Uri("https://images.example/app/NoDisponible.jpg"))
+                };
+                // The path "ImageLink1" must match the property name on each bound item. A
+                // misspelled name is not a compile error; the tile just shows no image.
+                image.SetBinding(CachedImage.SourceProperty, "ImageLink1");
+
+                var grid = new Grid
+                {
+                    VerticalOptions = LayoutOptions.Center,
+                    HeightRequest = 130,
+                    Margin = new Thickness(0, 0, 0, 0)
+                };
+                grid.Children.Add(image);
+
+                // Padding 0 lets the grid fill the frame up to its 12-unit rounded corners.
+                var frame = new Frame
+                {
+                    CornerRadius = 12,
+                    Margin = new Thickness(5),
+                    Padding = new Thickness(0),
+                    WidthRequest = 130,
+                    HeightRequest = 130,
+                    HasShadow = false,
+                    BackgroundColor = Color.Transparent,
+                    Content = grid
+                };
+                // The tap is attached to the frame rather than the image, so the whole 130x130
+                // tile responds, including any area the AspectFit image leaves empty.
+                frame.GestureRecognizers.Add(tapAction);
+
+                return frame;
+            });
         }
     }
 }

@@ -136,7 +136,7 @@ namespace GalsaVo.Views
         {
             // The popup takes 5 as its second argument, as the other message popups on this page
             // do.
-            await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(displaySuccessIcon: false) { Message = LocalizationResourceManager.Instance["NoProductFound"] }, 5));
+            await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(isSuccessMessage: false) { Message = LocalizationResourceManager.Instance["NoProductFound"] }, 5));
         }
 
         async void OnItemSelected(object sender, EventArgs args)
@@ -223,7 +223,7 @@ namespace GalsaVo.Views
                 // nothing.
                 if (!was && responseService.Success)
                 {
-                    await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(displaySuccessIcon: true) { Message = LocalizationResourceManager.Instance["AddedAsFavorite"] }, 5));
+                    await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(isSuccessMessage: true) { Message = LocalizationResourceManager.Instance["AddedAsFavorite"] }, 5));
                 }
             }
             else
@@ -247,7 +247,7 @@ namespace GalsaVo.Views
 
                 if (result.Success)
                 {
-                    await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(displaySuccessIcon: true) { Message = LocalizationResourceManager.Instance["ProductAdded"] }, 5));
+                    await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(isSuccessMessage: true) { Message = LocalizationResourceManager.Instance["ProductAdded"] }, 5));
 
                     _analyticsService?.LogEvent("add_to_cart", new Dictionary<string, string>
                     {

@@ -5,6 +5,7 @@ using GalsaVo.Util;
 using OnScreenSizeMarkup.Forms;
 using Xamarin.CommunityToolkit.Effects;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.Xaml.Internals;
 
@@ -12,6 +13,12 @@ namespace GalsaVo.Views
 {
     public partial class LoginPage : ContentPage
     {
+        // The named views this layout assigns (what x:Name would declare in XAML).
+        private Label LoginViewModel_UsernameError, LoginViewModel_PasswordError;
+        private ExtendedLabel RestorePassword, PrivacyLink, TermsLink, RegisterButton;
+        private CheckBox TermsConditionsCheck;
+        private Button CloseButton;
+
         /// <summary>
         /// Builds the layout in code; error labels start hidden, and the footer takes the fixed
         /// 80-unit second row.
@@ -304,6 +311,12 @@ namespace GalsaVo.Views
             rootGrid.Children.Add(footerLayout, 0, 1);
 
             Content = rootGrid;
+
+            // ValidationHelper finds the error labels by name in the page's name scope, as x:Name would register them.
+            INameScope names = new NameScope();
+            NameScope.SetNameScope(this, names);
+            names.RegisterName(nameof(LoginViewModel_UsernameError), LoginViewModel_UsernameError);
+            names.RegisterName(nameof(LoginViewModel_PasswordError), LoginViewModel_PasswordError);
         }
     }
 }

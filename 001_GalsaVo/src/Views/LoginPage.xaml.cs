@@ -1,6 +1,5 @@
 using GalsaVo.Controls;
 using GalsaVo.Model;
-using GalsaVo.Resources;
 using GalsaVo.Services.Abstraction;
 using GalsaVo.Util;
 using GalsaVo.ViewModels;
@@ -10,6 +9,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 using Xamarin.Forms.Xaml;
 
@@ -56,7 +56,7 @@ namespace GalsaVo.Views
 
             if (!TermsConditionsCheck.IsChecked)
             {
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["MustAccept"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["MustAccept"]);
                 return;
             }
 
@@ -80,7 +80,7 @@ namespace GalsaVo.Views
                 // wait on them.
                 SuccessLoginCallback?.Invoke(true);
 
-                await GalnoVia.SaveGalnoViaBalace();
+                await Util.GalnoVia.SaveGalnoViaBalace();
 
                 _viewModel._analyticsService?.LogEvent("login");
 
@@ -90,7 +90,7 @@ namespace GalsaVo.Views
             {
                 // The password is cleared on failure so the user must type it again.
                 _viewModel.Password = string.Empty; 
-                await DisplayAlert.ShowErrorAsync(result.Message);
+                await Util.DisplayAlert.ShowErrorAsync(result.Message);
 
                 Analytics.TrackEvent("LoginPage [fail]");
             }

@@ -107,7 +107,7 @@ namespace GalsaVo.Views
 
         public async Task LoadGalnoVia()
         {
-            var balance = await GalnoVia.GetTorvoVel();
+            var balance = await Util.GalnoVia.GetTorvoVel();
 
             MessagingCenter.Send(this, "UpdateGalnoVia", balance);
         }

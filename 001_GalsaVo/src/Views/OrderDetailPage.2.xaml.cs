@@ -1,6 +1,5 @@
 using GalsaVo.Controls.ui;
 using GalsaVo.Model;
-using GalsaVo.Model.ECommerce;
 using GalsaVo.Model.Transport;
 using GalsaVo.Services;
 using GalsaVo.Shared;

@@ -1,4 +1,3 @@
-using GalsaVo.Services.Interface;
 using GalsaVo.Model.Transport;
 using System;
 using System.Threading.Tasks;
@@ -10,7 +9,6 @@ using Rg.Plugins.Popup.Services;
 using Rg.Plugins.Popup.Pages;
 using GalsaVo.Util;
 using System.Linq;
-using GalsaVo.Helpers;
 using GalsaVo.Model;
 
 namespace GalsaVo.Views
@@ -33,7 +31,7 @@ namespace GalsaVo.Views
                 // page stays locked.
                 _viewModel.IsBusy = false;
                 CommitButton.IsEnabled = true;
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["SelectAddressStore"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["SelectAddressStore"]);
                 return;
             }
 
@@ -43,7 +41,7 @@ namespace GalsaVo.Views
             {
                 _viewModel.IsBusy = false;
                 CommitButton.IsEnabled = true;
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["ContactNumberMessage"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["ContactNumberMessage"]);
                 return;
             }
 
@@ -93,7 +91,7 @@ namespace GalsaVo.Views
             if (result.Message != null && result.Message.ToUpper().Contains("ERROR"))
             {
                 CommitButton.IsEnabled = true;
-                await DisplayAlert.ShowErrorAsync(result.Message);
+                await Util.DisplayAlert.ShowErrorAsync(result.Message);
                 _viewModel.IsBusy = false;
                 TabNavigation.SetHasBackButton(this, true);
                 return;
@@ -103,9 +101,7 @@ namespace GalsaVo.Views
                 // Online payment opens the checkout page only when the server returned a charge
                 // URL; otherwise the order is treated as complete here.
                 if (createOrderModel.IsOnlinePayment && !string.IsNullOrEmpty(result.Data.UrlCobro))
-                    await Navigation.PushModalAsync(new NavigationPage(new CheckoutWebPage(new CheckoutWebViewModel(result.Data.UrlCobro, (responseResult) =>
-                    {
-                    })))
+                    await Navigation.PushModalAsync(new NavigationPage(new CheckoutWebPage(new CheckoutWebViewModel(result.Data.UrlCobro, OrderResult)))
                     {
                         BarBackgroundColor = Color.FromHex("11377E")
                     });
@@ -147,13 +143,30 @@ namespace GalsaVo.Views
             }
             else
             {
-                await DisplayAlert.ShowErrorAsync(result.Message ?? "Error");
+                await Util.DisplayAlert.ShowErrorAsync(result.Message ?? "Error");
             }
             // Reached after the payment, success, popup and generic error branches alike, so the
             // page is usable again afterwards.
             CommitButton.IsEnabled = true;
             _viewModel.IsBusy = false;
             TabNavigation.SetHasBackButton(this, true);
+        }
+
+        /// <summary>
+        /// Re-submits the order with the choices made in the order-fail popup, handing back the
+        /// server response that popup was shown for.
+        /// </summary>
+        private async Task CreateOrdeWithRetry(bool waitOrder, bool splitOrder, bool removeMissingProducts, CreateOrderResponse lastResponse)
+        {
+            var orderFailModel = new OrderFailPopupViewModel(lastResponse, _cartViewModel.Products.Count == 1)
+            {
+                WaitOrder = waitOrder,
+                SplitOrder = splitOrder,
+                RemoveMissingProducts = removeMissingProducts
+            };
+            _viewModel.IsBusy = true;
+            CommitButton.IsEnabled = false;
+            await CreateOrder(orderFailModel, lastResponse);
         }
     }
 }

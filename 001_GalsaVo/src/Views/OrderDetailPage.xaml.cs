@@ -1,12 +1,9 @@
 using GalsaVo.Controls;
 using GalsaVo.Model;
-using GalsaVo.Model.Data;
 using GalsaVo.Model.Transport;
 using GalsaVo.Services.Abstraction;
 using GalsaVo.Shared;
 using GalsaVo.Util;
-using GalsaVo.Util.Logging;
-using GalsaVo.Validators;
 using GalsaVo.ViewModels;
 using MoreLinq;
 using Plugin.Calendars.Abstractions;
@@ -93,7 +90,7 @@ namespace GalsaVo.Views
         {
             _viewModel.IsBusy = true;
             CommitButton.IsEnabled = false;
-            await CommitOrder();
+            await CreateOrder(null, null);
         }
 
         /// <summary>
@@ -105,6 +102,10 @@ namespace GalsaVo.Views
             return _viewModel.IsBusy;
         }
         
+        // CommitOrder is another app's order flow (CartItemToOrderAdapter, NewOrder, CongratulationsPage,
+        // WebViewPaymentPage, ... exist nowhere here), left out of the build; this app's flow is
+        // CreateOrder in OrderDetailPage.3.xaml.cs.
+#if OTHER_APP_COMMIT_ORDER
         async Task CommitOrder(OrderFailPopupViewModel orderFailModel = null, CreateOrderResponse lastResponse = null)
         {
             var order = new CartItemToOrderAdapter().Adapt(this._cartViewModel);
@@ -213,6 +214,7 @@ namespace GalsaVo.Views
                 }
             });
         }
+#endif
 
         void SetupPaymentMethod(CreateOrder order)
         {

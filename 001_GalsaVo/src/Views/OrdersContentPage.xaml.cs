@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using GalsaVo.Converters;
 using GalsaVo.Model;
-using GalsaVo.Model.Model;
 using GalsaVo.Model.Transport;
 using GalsaVo.Services.Abstraction;
 using GalsaVo.ViewModels;

@@ -4,7 +4,6 @@ using GalsaVo.Model;
 using GalsaVo.Util;
 using GalsaVo.ViewModels;
 using FFImageLoading.Svg.Forms;
-using FontAwesome;
 using Plugin.ExternalMaps.Abstractions;
 using Refit;
 using System;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GalsaVo.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductDetailPage : ContentPage
     {
         DataTemplate CreateProductImageTemplate()

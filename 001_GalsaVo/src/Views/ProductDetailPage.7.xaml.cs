@@ -1,4 +1,3 @@
-using GalsaVo.Models;
 using GalsaVo.Services;
 using GalsaVo.Util;
 using Newtonsoft.Json;
@@ -12,7 +11,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GalsaVo.Views
 {
-    [XamlFilePath("Views/ProductDetailPage.xaml")]
     public partial class ProductDetailPage : ContentPage
     {
         /// <summary>
@@ -35,7 +33,7 @@ namespace GalsaVo.Views
 
             var header = new Grid
             {
-                Background = (Brush)Application.Current.Resources["GrisSistema"],
+                BackgroundColor = (Color)Application.Current.Resources["GrisSistema"],
                 HorizontalOptions = LayoutOptions.Start,
                 Padding = new Thickness(4d, 6d)
             };
@@ -100,5 +98,7 @@ namespace GalsaVo.Views
 
             return expander;
         }
+
+        private object CreateSectionContentTemplate() => CreateContentItemView();
     }
 }

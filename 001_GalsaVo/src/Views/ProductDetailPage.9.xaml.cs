@@ -1,5 +1,4 @@
 using System;
-using GalsaVo.Models;
 using GalsaVo.Services;
 using GalsaVo.ViewModels;
 using FFImageLoading.Forms;
@@ -8,7 +7,6 @@ using Xamarin.Forms.Xaml;
 
 namespace GalsaVo.Views
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ProductDetailPage : ContentPage
     {
         /// <summary>

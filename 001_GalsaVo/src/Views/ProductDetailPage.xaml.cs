@@ -27,6 +27,11 @@ namespace GalsaVo.Views
             _analyticsService = DependencyService.Get<IFirebaseAnalyticsService>();
             _countItems = new object();
             InitializeComponent();
+            ProductImagesCarousel.ItemTemplate = CreateProductImageTemplate();
+            BindableLayout.SetItemTemplate(ProductInformationStack, new DataTemplate(CreateSectionTemplate));
+            BindableLayout.SetItemTemplate(ProductsOfInterestStack, new DataTemplate(LoadProductOfInterestTemplate));
+            BindableLayout.SetItemTemplate(OrderAgainStack, new DataTemplate(LoadProductItemTemplate));
+            BindableLayout.SetItemTemplate(MostSoldStack, new DataTemplate(LoadProductItemTemplate));
 
             BindingContext = _viewModel = new ProductDetailViewModel(product);
             _analyticsService?.LogEvent("select_item", new Dictionary<string, string>
@@ -97,7 +102,7 @@ namespace GalsaVo.Views
                 var message = units > 1 ? LocalizationResourceManager.Instance["ProductsAdded"] : LocalizationResourceManager.Instance["ProductAdded"];
                 // The success popup is given the value 5, which is passed through to
                 // CustomMessagesPopup.
-                await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(ishappymessage: true) { Message = message }, 5), true);
+                await PopupNavigation.Instance.PushAsync(new CustomMessagesPopup(new CustomMessagesViewModel(isSuccessMessage: true) { Message = message }, 5), true);
                 await TabNavigation.LoadCartCount();
                 if (product.Prescription)
                     await PopupNavigation.Instance.PushAsync(new PrescriptionAlertPoupPage(), true);

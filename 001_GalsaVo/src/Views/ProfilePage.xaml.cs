@@ -1,4 +1,3 @@
-using GalsaVo.Models;
 using GalsaVo.Util;
 using GalsaVo.ViewModels;
 using Rg.Plugins.Popup.Services;

@@ -84,12 +84,12 @@ namespace GalsaVo.Views
 
         private async Task<Tuple<double, double>> TryGetAddressLocation()
         {
-            var location = await _userService.GetGeoreference(_viewModel.Address);
+            var location = await CalculateLocation();
             // A zero latitude or longitude is treated as no georeference, so points on the equator
             // or prime meridian fall through to the device location.
-            if (location != null && (location.Latitude != 0 && location.Longitude != 0))
+            if (location != null && (location.Item1 != 0 && location.Item2 != 0))
             {
-                return new Tuple<double, double>(location.Latitude, location.Longitude);
+                return location;
             }
             return null;
         }

@@ -94,11 +94,11 @@ namespace GalsaVo.Views
             {
                 // The modal is closed before the confirmation alert is shown.
                 await Navigation.PopModalAsync();
-                await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["AddedAdress"]);
+                await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["AddedAdress"]);
             }
             else
             {
-                await DisplayAlert.ShowErrorAsync(serviceResult.Message);
+                await Util.DisplayAlert.ShowErrorAsync(serviceResult.Message);
 
             }
             _viewModel.IsBusy = false;

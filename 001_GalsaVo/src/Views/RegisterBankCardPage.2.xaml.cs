@@ -1,10 +1,19 @@
 using GalsaVo.Converters;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 
 namespace GalsaVo.Views
 {
     public partial class RegisterBankCardPage : ContentPage
     {
+        // The named views this layout assigns (what x:Name would declare in XAML).
+        private Label RegisterBankCard_NameCardError, RegisterBankCard_CardNumberError, RegisterBankCard_ExpirationYearError,
+            RegisterBankCard_ExpirationMonthError, RegisterBankCard_PhoneNumberError, RegisterBankCard_StreetError,
+            RegisterBankCard_ExteriorNumberError, RegisterBankCard_ZipCodeError, RegisterBankCard_SuburbError,
+            RegisterBankCard_StateError, RegisterBankCard_CityError;
+        private Picker StatePicker, CityPicker;
+        private Button RegisterCardButton, CloseButton;
+
         /// <summary>
         /// Builds the page in code; error labels start hidden, styles register before controls use
         /// them.
@@ -208,6 +217,23 @@ namespace GalsaVo.Views
                 BackgroundColor = ResourceColor("PrimaryColor"),
                 Content = layout
             };
+
+            // ValidationHelper finds the error labels by name in the page's name scope, as x:Name would register them.
+            INameScope names = new NameScope();
+            NameScope.SetNameScope(this, names);
+            foreach (var (name, label) in new[] {
+                (nameof(RegisterBankCard_NameCardError), RegisterBankCard_NameCardError),
+                (nameof(RegisterBankCard_CardNumberError), RegisterBankCard_CardNumberError),
+                (nameof(RegisterBankCard_ExpirationYearError), RegisterBankCard_ExpirationYearError),
+                (nameof(RegisterBankCard_ExpirationMonthError), RegisterBankCard_ExpirationMonthError),
+                (nameof(RegisterBankCard_PhoneNumberError), RegisterBankCard_PhoneNumberError),
+                (nameof(RegisterBankCard_StreetError), RegisterBankCard_StreetError),
+                (nameof(RegisterBankCard_ExteriorNumberError), RegisterBankCard_ExteriorNumberError),
+                (nameof(RegisterBankCard_ZipCodeError), RegisterBankCard_ZipCodeError),
+                (nameof(RegisterBankCard_SuburbError), RegisterBankCard_SuburbError),
+                (nameof(RegisterBankCard_StateError), RegisterBankCard_StateError),
+                (nameof(RegisterBankCard_CityError), RegisterBankCard_CityError) })
+                names.RegisterName(name, label);
         }
     }
 }

@@ -99,9 +99,9 @@ namespace GalsaVo.Views
 				// The popups are closed before the callback runs and the success alert is shown.
 				await PopupNavigation.Instance.PopAllAsync(true);
 				_successCallback?.Invoke();
-				await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["UserBillingDataRegistered"]);
+				await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["UserBillingDataRegistered"]);
 			}else {
-				await DisplayAlert.ShowErrorAsync(serviceResult.Message);
+				await Util.DisplayAlert.ShowErrorAsync(serviceResult.Message);
             }
 			_viewModel.IsBusy = false;
 		}

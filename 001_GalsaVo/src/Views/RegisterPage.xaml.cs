@@ -1,11 +1,9 @@
 using System;
-using GalsaVo.API;
 using GalsaVo.Controls.ui;
-using GalsaVo.models;
 using GalsaVo.Util;
 using GalsaVo.ViewModels;
-using GalsaVo.Views.Popups;
 using Xamarin.Forms;
+using Xamarin.Forms.PlatformConfiguration;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
 
 namespace GalsaVo.Views
@@ -26,7 +24,7 @@ namespace GalsaVo.Views
         {
             InitializeComponent();
 
-            Page.SetUseSafeArea(On<iOS>(), false);
+            On<iOS>().SetUseSafeArea(false);
 
             // A null view model gets a fresh RegisterViewModel(null), so _viewModel is never null
             // in the handlers below.
@@ -40,11 +38,11 @@ namespace GalsaVo.Views
             {
                 if (_viewModel.Success)
                 {
-                    DisplayAlert.Show(_viewModel.LastMessage);
+                    Util.DisplayAlert.Show(_viewModel.LastMessage);
                 }
                 else
                 {
-                    DisplayAlert.ShowError(_viewModel.LastMessage);
+                    Util.DisplayAlert.ShowError(_viewModel.LastMessage);
                 }
             });
             
@@ -64,7 +62,7 @@ namespace GalsaVo.Views
 
         async void RegisterButton_Clicked(object sender, EventArgs e)
         {
-            // Edit mode checks just Email, Password and ConfirmPassword; null lets the helper
+            // Edit mode skips Email, Password and ConfirmPassword; null lets the helper
             // check the whole form.
             string[] FieldsToValidate = _viewModel.IsEdit ? new string[] { "Email", "Password", "ConfirmPassword" } : null;
 
@@ -75,19 +73,19 @@ namespace GalsaVo.Views
             // only for a new registration.
             if (!_viewModel.IsValidPhone())
             {
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["WrongPhone"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["WrongPhone"]);
                 return;
             }
 
             if (!_viewModel.IsEdit && !_viewModel.IsValidEmail())
             {
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["WrongEmail"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["WrongEmail"]);
                 return;
             }
 
             if (!_viewModel.IsEdit && !_viewModel.IsValidPassword())
             {
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["WrongPassword"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["WrongPassword"]);
                 return;
             }
 

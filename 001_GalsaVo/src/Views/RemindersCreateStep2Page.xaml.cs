@@ -50,14 +50,14 @@ namespace GalsaVo.Views
                 // that choice.
                 await _reminderService.CreateReminder(_viewModel.Reminder);
 
-                await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["RemainderAdded"]);
+                await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["RemainderAdded"]);
             }
             //флоу для редактирования
             else
             {
                 await _reminderService.UpdateReminder(_viewModel.Reminder);
 
-                await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["RemainderChanged"]);
+                await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["RemainderChanged"]);
             }
 
             // The screen closes only after saving and the alert have been awaited.

@@ -12,6 +12,12 @@ namespace GalsaVo.Views
 
     public partial class RestorePasswordPage : ContentPage
     {
+        // The named views this layout assigns (what x:Name would declare in XAML).
+        private Label RestorePasswordViewModel_EmailError, RestorePasswordViewModel_PasswordError,
+            RestorePasswordViewModel_PasswordConfirmationError, RestorePasswordViewModel_CodeError;
+        private Button RestoreButton, UpdateButton, CloseButton;
+        private ExtendedLabel RegisterButton;
+
         /// <summary>
         /// Builds the page in code: two panels share one StackLayout, toggled by "ShowCode" through
         /// the negating converter, so exactly one of the email panel and the code panel shows at a
@@ -251,6 +257,16 @@ namespace GalsaVo.Views
             root.Children.Add(footer);
 
             Content = root;
+
+            // ValidationHelper finds the error labels by name in the page's name scope, as x:Name would register them.
+            INameScope names = new NameScope();
+            NameScope.SetNameScope(this, names);
+            foreach (var (name, label) in new[] {
+                (nameof(RestorePasswordViewModel_EmailError), RestorePasswordViewModel_EmailError),
+                (nameof(RestorePasswordViewModel_PasswordError), RestorePasswordViewModel_PasswordError),
+                (nameof(RestorePasswordViewModel_PasswordConfirmationError), RestorePasswordViewModel_PasswordConfirmationError),
+                (nameof(RestorePasswordViewModel_CodeError), RestorePasswordViewModel_CodeError) })
+                names.RegisterName(name, label);
         }
 
         /// <summary>

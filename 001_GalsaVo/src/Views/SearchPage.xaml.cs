@@ -1,5 +1,6 @@
 using GalsaVo.Converters;
 using GalsaVo.Model;
+using GalsaVo.Services.Models;
 using GalsaVo.Services.Abstraction;
 using GalsaVo.Util;
 using GalsaVo.ViewModels;

@@ -24,7 +24,7 @@ namespace GalsaVo.Views
         /// uses the active-substance command; every other section, including unknown ones, runs the
         /// plain product search with the suggestion as search text.
         /// </summary>
-        public SearchPageResult(string suggestion, string section)
+        public SearchPageResult(string suggestion, string section = null)
         {
             _productService = DependencyService.Get<IProductService>();
             _cartService = DependencyService.Get<ICartService>();
@@ -113,7 +113,7 @@ namespace GalsaVo.Views
             }
             catch (Exception exc)
             {
-                await DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["Error"]);
+                await Util.DisplayAlert.ShowErrorAsync(LocalizationResourceManager.Instance["Error"]);
                 Logs.Exception(exc);
             }
         }

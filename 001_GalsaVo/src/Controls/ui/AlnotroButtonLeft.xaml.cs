@@ -51,8 +51,8 @@ namespace GalsaVo.Controls.ui
         /// </summary>
         public object CommandParam
         {
-            get { return GetValue(CommandPropertyParam); }
-            set { SetValue(CommandPropertyParam, value); }
+            get { return GetValue(CommandParamProperty); }
+            set { SetValue(CommandParamProperty, value); }
         }
         /// <summary>
         /// Drives both the Frame's IsEnabled (half opacity via the XAML trigger) and the tap guard
@@ -78,7 +78,7 @@ namespace GalsaVo.Controls.ui
             BindableProperty.Create("TextColor", typeof(Color), typeof(AlnotroButton));
         public static readonly BindableProperty CommandProperty =
             BindableProperty.Create("Command", typeof(ICommand), typeof(AlnotroButton));
-        public static readonly BindableProperty CommandPropertyParam =
+        public static readonly BindableProperty CommandParamProperty =
             BindableProperty.Create("CommandParam", typeof(object), typeof(AlnotroButton));
         /// <summary>
         /// Defaults to true, so a button is tappable and fully opaque unless a binding or setter

@@ -30,7 +30,7 @@ namespace GalsaVo.Controls.ui
         /// written back here and reaches the caller's binding.
         /// </summary>
         public static readonly BindableProperty ValueProperty = BindableProperty.Create("Value", typeof(DateTime), typeof(AlnotroDatePicker));
-        public static readonly BindableProperty KeyboardProperty = BindableProperty.Create("Value", typeof(Keyboard), typeof(AlnotroDatePicker));
+        public static readonly BindableProperty KeyboardProperty = BindableProperty.Create("Keyboard", typeof(Keyboard), typeof(AlnotroDatePicker));
         public static readonly BindableProperty IsSpellCheckEnabledProperty = BindableProperty.Create("IsSpellCheckEnabled", typeof(bool), typeof(AlnotroDatePicker));
         public static readonly BindableProperty IsTextPredictionEnabledProperty = BindableProperty.Create("IsTextPredictionEnabled", typeof(bool), typeof(AlnotroDatePicker));
         public static readonly BindableProperty HideLeftIconProperty = BindableProperty.Create("HideLeftIcon", typeof(bool), typeof(AlnotroDatePicker), null);

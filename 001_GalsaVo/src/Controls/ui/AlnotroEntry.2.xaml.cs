@@ -12,6 +12,14 @@ namespace GalsaVo.Controls.ui
 {
     public partial class AlnotroEntry : ContentView
     {
+        // The named views this layout assigns (what x:Name would declare in XAML).
+        private AlnotroEntry @this;
+        private Frame AlnotroEntryFrame;
+        private ColumnDefinition ColumnLeftIcon, ColumnLeftImage, ColumnRightImage, ColumnRightIcon;
+        private Image LeftImageElement, RightImageElement;
+        private EntryIncreased ItemEntry;
+        private Xamarin.Forms.Label LabelEntry, RightIconLabel;
+
         /// <summary>
         /// Builds the field in code: frame, then a five-column grid (left icon, left image,
         /// star-sized entry column, right image, right icon); each side column's width follows its
@@ -33,7 +41,7 @@ namespace GalsaVo.Controls.ui
             if (StyleId == null)
                 StyleId = "this";
 
-            var frame = new Frame
+            var frame = AlnotroEntryFrame = new Frame
             {
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Start,
@@ -75,10 +83,10 @@ namespace GalsaVo.Controls.ui
                 HorizontalOptions = LayoutOptions.Center,
             };
             Grid.SetColumn(leftIconLabel, 0);
-            leftIconLabel.SetBinding(Label.TextProperty, new Binding("Icon", source: this));
-            leftIconLabel.SetBinding(Label.TextColorProperty, new Binding("LabelColor", source: this));
-            leftIconLabel.SetBinding(Label.FontFamilyProperty, new Binding("IconFontFamily", source: this));
-            leftIconLabel.FontSize = ScreenSize(leftIconLabel, Label.FontSizeProperty, "15", "24");
+            leftIconLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Icon", source: this));
+            leftIconLabel.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("LabelColor", source: this));
+            leftIconLabel.SetBinding(Xamarin.Forms.Label.FontFamilyProperty, new Binding("IconFontFamily", source: this));
+            leftIconLabel.FontSize = ScreenSize(leftIconLabel, Xamarin.Forms.Label.FontSizeProperty, "15", "24");
             grid.Children.Add(leftIconLabel);
 
             LeftImageElement = new Image
@@ -106,8 +114,8 @@ namespace GalsaVo.Controls.ui
                 VerticalOptions = LayoutOptions.Start,
                 Margin = new Thickness(0),
             };
-            captionLabel.SetBinding(Label.TextProperty, new Binding("Label", source: this));
-            captionLabel.SetBinding(Label.TextColorProperty, new Binding("LabelColor", source: this));
+            captionLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Label", source: this));
+            captionLabel.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("LabelColor", source: this));
             captionLabel.SetBinding(VisualElement.IsVisibleProperty, new Binding("Label", converter: nullToVisibilityConverter, source: this));
             entryStack.Children.Add(captionLabel);
 
@@ -144,8 +152,8 @@ namespace GalsaVo.Controls.ui
                 StyleId = "LabelEntry",
             };
             LabelEntry.SetBinding(VisualElement.IsVisibleProperty, new Binding("IsEntryDisabled", source: this));
-            LabelEntry.FontSize = ScreenSize(LabelEntry, Label.FontSizeProperty, "13", "15");
-            LabelEntry.SetBinding(Label.TextProperty, new Binding("Placeholder", source: this));
+            LabelEntry.FontSize = ScreenSize(LabelEntry, Xamarin.Forms.Label.FontSizeProperty, "13", "15");
+            LabelEntry.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("Placeholder", source: this));
             entryStack.Children.Add(LabelEntry);
 
             grid.Children.Add(entryStack);
@@ -170,9 +178,9 @@ namespace GalsaVo.Controls.ui
                 StyleId = "RightIconLabel",
             };
             Grid.SetColumn(RightIconLabel, 4);
-            RightIconLabel.SetBinding(Label.TextProperty, new Binding("IconRight", source: this));
-            RightIconLabel.SetBinding(Label.TextColorProperty, new Binding("LabelColor", source: this));
-            RightIconLabel.SetBinding(Label.FontFamilyProperty, new Binding("IconFontFamily", source: this));
+            RightIconLabel.SetBinding(Xamarin.Forms.Label.TextProperty, new Binding("IconRight", source: this));
+            RightIconLabel.SetBinding(Xamarin.Forms.Label.TextColorProperty, new Binding("LabelColor", source: this));
+            RightIconLabel.SetBinding(Xamarin.Forms.Label.FontFamilyProperty, new Binding("IconFontFamily", source: this));
             grid.Children.Add(RightIconLabel);
 
             frame.Content = grid;

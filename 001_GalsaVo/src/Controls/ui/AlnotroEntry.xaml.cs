@@ -8,11 +8,9 @@ namespace GalsaVo.Controls.ui
     public partial class AlnotroEntry : ContentView
     {
         /// <summary>
-        /// The property is registered as "IsDisabledEntry" while the CLR wrapper is
-        /// IsEntryDisabled. XAML and bindings must use the wrapper name, and no change callback
-        /// reaches the inner entry.
+        /// Registered under the CLR wrapper's name, so the layout's bindings to "IsEntryDisabled" hear its changes.
         /// </summary>
-        public static readonly BindableProperty IsDisabledEntryProperty = BindableProperty.Create("IsDisabledEntry", typeof(bool), typeof(AlnotroEntry), false);
+        public static readonly BindableProperty IsDisabledEntryProperty = BindableProperty.Create(nameof(IsEntryDisabled), typeof(bool), typeof(AlnotroEntry), false);
         public bool IsEntryDisabled
         {
             get { return (bool)GetValue(IsDisabledEntryProperty); }
@@ -298,6 +296,15 @@ namespace GalsaVo.Controls.ui
         {
             // Forwards the inner entry's sender and args unchanged.
             TextChanged?.Invoke(sender, e);
+        }
+
+        // The inner entry's property-change hooks that PlaceholderColor subscribes; nothing else needs to follow them.
+        private static void Item_PropertyChanging(object sender, PropertyChangingEventArgs e)
+        {
+        }
+
+        private static void Item_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
         }
     }
 }

@@ -1,5 +1,3 @@
-using GalsaVo.Model.AddressService;
-using GalsaVo.Model.ProductService;
 using System;
 using System.Collections.Generic;
 

@@ -1,4 +1,5 @@
 using GalsaVo.Model;
+using GalsaVo.Services.Models;
 using GalsaVo.Model.Transport;
 using System.Collections.Generic;
 using System.Threading.Tasks;
