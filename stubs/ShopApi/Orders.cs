@@ -128,7 +128,7 @@ namespace ShopApi
             }
         }
 
-        static object Answer(Db db, HttpContext ctx, List<Order> made, string stat, bool inCity = true, bool outCity = false, bool outStock = false,
+        static object Answer(HttpContext ctx, List<Order> made, string stat, bool inCity = true, bool outCity = false, bool outStock = false,
             List<object> ok = null, List<object> fewer = null, List<object> none = null, List<string> notCity = null, List<string> noExist = null)
         {
             var charge = made.Select(o => o.GatewayId).FirstOrDefault(id => id != null);
@@ -273,7 +273,7 @@ namespace ShopApi
                 if (!ctx.Owns(r.User_Id)) return Db.Forbidden();
                 var u = ctx.Me();
                 var none = new List<Order>();
-                IResult Error(string message) => Results.Ok(Answer(db, ctx, none, "ERROR: " + message));
+                IResult Error(string message) => Results.Ok(Answer(ctx, none, "ERROR: " + message));
                 var tickets = r.OrderType == "TICKET";
                 var lines = (r.products ?? new List<OrderProductReq>()).Where(l => l.Units > 0)
                     .GroupBy(l => l.Bar_Code?.Trim()).Select(g => new OrderLine { Barcode = g.Key, Units = g.Sum(l => l.Units) }).ToList();
@@ -356,9 +356,9 @@ namespace ShopApi
                     else ok.Add(item);
                 }
                 if (missing.Count + fewer.Count > 0)
-                    return Results.Ok(Answer(db, ctx, none, "Algunos productos no tienen existencia suficiente.", ok.Count > 0, elsewhere.Count > 0, true, ok, fewer, missing, notCity, noExist));
+                    return Results.Ok(Answer(ctx, none, "Algunos productos no tienen existencia suficiente.", ok.Count > 0, elsewhere.Count > 0, true, ok, fewer, missing, notCity, noExist));
                 if (elsewhere.Count > 0 && !r.PostDelivery && !r.IsSplit)
-                    return Results.Ok(Answer(db, ctx, none, "Algunos productos se surten desde otra ciudad y llegan más tarde.", lines.Count > elsewhere.Count, true, false, ok, null, null, notCity, noExist));
+                    return Results.Ok(Answer(ctx, none, "Algunos productos se surten desde otra ciudad y llegan más tarde.", lines.Count > elsewhere.Count, true, false, ok, null, null, notCity, noExist));
 
                 var prescription = !tickets && lines.Any(l => db.Product(l.Barcode).Prescription);
                 if (prescription && string.IsNullOrEmpty(r.Prescription_Image1) && string.IsNullOrEmpty(r.Prescription_Image2))
@@ -440,7 +440,7 @@ namespace ShopApi
                 var ordered = lines.Select(l => l.Barcode).ToHashSet();
                 (tickets ? u.TicketCart : u.Cart).RemoveAll(l => ordered.Contains(l.Barcode));
                 var stat = made.Count == 1 ? $"Pedido {made[0].Number} recibido" : $"Pedidos {string.Join(" y ", made.Select(m => m.Number))} recibidos";
-                return Results.Ok(Answer(db, ctx, made, stat, true, false, false, ok, null, null, notCity));
+                return Results.Ok(Answer(ctx, made, stat, true, false, false, ok, null, null, notCity));
             }).Secure(db);
 
             app.MapGet("/api/Order/GetOrders", (long User_Id, HttpContext ctx) =>

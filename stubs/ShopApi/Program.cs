@@ -8,14 +8,16 @@
 // Demo accounts (seed.json): cliente@example.com / Cliente123 (Customer, id 1001),
 //                            empleado@example.com / Empleado123 (Employee no. 5001, id 1002).
 // Codes the shop would e-mail or text are printed as "[otp] to=EMAIL code=NNNN" / "[password-reset] to=EMAIL code=NNNNNN".
+// Settings: SHOPAPI_ORDER_STEP_SECONDS (order status pace, default 300, 0 = never moves), SHOPAPI_SERVICE_HOURS
+// ("00:00-23:59" overrides the seeded service hours). Tests make the gateway approve with POST /gateway/test/approve/{id|all}.
 using System;
 using System.IO;
-using System.Linq;
-using System.Threading.Tasks;
 using System.IO.Compression;
+using System.Linq;
 using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;
 using System.Threading;
+using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Routing;
@@ -54,6 +56,12 @@ app.Use(async (ctx, next) =>
     catch (Microsoft.AspNetCore.Http.BadHttpRequestException e)
     {
         await Db.Bad(e.InnerException?.Message ?? e.Message).ExecuteAsync(ctx);
+    }
+    catch (Exception e) when (!ctx.Response.HasStarted)
+    {
+        // Errors are always JSON: the app cannot read any other error body.
+        Console.Error.WriteLine(e);
+        await Results.Json(new { Message = "Error interno del servidor: " + e.Message }, statusCode: 500).ExecuteAsync(ctx);
     }
     finally
     {

@@ -201,7 +201,7 @@ namespace GalsaVo.Views {
                 minusLabel.TextColor = Color.White;
                 minusLabel.HorizontalOptions = LayoutOptions.Center;
                 minusLabel.VerticalOptions = LayoutOptions.Center;
-                minusLabel.FontFamily = (string)Resource("FontAwesomeSolid");
+                minusLabel.FontFamily = (OnPlatform<string>)Resource("FontAwesomeSolid");
                 var minusLabelTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
                 minusLabelTap.Tapped += root.MinusTapGestureRecognizer_Tapped;
                 minusLabel.GestureRecognizers.Add(minusLabelTap);
@@ -235,7 +235,7 @@ namespace GalsaVo.Views {
                 plusLabel.TextColor = Color.White;
                 plusLabel.HorizontalOptions = LayoutOptions.Center;
                 plusLabel.VerticalOptions = LayoutOptions.Center;
-                plusLabel.FontFamily = (string)Resource("FontAwesomeSolid");
+                plusLabel.FontFamily = (OnPlatform<string>)Resource("FontAwesomeSolid");
                 plusFrame.Content = plusLabel;
                 quantityRow.Children.Add(plusFrame);
                 priceLayout.Children.Add(quantityRow);
@@ -255,7 +255,7 @@ namespace GalsaVo.Views {
                 minusButton.BackgroundColor = (Color)Resource("LightBlue");
                 minusButton.HorizontalOptions = LayoutOptions.FillAndExpand;
                 minusButton.Text = "\uF068";
-                minusButton.FontFamily = (string)Resource("FontAwesomeSolid");
+                minusButton.FontFamily = (OnPlatform<string>)Resource("FontAwesomeSolid");
                 minusButton.TextColor = Color.White;
                 minusButton.Padding = new Thickness(0);
                 // Clicked passes EventArgs rather than TappedEventArgs, so the shared handler must
@@ -279,7 +279,7 @@ namespace GalsaVo.Views {
                 plusButton.BackgroundColor = (Color)Resource("LightBlue");
                 plusButton.HorizontalOptions = LayoutOptions.FillAndExpand;
                 plusButton.Text = "\uF067";
-                plusButton.FontFamily = (string)Resource("FontAwesomeSolid");
+                plusButton.FontFamily = (OnPlatform<string>)Resource("FontAwesomeSolid");
                 plusButton.TextColor = Color.White;
                 plusButton.Padding = new Thickness(0);
                 plusButton.Clicked += root.PlusTapGestureRecognizer_Tapped;

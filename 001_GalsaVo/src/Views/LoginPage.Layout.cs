@@ -49,7 +49,8 @@ namespace GalsaVo.Views
                 Margin = new Thickness(10, -5, 0, 0)
             };
 
-            string iconFont = (string)Application.Current.Resources["FontAwesomeSolid"];
+            // App.xaml keeps the icon font as an OnPlatform value; its conversion picks this platform's font.
+            string iconFont = (OnPlatform<string>)Application.Current.Resources["FontAwesomeSolid"];
 
             var rootGrid = new Grid { Background = new SolidColorBrush(Color.White) };
             rootGrid.RowDefinitions.Add(new RowDefinition());
