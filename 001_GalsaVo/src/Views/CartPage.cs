@@ -329,8 +329,8 @@ namespace GalsaVo.Views {
             /// Looks a key up through the parent chain in order, nearest first, then in
             /// Application.Current. The first match wins, so a key defined on a closer element
             /// shadows the application-wide one. It returns null when no dictionary has the key;
-            /// the casts to Color at the call sites would then throw, while the casts to string or
-            /// IValueConverter would pass null on.
+            /// the casts to Color and to OnPlatform (App.xaml's icon font) at the call sites would
+            /// then throw, while the casts to IValueConverter would pass null on.
             /// </summary>
             private object Resource(string key) {
                 object value;
