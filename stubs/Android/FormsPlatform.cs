@@ -1,14 +1,15 @@
 // Stand-in for Xamarin.Forms.Platform.Android (Xamarin.Forms' Android platform; the served package has none for
-// net10.0). Forms.Init installs the platform services on the main thread (Looper.MainLooper): posting, timers and
-// the animation ticker run there; RuntimePlatform is "Android"; DependencyService scans the loaded assemblies and
-// the activity's; a 1080 x 1920 phone at density 2.625. FormsAppCompatActivity runs the Application as Android's
-// lifecycle does: the first OnStart sends Start, OnPause sends Sleep, OnResume after a pause sends Resume. While
-// the activity is resumed, each time the main thread is idle the pages on screen (top modal page, or MainPage,
-// down through flyout, detail, navigation and tab pages) are made platform-enabled and sent Appearing, and pages
-// no longer on screen are sent Disappearing; setting a new MainPage closes the modal pages, as Android does.
-// Back goes to the page on screen (SendBackButtonPressed); when nothing handles it the activity finishes.
-// Nothing is drawn: alerts, action sheets and prompts are answered by DialogAnswers (what a host or a test
-// queued, else the accept button).
+// net10.0). Forms.Init installs the platform services on the main thread (Looper.MainLooper): posting, timers
+// and the animation ticker run there; RuntimePlatform is "Android"; a 1080 x 1920 phone at density 2.625; the
+// assemblies the activity's assembly references (directly or not) are loaded at Init, as an APK's are all at
+// hand, so DependencyService registrations and the XAML namespaces they declare are found.
+// FormsAppCompatActivity runs the Application as Android's lifecycle does: the first OnStart sends Start,
+// OnPause sends Sleep, OnResume after a pause sends Resume. While the activity is resumed, each time the main
+// thread is idle the pages on screen (top modal page, or MainPage, down through flyout, detail, navigation and
+// tab pages) are made platform-enabled and sent Appearing, and pages no longer on screen are sent Disappearing;
+// setting a new MainPage closes the modal pages, as Android does. Back goes to the page on screen
+// (SendBackButtonPressed); when nothing handles it the activity finishes. Nothing is drawn: alerts, action
+// sheets and prompts are answered by DialogAnswers (what a host or a test queued, else the accept button).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -34,12 +35,37 @@ namespace Xamarin.Forms
         {
             if (IsInitialized)
                 return;
+            LoadReferences(activity?.GetType().Assembly);
             Device.PlatformServices = new Platform.Android.AndroidPlatformServices(activity?.GetType().Assembly);
             Device.Info = new Platform.Android.AndroidDeviceInfo();
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, Platform.Android.SystemResourcesProvider>();
             Platform.Android.DialogAnswers.Subscribe();
             IsInitialized = true;
+        }
+
+        static void LoadReferences(Assembly root)
+        {
+            var seen = new HashSet<string>();
+            var pending = new Queue<Assembly>();
+            if (root != null)
+                pending.Enqueue(root);
+            while (pending.Count > 0)
+            {
+                foreach (var name in pending.Dequeue().GetReferencedAssemblies())
+                {
+                    if (!seen.Add(name.Name) || name.Name.StartsWith("System", StringComparison.Ordinal) || name.Name == "netstandard" || name.Name == "mscorlib")
+                        continue;
+                    try
+                    {
+                        pending.Enqueue(Assembly.Load(name));
+                    }
+                    catch (Exception)
+                    {
+                        // Not shipped with the app: nothing to scan.
+                    }
+                }
+            }
         }
     }
 }
@@ -110,6 +136,8 @@ namespace Xamarin.Forms.Platform.Android
     public static class DialogAnswers
     {
         static readonly Queue<string> answers = new Queue<string>();
+        // MessagingCenter holds its subscribers weakly: this one lives as long as the process.
+        static readonly object subscriber = new object();
         static bool subscribed;
 
         public static event Action<string> Showing;
@@ -136,8 +164,7 @@ namespace Xamarin.Forms.Platform.Android
             if (subscribed)
                 return;
             subscribed = true;
-            var owner = new object();
-            MessagingCenter.Subscribe<Page, AlertArguments>(owner, Page.AlertSignalName, (page, args) =>
+            MessagingCenter.Subscribe<Page, AlertArguments>(subscriber, Page.AlertSignalName, (page, args) =>
                 Looper.MainLooper.Post(() =>
                 {
                     if (args.Accept == null)
@@ -150,7 +177,7 @@ namespace Xamarin.Forms.Platform.Android
                         args.SetResult(AnswerQuestion(args.Title, args.Message, args.Accept, args.Cancel));
                     }
                 }));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(owner, Page.ActionSheetSignalName, (page, args) =>
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(subscriber, Page.ActionSheetSignalName, (page, args) =>
                 Looper.MainLooper.Post(() =>
                 {
                     var buttons = (args.Buttons ?? Enumerable.Empty<string>()).Where(b => b != null).ToList();
@@ -163,7 +190,7 @@ namespace Xamarin.Forms.Platform.Android
                     Show(args.Title, null, string.Join(" ", buttons.Concat(new[] { args.Cancel }).Where(b => b != null).Select(b => "[" + b + "]")), choice);
                     args.SetResult(choice);
                 }));
-            MessagingCenter.Subscribe<Page, PromptArguments>(owner, Page.PromptSignalName, (page, args) =>
+            MessagingCenter.Subscribe<Page, PromptArguments>(subscriber, Page.PromptSignalName, (page, args) =>
                 Looper.MainLooper.Post(() =>
                 {
                     string answer = Take();

@@ -3,11 +3,13 @@
 // posted when its time comes. The thread carries a SynchronizationContext, so await continuations started on
 // it come back to it. Each time the queue runs empty, the (internal) Idle event runs on the thread. An
 // exception thrown by an action is handed to UncaughtException (written to standard error when nobody
-// listens) and the loop goes on.
+// listens) and the loop goes on. The device's locale, es-MX (a phone in Mexico), is the culture of the main
+// thread and the default of every other thread, as Xamarin.Android sets it from the device settings.
 namespace Android.OS
 {
     using System;
     using System.Collections.Generic;
+    using System.Globalization;
     using System.Threading;
 
     public sealed class Looper
@@ -20,11 +22,14 @@ namespace Android.OS
 
         Looper(string name)
         {
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.DefaultThreadCurrentUICulture = DeviceLocale;
             Thread = new Thread(Loop) { Name = name, IsBackground = true };
             Thread.Start();
         }
 
         public static Looper MainLooper => main.Value;
+
+        internal static CultureInfo DeviceLocale { get; } = new CultureInfo("es-MX");
 
         public Thread Thread { get; }
 
@@ -102,6 +107,7 @@ namespace Android.OS
 
         void Loop()
         {
+            CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = DeviceLocale;
             SynchronizationContext.SetSynchronizationContext(new LooperSynchronizationContext(this));
             while (true)
             {

@@ -477,9 +477,13 @@ namespace ShopApi
                 });
             }).Secure(db);
 
+            // Home asks for this on every start, signed in or not: a caller with no token gets no orders, a wrong token 401.
             app.MapGet("/api/Order/GetClientOrdersInfo", (HttpContext ctx) =>
             {
-                var mine = db.Orders.Where(o => o.UserId == ctx.Me().Id).OrderByDescending(o => o.Created).ToList();
+                string token = ctx.Request.Headers.Authorization.ToString().Replace("Bearer", "").Trim();
+                var user = db.Authenticate(ctx);
+                if (user == null && token.Length > 0) return Db.Unauthorized();
+                var mine = db.Orders.Where(o => user != null && o.UserId == user.Id).OrderByDescending(o => o.Created).ToList();
                 // In process first; an order delivered in the last ten minutes still shows (the app hides it after that).
                 var shown = mine.Where(o => Status(o) != "Entregado")
                     .Concat(mine.Where(o => Completed(o) > DateTime.Now.AddMinutes(-10)));
@@ -502,7 +506,7 @@ namespace ShopApi
                         LastOrderRatingStatus = last == null ? null : new { OrderNumber = (long)last.Number, IsRated = last.IsRated || last.RatingSkipped }
                     }
                 });
-            }).Secure(db);
+            });
 
             // POST: the customer closed the rating (Qualification -100); PUT: the customer rated.
             app.MapPost("/api/Rating", (RatingReq r, HttpContext ctx) => Rate(db, ctx, r, skip: true)).Secure(db);
