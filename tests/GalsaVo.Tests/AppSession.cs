@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -20,17 +21,21 @@ namespace GalsaVo.Tests
         public string Url { get; }
         public string StorageDir { get; } = Directory.CreateTempSubdirectory("galsavo-").FullName;
 
-        public AppSession()
+        /// <param name="serverEnvironment">Extra environment for ShopApi (e.g. SHOPAPI_ORDER_STEP_SECONDS).</param>
+        public AppSession(IReadOnlyDictionary<string, string> serverEnvironment = null)
         {
             int port = FreePort();
             Url = "http://127.0.0.1:" + port + "/";
-            server = Start(Built("ShopApi"), "--urls", "http://127.0.0.1:" + port);
+            server = Start(Built("ShopApi"), serverEnvironment, "--urls", "http://127.0.0.1:" + port);
             WaitUntilServing(Url);
         }
 
         public string Run(params string[] commands)
         {
-            using var app = Start(Built("AndroidHost"), "--splash", "0.2");
+            using var app = Start(Built("AndroidHost"), null, "--splash", "0.2");
+            // The launcher shows the onboarding tour when ShopApi's launch settings arrive before its splash ends:
+            // skip it whenever it shows, so every run goes on from the Home page.
+            app.StandardInput.WriteLine("tap Omitir");
             app.StandardInput.WriteLine(string.Join(Environment.NewLine, commands));
             app.StandardInput.WriteLine("quit");
             app.StandardInput.Close();
@@ -46,7 +51,7 @@ namespace GalsaVo.Tests
             server.WaitForExit();
         }
 
-        Process Start(string dll, params string[] args)
+        Process Start(string dll, IReadOnlyDictionary<string, string> environment, params string[] args)
         {
             var start = new ProcessStartInfo("dotnet")
             {
@@ -64,6 +69,8 @@ namespace GalsaVo.Tests
             start.Environment["GALSAVO_MAPS_URL"] = Url;
             start.Environment["GALSAVO_STORAGE_DIR"] = StorageDir;
             start.Environment["SHOPAPI_SERVICE_HOURS"] = "00:00-23:59";
+            foreach (var pair in environment ?? new Dictionary<string, string>())
+                start.Environment[pair.Key] = pair.Value;
             var process = Process.Start(start);
             process.ErrorDataReceived += (s, e) => { };
             process.BeginErrorReadLine();
