@@ -93,10 +93,15 @@ namespace AndroidHost
             return text.ToString();
         }
 
-        /// <summary>Taps the button, tappable view or list item whose text is TEXT (else the first that contains it).</summary>
+        /// <summary>
+        /// Taps the button, tappable view or list item whose text is TEXT (else the first that contains it);
+        /// "[]" taps the first button that shows no text, as it is printed.
+        /// </summary>
         public static string Tap(string text)
         {
-            var leaf = Find(Targets().Where(l => l.Text != null && ActionOf(l) != null).ToList(), text, l => l.Text);
+            var leaf = text == "[]"
+                ? Targets().FirstOrDefault(l => l.Element is Button button && string.IsNullOrEmpty(button.Text) && ActionOf(l) != null)
+                : Find(Targets().Where(l => l.Text != null && ActionOf(l) != null).ToList(), text, l => l.Text);
             if (leaf == null)
                 return "nothing tappable on screen shows '" + text + "'";
             ActionOf(leaf)();
@@ -118,6 +123,8 @@ namespace AndroidHost
                 entry.SendCompleted();
             else if (input is Editor editor)
                 editor.SendCompleted();
+            else if (input is SearchBar searchBar)
+                ((ISearchBarController)searchBar).OnSearchButtonPressed();
             Focus(null);
             return null;
         }
@@ -247,7 +254,7 @@ namespace AndroidHost
                     Add(leaves, web, web.Uri, "web " + web.Uri);
                     return;
                 case Label label:
-                    var text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+                    var text = TextOf(label);
                     if (IsText(text))
                         Add(leaves, label, text, Mark(label, text));
                     return;
@@ -258,7 +265,7 @@ namespace AndroidHost
                     Add(leaves, imageButton, SourceName(imageButton.Source), "[" + SourceName(imageButton.Source) + "]");
                     return;
                 case Image image:
-                    if (image.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                    if (image.GestureRecognizers.OfType<TapGestureRecognizer>().Any() || IsIcon(image))
                         Add(leaves, image, SourceName(image.Source), SourceName(image.Source) == "image" ? "[image]" : "[image " + SourceName(image.Source) + "]");
                     return;
                 case ActivityIndicator indicator:
@@ -464,7 +471,8 @@ namespace AndroidHost
         /// <summary>
         /// The x:Name an input is known by on its page: the outermost name among itself and the controls wrapping it
         /// (a control that wraps one input is named for it), skipping the names inside a control's own XAML; views
-        /// built in code are known by their StyleId; an unnamed switch or check box by the label beside it.
+        /// built in code are known by their StyleId; an unnamed switch or check box by the label beside it;
+        /// an unnamed entry without placeholder, or date picker, by the caption just before it.
         /// </summary>
         static string NameOf(Element input)
         {
@@ -482,7 +490,41 @@ namespace AndroidHost
                 name = ((IElementController)input.Parent).LogicalChildren.OfType<Label>()
                     .Select(l => l.Text).FirstOrDefault(IsText);
             }
+            if (name == null && (input is InputView field && string.IsNullOrEmpty(field.Placeholder) || input is DatePicker
+                || input is Picker picker && string.IsNullOrEmpty(picker.Title)) && input.Parent != null)
+                name = CaptionOf(input);
             return name ?? "";
+        }
+
+        /// <summary>An image inside a tappable view that shows no text (a heart, a cross, an image tile): a tap on it is the view's.</summary>
+        static bool IsIcon(Image image)
+        {
+            for (var current = image.Parent as View; current != null && !(current is ItemsView); current = current.Parent as View)
+            {
+                if (current.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                    return !ShowsText(current);
+            }
+            return false;
+        }
+
+        static bool ShowsText(Element element) => element is Label || element is Button || element is InputView
+            || ((IElementController)element).LogicalChildren.Any(ShowsText);
+
+        /// <summary>What a label shows: its spans, or its text (without the tags of an HTML text).</summary>
+        static string TextOf(Label label)
+        {
+            if (label.FormattedText != null)
+                return string.Concat(label.FormattedText.Spans.Select(s => s.Text));
+            return label.TextType == TextType.Html && label.Text != null
+                ? System.Text.RegularExpressions.Regex.Replace(label.Text, "<[^>]*>", "") : label.Text;
+        }
+
+        /// <summary>The text of the label just before a field in its layout: the caption a form puts above it.</summary>
+        static string CaptionOf(Element input)
+        {
+            var siblings = ((IElementController)input.Parent).LogicalChildren.ToList();
+            int index = siblings.IndexOf(input);
+            return index > 0 && siblings[index - 1] is Label label && IsText(TextOf(label)) ? TextOf(label) : null;
         }
 
         static int CountInputs(Element element)

@@ -90,8 +90,9 @@ namespace ShopApi
                          || Text.ParseDate(card.BirthDate) != Text.ParseDate(r.Birthdate))
                     fail = "El teléfono o la fecha de nacimiento no coinciden con la tarjeta.";
                 else if (db.Users.Any(x => x.LoyaltyCard == card.Card && x.Id != u.Id && !x.Deleted)) fail = "La tarjeta ya está vinculada a otra cuenta.";
+                // A refused card is a 400 {"Message"}: the app lets GetCardValidate's 400 through and shows its Message.
                 if (fail != null)
-                    return Results.Ok(new { Success = false, Messages = fail, Result = new { Transactionid = "", Card = (string)null, Cardbalance = 0f, Errorid = 1, Message = fail, Operationdate = DateTime.Now } });
+                    return Db.Bad(fail);
                 // The next token carries the card in its GalnoVia claim.
                 u.LoyaltyCard = card.Card;
                 return Results.Ok(new

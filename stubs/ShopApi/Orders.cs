@@ -18,6 +18,13 @@ namespace ShopApi
         public int Units { get; set; }
     }
 
+    /// <summary>What the gateway page answered (CheckoutReponse), as the app hands it over after paying.</summary>
+    public class CheckoutReq
+    {
+        public string idLiga { get; set; }
+        public string referenciaPayment { get; set; }
+    }
+
     public class OrderReq
     {
         public long User_Id { get; set; }
@@ -441,6 +448,20 @@ namespace ShopApi
                 (tickets ? u.TicketCart : u.Cart).RemoveAll(l => ordered.Contains(l.Barcode));
                 var stat = made.Count == 1 ? $"Pedido {made[0].Number} recibido" : $"Pedidos {string.Join(" y ", made.Select(m => m.Number))} recibidos";
                 return Results.Ok(Answer(ctx, made, stat, true, false, false, ok, null, null, notCity));
+            }).Secure(db);
+
+            // After the gateway page: the orders of the user's charge are confirmed once the gateway approved it.
+            app.MapPost("/api/Order/DeliveryOrderConfirmation", (CheckoutReq r, HttpContext ctx) =>
+            {
+                var id = r.idLiga ?? r.referenciaPayment;
+                var charge = db.Charges.FirstOrDefault(c => c.Id == id && c.UserId == ctx.Me().Id && c.Kind == "order");
+                var paid = charge == null ? new List<Order>() : db.Orders.Where(o => o.GatewayId == charge.Id).ToList();
+                if (paid.Count == 0)
+                    return Results.Ok(new { Success = false, Messages = "Liga de pago no válida.", Result = Answer(ctx, paid, "ERROR: la liga de pago no es válida.") });
+                if (charge.Answer != "Aprobado")
+                    return Results.Ok(new { Success = true, Messages = "", Result = Answer(ctx, new List<Order>(), "ERROR: el banco no aprobó el pago.") });
+                var stat = paid.Count == 1 ? $"Pedido {paid[0].Number} pagado" : $"Pedidos {string.Join(" y ", paid.Select(m => m.Number))} pagados";
+                return Results.Ok(new { Success = true, Messages = "", Result = Answer(ctx, paid, stat) });
             }).Secure(db);
 
             app.MapGet("/api/Order/GetOrders", (long User_Id, HttpContext ctx) =>

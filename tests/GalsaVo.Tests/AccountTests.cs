@@ -1,9 +1,23 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Text.Json;
 using Xunit;
 
 namespace GalsaVo.Tests
 {
+    /// <summary>
+    /// The account jobs: log in, create an account, recover a password, verify the account, profile, password,
+    /// wish list, delete the account, log out, language. Each run logs in from the Account tab, so the Home page's
+    /// card offer (shown on Home to a logged-in customer without a card) stays out of the way.
+    /// </summary>
     public class AccountTests
     {
+        const string Email = "cliente@example.com";
+        const string Password = "Cliente123";
+
         [Fact]
         public void LoggingInFromTheAccountTabShowsTheCustomersName()
         {
@@ -18,6 +32,233 @@ namespace GalsaVo.Tests
             Assert.Contains("Iniciaste sesión correctamente.", screen);
             Assert.Contains("== Account", screen);
             Assert.Contains("Ana López García", screen);
+        }
+
+        [Fact]
+        public void AWrongPasswordIsRefusedWithTheServersMessage()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn("Cliente999"));
+
+            Assert.Contains("Usuario y/o contraseña no válidos", screen);
+            Assert.DoesNotContain("== Account", screen);
+        }
+
+        [Fact]
+        public void MarkingAProductAsFavouriteListsItInTheWishList()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(Password,
+                "tab Inicio",
+                "tap heart_outline",
+                "wait 4",
+                "tab Mi cuenta",
+                "tap Lista de deseos"));
+
+            Assert.Contains("Producto agregado a tu lista de deseos.", screen);
+            Assert.Contains("- Tempra 500 mg 20 tabletas | $68.50", After("> tap Lista de deseos", screen));
+            Assert.Contains("7501008490011", Get(session, "api/Favorite/GetFavorites?UserId=1001"));
+        }
+
+        [Fact]
+        public void CreatingAnAccountLetsTheNewCustomerLogIn()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(
+                "tab Mi cuenta",
+                "tap Regístrate",
+                "type Nombre Eva",
+                "type paterno Ruiz",
+                "type materno Soto",
+                "check Femenino",
+                "type Teléfono 6649876543",
+                "type Correo eva@example.com",
+                "type Contraseña Secreta123",
+                "type Confirmar Secreta123",
+                "tap Crear cuenta");
+
+            Assert.Contains("Tu cuenta fue creada con éxito.", screen);
+            Assert.Equal("Eva Ruiz Soto", Claim(Token(session, "eva@example.com", "Secreta123"), "unique_name"));
+        }
+
+        [Fact]
+        public void AnEmailAlreadyRegisteredIsRefusedWithTheServersMessage()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(
+                "tab Mi cuenta",
+                "tap Regístrate",
+                "type Nombre Eva",
+                "type paterno Ruiz",
+                "check Femenino",
+                "type Teléfono 6649876543",
+                "type Correo " + Email,
+                "type Contraseña Secreta123",
+                "type Confirmar Secreta123",
+                "tap Crear cuenta");
+
+            Assert.Contains("El correo electrónico ya está registrado.", screen);
+            Assert.DoesNotContain("Tu cuenta fue creada con éxito.", screen);
+        }
+
+        [Fact]
+        public void RecoveringAForgottenPasswordWithTheEmailedCodeSetsTheNewOne()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(
+                "tab Mi cuenta",
+                "tap Recupérala",
+                "type Correo " + Email,
+                "tap Enviar",
+                "wait 5",
+                "type Contraseña Nueva1234",
+                "type Confirmar Nueva1234",
+                AppSession.Later(() => "type Código " + session.CodeSentTo("password-reset", Email)),
+                "tap Actualizar");
+
+            Assert.Contains("Te enviamos un código", screen);
+            Assert.Contains("Tu contraseña se cambió correctamente.", screen);
+            Assert.StartsWith("eyJ", Token(session, Email, "Nueva1234"));
+        }
+
+        [Fact]
+        public void TypingTheOneTimeCodeVerifiesTheNewAccount()
+        {
+            using var session = new AppSession();
+            Post(session, "api/Account/Register", "{\"Name\":\"Eva\",\"PaternalSurname\":\"Ruiz\",\"Sex\":\"F\",\"Phone\":\"6649876543\","
+                + "\"Email\":\"eva@example.com\",\"Password\":\"Secreta123\",\"ConfirmPassword\":\"Secreta123\"}");
+            string code = session.CodeSentTo("otp", "eva@example.com");
+
+            string screen = session.Run(
+                "tab Mi cuenta",
+                "type Email eva@example.com",
+                "type *** Secreta123",
+                "check Acepto",
+                "tap Entrar",
+                "wait 5",
+                "tab Inicio",
+                "type step1 " + code[0],
+                "type step2 " + code[1],
+                "type step3 " + code[2],
+                "type step4 " + code[3],
+                "tap Continue");
+
+            Assert.Contains("-- popup OTPValidationPopupPage", screen);
+            Assert.Equal("true", Claim(Token(session, "eva@example.com", "Secreta123"), "IsOtpVerified"));
+        }
+
+        [Fact]
+        public void EditingTheProfileSavesTheNewPhone()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(Password,
+                "tap Editar cuenta",
+                "tap Editar datos",
+                "type Teléfono 6647654321",
+                "tap Actualizar"));
+
+            Assert.Contains("Tus datos fueron actualizados.", screen);
+            Assert.Contains("6647654321", After("> tap Actualizar", screen));
+            Assert.Contains("6647654321", Get(session, "api/UserProfile/GetUserProfile?usrId=1001"));
+        }
+
+        [Fact]
+        public void ChangingThePasswordLogsOutAndOnlyTheNewOneWorks()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(Password,
+                "tap Editar cuenta",
+                "tap CONTRASEÑA",
+                "type Contraseña Nueva1234",
+                "type Confirmar Nueva1234",
+                "tap Actualizar",
+                "wait 3",
+                "tab Mi cuenta"));
+
+            Assert.Contains("Tu contraseña se cambió correctamente.", screen);
+            Assert.Contains("== LoginPage", After("> tab Mi cuenta", screen));
+            Assert.StartsWith("eyJ", Token(session, Email, "Nueva1234"));
+            Assert.Contains("Usuario y/o contraseña no válidos", Token(session, Email, Password));
+        }
+
+        [Fact]
+        public void DeletingTheAccountAfterConfirmingShutsItOff()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(Password,
+                "answer yes",
+                "tap Eliminar cuenta"));
+
+            Assert.Contains("¿Seguro que quieres eliminar tu cuenta?", screen);
+            Assert.Contains("Tu cuenta fue eliminada.", screen);
+            Assert.Contains("La cuenta fue eliminada o está bloqueada.", Token(session, Email, Password));
+        }
+
+        [Fact]
+        public void LoggingOutFromTheMenuAsksForTheLoginAgain()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(Password,
+                "menu",
+                "tap Cerrar sesión",
+                "tab Mi cuenta"));
+
+            string after = After("> tap Cerrar sesión", screen);
+            Assert.Contains("== LoginPage", after);
+            Assert.DoesNotContain("Ana López García", after);
+        }
+
+        [Fact]
+        public void SwitchingToEnglishRelabelsTheMenuAndTellsTheServer()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(Password,
+                "menu",
+                "tap Cambiar idioma"));
+
+            string after = After("> tap Cambiar idioma", screen);
+            Assert.Contains("- Change language", after);
+            Assert.Contains("All prices are in Mexican pesos (MXN).", after);
+            Assert.Equal("en", Claim(Token(session, Email, Password), "Language"));
+        }
+
+        /// <summary>Logs the demo customer in from the Account tab (waiting out the welcome message), then COMMANDS.</summary>
+        static string[] LoggedIn(string password, params string[] commands) =>
+            new[] { "tab Mi cuenta", "type Email " + Email, "type *** " + password, "check Acepto", "tap Entrar", "wait 5" }
+                .Concat(commands).ToArray();
+
+        /// <summary>What the screen showed from the command LINE on.</summary>
+        static string After(string line, string screen) => screen.Substring(screen.LastIndexOf(line, StringComparison.Ordinal));
+
+        /// <summary>ShopApi's answer to GetToken: a JWT, or the error's JSON.</summary>
+        static string Token(AppSession session, string email, string password)
+        {
+            using var http = new HttpClient();
+            var answer = http.GetAsync(session.Url + "api/Account/GetToken?email=" + Uri.EscapeDataString(email)
+                + "&password=" + Uri.EscapeDataString(password)).Result;
+            return answer.Content.ReadAsStringAsync().Result;
+        }
+
+        static string Claim(string token, string name)
+        {
+            string payload = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
+            payload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
+            using var claims = JsonDocument.Parse(Convert.FromBase64String(payload));
+            return claims.RootElement.GetProperty(name).GetString();
+        }
+
+        /// <summary>A GET of ShopApi as the demo customer.</summary>
+        static string Get(AppSession session, string path)
+        {
+            using var http = new HttpClient();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token(session, Email, Password));
+            return http.GetStringAsync(session.Url + path).Result;
+        }
+
+        static void Post(AppSession session, string path, string json)
+        {
+            using var http = new HttpClient();
+            http.PostAsync(session.Url + path, new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
         }
     }
 }

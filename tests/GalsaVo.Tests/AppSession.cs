@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -17,9 +18,13 @@ namespace GalsaVo.Tests
     public sealed class AppSession : IDisposable
     {
         readonly Process server;
+        readonly List<string> serverLines = new List<string>();
 
         public string Url { get; }
         public string StorageDir { get; } = Directory.CreateTempSubdirectory("galsavo-").FullName;
+
+        /// <summary>Seconds the launcher's splash animation lasts in Run (longer: ShopApi's launch settings always arrive first).</summary>
+        public string Splash { get; set; } = "0.2";
 
         /// <param name="serverEnvironment">Extra environment for ShopApi (e.g. SHOPAPI_ORDER_STEP_SECONDS).</param>
         public AppSession(IReadOnlyDictionary<string, string> serverEnvironment = null)
@@ -27,19 +32,70 @@ namespace GalsaVo.Tests
             int port = FreePort();
             Url = "http://127.0.0.1:" + port + "/";
             server = Start(Built("ShopApi"), serverEnvironment, "--urls", "http://127.0.0.1:" + port);
+            server.OutputDataReceived += (s, e) =>
+            {
+                if (e.Data != null)
+                    lock (serverLines)
+                        serverLines.Add(e.Data);
+            };
+            server.BeginOutputReadLine();
             WaitUntilServing(Url);
         }
 
-        public string Run(params string[] commands)
+        /// <summary>The lines ShopApi wrote to its standard output so far (e.g. "[otp] to=EMAIL code=NNNN").</summary>
+        public IReadOnlyList<string> ServerLines
         {
-            using var app = Start(Built("AndroidHost"), null, "--splash", "0.2");
-            // The launcher shows the onboarding tour when ShopApi's launch settings arrive before its splash ends:
-            // skip it whenever it shows, so every run goes on from the Home page.
-            app.StandardInput.WriteLine("tap Omitir");
-            app.StandardInput.WriteLine(string.Join(Environment.NewLine, commands));
-            app.StandardInput.WriteLine("quit");
-            app.StandardInput.Close();
+            get
+            {
+                lock (serverLines)
+                    return serverLines.ToList();
+            }
+        }
+
+        /// <summary>The code ShopApi last wrote for EMAIL as "[KIND] to=EMAIL code=N" (otp, password-reset), waiting up to 30 s for one.</summary>
+        public string CodeSentTo(string kind, string email)
+        {
+            string prefix = "[" + kind + "] to=" + email + " code=";
+            var clock = Stopwatch.StartNew();
+            while (true)
+            {
+                var line = ServerLines.LastOrDefault(l => l.StartsWith(prefix, StringComparison.Ordinal));
+                if (line != null)
+                    return line.Substring(prefix.Length).Trim();
+                if (clock.Elapsed > TimeSpan.FromSeconds(30))
+                    throw new TimeoutException("ShopApi wrote no " + kind + " code for " + email);
+                Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>A command worked out only when Run reaches it, after the ones before it are sent (see Run).</summary>
+        public static Func<string> Later(Func<string> command) => command;
+
+        public string Run(params string[] commands) => Run((object[])commands);
+
+        /// <summary>
+        /// Run where a command may also be a Func&lt;string&gt; (Later): it is called once the commands before it are
+        /// sent, so it can wait for what they make ShopApi write, e.g. a code (CodeSentTo).
+        /// </summary>
+        public string Run(params object[] commands)
+        {
+            using var app = Start(Built("AndroidHost"), null, "--splash", Splash);
             var output = app.StandardOutput.ReadToEndAsync();
+            try
+            {
+                // The launcher shows the onboarding tour when ShopApi's launch settings arrive before its splash ends:
+                // skip it whenever it shows, so every run goes on from the Home page.
+                app.StandardInput.WriteLine("tap Omitir");
+                foreach (var command in commands)
+                    app.StandardInput.WriteLine(command is Func<string> later ? later() : (string)command);
+                app.StandardInput.WriteLine("quit");
+                app.StandardInput.Close();
+            }
+            catch (Exception)
+            {
+                app.Kill(entireProcessTree: true);
+                throw;
+            }
             if (!app.WaitForExit(180_000))
                 app.Kill(entireProcessTree: true);
             return output.GetAwaiter().GetResult();

@@ -63,11 +63,12 @@ namespace GalsaVo.Views
                         await Util.DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["PaymentSuccessful"]);
 
                         // The platforms differ in how this page was stacked, so iOS pops to root
-                        // while Android closes one more modal.
+                        // while Android closes one more modal when one is open (the services list
+                        // pushes this page, so usually none is).
                         if (Device.RuntimePlatform == Device.iOS)
                             await Navigation.PopToRootAsync();
 
-                        if (Device.RuntimePlatform == Device.Android)
+                        if (Device.RuntimePlatform == Device.Android && Navigation.ModalStack.Count > 0)
                             await Navigation.PopModalAsync();
                     }
                     else

@@ -1,0 +1,82 @@
+using System;
+using System.Linq;
+using Xunit;
+
+namespace GalsaVo.Tests
+{
+    /// <summary>
+    /// The store loyalty card and the programmes around it (J26, J28, J29) on the screen. Ana (cliente@example.com) has
+    /// card 7000123456789012 (phone 6641234567, born 1990-05-14, balance 350.75) not yet linked; Luis
+    /// (empleado@example.com) has a linked card and the medicine-programme card CDSO0005001 with three purchases.
+    /// </summary>
+    public class LoyaltyTests
+    {
+        [Fact]
+        public void LinkingTheLoyaltyCardShowsItsNumberBalanceAndMovements()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn("cliente@example.com", "Cliente123",
+                "menu", "tap Tarjeta Cliente", "type NumberEntry 7000123456789012", "type PhoneEntry 6641234567",
+                "pick BirthPicker 1990-05-14", "tap Regístrate", "back", "tap Últimos movimientos"));
+
+            Assert.Contains("Tu Tarjeta Cliente se registró correctamente.", screen);
+            string card = Between(screen, "> tap Regístrate", "> back");
+            Assert.Contains("[7000123456789012]", card);
+            Assert.Contains("[350.75]", card);
+            Assert.Contains("- 2026-01-10 12:31 | 12.4", screen.Substring(screen.LastIndexOf("== TorvoVelPage", StringComparison.Ordinal)));
+        }
+
+        [Fact]
+        public void ACardWhoseBirthDateDoesNotMatchIsRefused()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn("cliente@example.com", "Cliente123",
+                "menu", "tap Tarjeta Cliente", "type NumberEntry 7000123456789012", "type PhoneEntry 6641234567",
+                "pick BirthPicker 1991-05-14", "tap Regístrate"));
+
+            string after = screen.Substring(screen.LastIndexOf("> tap Regístrate", StringComparison.Ordinal));
+            Assert.Contains("El teléfono o la fecha de nacimiento no coinciden con la tarjeta.", after);
+            Assert.DoesNotContain("Tu Tarjeta Cliente se registró correctamente.", after);
+            Assert.DoesNotContain("[350.75]", after);
+        }
+
+        [Fact]
+        public void TheProgrammesFlipToTheirTermsAndMyStatementListsMyPurchases()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn("empleado@example.com", "Empleado123",
+                "tab Inicio", "tap Planes de lealtad", "tap 1.png", "tap Compras acumuladas"));
+
+            string programmes = Between(screen, "> tap 1.png", "> tap Compras acumuladas");
+            Assert.Contains("[Corazón Sano] | [Por cada 3 cajas de Cozaar 50 mg, la cuarta es gratis.]", programmes);
+            string statement = screen.Substring(screen.LastIndexOf("== LoyaltiesUserPage", StringComparison.Ordinal));
+            Assert.Contains("- Cozaar 50 mg 30 tabletas | 2 piezas", statement);
+        }
+
+        [Fact]
+        public void AlliancesOfTheCardPageFlipToTheirBenefit()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn("empleado@example.com", "Empleado123",
+                "menu", "tap Tarjeta Cliente", "tap card-right", "tap 2.png"));
+
+            string alliances = screen.Substring(screen.LastIndexOf("== AlliancesPage", StringComparison.Ordinal));
+            Assert.Contains("Nuestras alianzas", alliances);
+            Assert.Contains("[Gimnasio Fit] | [Inscripción gratis presentando tu Tarjeta Cliente.]", alliances);
+        }
+
+        /// <summary>The commands that log EMAIL in from the account tab and close the greeting, then COMMANDS.</summary>
+        static string[] LoggedIn(string email, string password, params string[] commands) => new[]
+        {
+            "tap Omitir", "tab Mi cuenta", "type Email " + email, "type *** " + password, "check Acepto", "tap Entrar", "back"
+        }.Concat(commands).ToArray();
+
+        static string Between(string text, string from, string to)
+        {
+            int start = text.IndexOf(from, StringComparison.Ordinal);
+            int end = text.IndexOf(to, start + 1, StringComparison.Ordinal);
+            Assert.True(start >= 0 && end > start, "'" + from + "' … '" + to + "' not in the screen log");
+            return text.Substring(start, end - start);
+        }
+    }
+}

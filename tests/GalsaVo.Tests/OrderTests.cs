@@ -1,0 +1,198 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Text.Json;
+using System.Threading;
+using Xunit;
+
+namespace GalsaVo.Tests
+{
+    /// <summary>
+    /// Cart, checkout and orders (J7–J11), as Ana (cliente@example.com, id 1001) does them on the screen. What a test
+    /// only needs to be there (her delivery address, a cart line, an earlier order) is put in ShopApi through its API.
+    /// </summary>
+    public class OrderTests
+    {
+        const string Advil = "7501109765423";
+        const string FajaLumbar = "7501072800020";
+        const string Plus = "tap \uF067";
+        const string Minus = "tap \uF068";
+
+        [Fact]
+        public void AddingAProductFromTheOffersPutsItInTheCart()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn("tab Ofertas", "tap Agregar"));
+
+            Assert.Contains("Producto agregado al carrito.", screen);
+            Assert.Contains("[cart] | 1", screen);
+            string cart = Get(session, "api/ShoppingCart/GetShoppingCart?ClientId=1001");
+            Assert.Contains("\"BarCode\":\"" + Advil + "\"", cart);
+            Assert.Contains("\"Units\":1}", cart);
+        }
+
+        [Fact]
+        public void CartUnitsChangeTheTotalsAndTakingTheLastUnitAwayRemovesTheProduct()
+        {
+            using var session = new AppSession();
+            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+
+            string screen = session.Run(LoggedIn("tap cart", "tap delivery-home", "back", Plus, Minus, Minus));
+
+            Assert.Contains("Advil 400 mg 24 tabletas | Ibuprofeno | $198.00 | MXN | [\uF068] | 2 | [\uF067]", screen);
+            Assert.Contains("Total $198.00 MXN", screen);
+            Assert.Contains("Total $0.00 MXN", screen.Substring(screen.LastIndexOf("== CartPage", StringComparison.Ordinal)));
+            Assert.Equal("[]", Get(session, "api/ShoppingCart/GetShoppingCart?ClientId=1001"));
+        }
+
+        [Fact]
+        public void ADeliveryOrderPaidInCashIsPlacedAndItsNumberShown()
+        {
+            using var session = new AppSession();
+            AddHomeAddress(session);
+            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+
+            string screen = session.Run(LoggedIn(
+                "tap cart", "tap delivery-home", "back", "tap Continuar", "tap Casa", "tap Forma de pago",
+                "check OfflineCheckbox", "tap Continuar", "type ContactNumberEntry 6641234567", "tap Realizar pedido"));
+
+            Assert.Contains("Tu pedido se realizó con éxito.", screen);
+            Assert.Contains("1001", screen.Substring(screen.LastIndexOf("== CartOrderSuccessPage", StringComparison.Ordinal)));
+            var order = Orders(session).Single();
+            Assert.Equal(1, order.GetProperty("IdPaymentType").GetInt32());
+        }
+
+        [Fact]
+        public void MyOrdersListsAnOrderWithItsStatusAndOpensItsDetail()
+        {
+            using var session = new AppSession();
+            PlaceCashOrder(session);
+
+            string screen = session.Run(LoggedIn("tap Mis pedidos", "tap 1001"));
+
+            Assert.Matches(@"- \[1001\] \| \[\d\d/\d\d/\d\d\] \| \[\$99\.00\] \| \[Recibido\]", screen);
+            Assert.Contains("No. de pedido: 1001", screen);
+            Assert.Contains("- [image heart_outline.png] | Advil 400 mg 24 tabletas | Ibuprofeno | $99.00 MXN", screen);
+        }
+
+        [Fact]
+        public void ADeliveredOrderIsRatedWithStarsAndAComment()
+        {
+            using var session = new AppSession(new Dictionary<string, string> { ["SHOPAPI_ORDER_STEP_SECONDS"] = "1" });
+            PlaceCashOrder(session);
+            WaitUntil(() => Orders(session).Single().GetProperty("Status").GetString() == "Entregado");
+
+            string screen = session.Run(LoggedIn(
+                "tap Mis pedidos", "tap 1001",
+                "tap star_default", "tap star_default", "tap star_default", "tap star_default",
+                "type FrameContainer Llegó a tiempo", "tap []"));
+
+            Assert.Contains("-- popup RatingPopupPage", screen);
+            Assert.Contains("¡Gracias! Recibimos tu calificación.", screen);
+            var rating = Orders(session).Single().GetProperty("Rating");
+            Assert.Equal(4, rating.GetProperty("Qualification").GetInt32());
+            Assert.Equal("Llegó a tiempo", rating.GetProperty("Comments").GetString());
+        }
+
+        [Fact]
+        public void AnOutOfStockProductInTheCartStopsTheCheckout()
+        {
+            using var session = new AppSession();
+            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = FajaLumbar, Units = 1 });
+
+            string screen = session.Run(LoggedIn("tap cart", "tap delivery-home", "back", "tap Continuar"));
+
+            Assert.Contains("El producto Faja lumbar", screen);
+            Assert.Contains("no tiene existencias.", screen);
+            Assert.DoesNotContain("== CartAddressPage", screen);
+        }
+
+        [Fact]
+        public void ACardPaymentTheBankRejectsLeavesTheOrderUnconfirmed()
+        {
+            using var session = new AppSession();
+            AddHomeAddress(session);
+            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+
+            // The amount box is typed over: the app shows the saved 99.0 as "990" (see the report).
+            string screen = session.Run(LoggedIn(
+                "tap cart", "tap delivery-home", "back", "tap Continuar", "tap Casa", "tap Forma de pago",
+                "type BankCardAmountEntry 99", "tap Continuar", "type ContactNumberEntry 6641234567",
+                "tap Realizar pedido", "wait 4"));
+
+            Assert.Contains("== CheckoutWebPage", screen);
+            Assert.Contains("ERROR: el banco no aprobó el pago.", screen);
+            Assert.DoesNotContain("¡Pago confirmado!", screen);
+        }
+
+        /// <summary>The commands that log Ana in from the account tab and close the greeting, then COMMANDS.</summary>
+        static string[] LoggedIn(params string[] commands) => new[]
+        {
+            "tab Mi cuenta", "type Email cliente@example.com", "type *** Cliente123", "check Acepto", "tap Entrar", "back"
+        }.Concat(commands).ToArray();
+
+        static void AddHomeAddress(AppSession session) =>
+            Post(session, "api/Address/RegisterAddres", new
+            {
+                User_Id = 1001, Street = "Avenida Revolución", Exterior_Number = "1102", Suburb = "Zona Centro",
+                ZipCode = "22000", City = "Tijuana", State = "Baja California", Alias = "Casa"
+            });
+
+        /// <summary>Order 1001: one Advil to Ana's address, paid in cash on delivery.</summary>
+        static void PlaceCashOrder(AppSession session)
+        {
+            AddHomeAddress(session);
+            string answer = Post(session, "api/Order/AddOrders", new
+            {
+                User_Id = 1001, IdAddress = 1, IsPayDelivery = true, ContactNumber = "6641234567", OrderType = "PRODUCT",
+                products = new[] { new { Bar_Code = Advil, Units = 1 } },
+                Payments = new[] { new { IdPaymentType = 1, TotalAmount = 99.0 } }
+            });
+            Assert.Contains("\"Order_Number\":[\"1001\"]", answer);
+        }
+
+        static List<JsonElement> Orders(AppSession session) =>
+            JsonDocument.Parse(Get(session, "api/Order/GetOrders?User_Id=1001")).RootElement.EnumerateArray().ToList();
+
+        static void WaitUntil(Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done())
+            {
+                Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "timed out");
+                Thread.Sleep(250);
+            }
+        }
+
+        static string Get(AppSession session, string path)
+        {
+            using var http = Client(session);
+            var response = http.GetAsync(session.Url + path).GetAwaiter().GetResult();
+            return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+        }
+
+        static string Post(AppSession session, string path, object body)
+        {
+            using var http = Client(session);
+            var content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
+            var response = http.PostAsync(session.Url + path, content).GetAwaiter().GetResult();
+            string text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            Assert.True(response.IsSuccessStatusCode, path + ": " + text);
+            return text;
+        }
+
+        /// <summary>An HTTP client that carries Ana's token.</summary>
+        static HttpClient Client(AppSession session)
+        {
+            var http = new HttpClient();
+            string token = http.GetStringAsync(session.Url + "api/Account/GetToken?email=cliente@example.com&password=Cliente123")
+                .GetAwaiter().GetResult().Trim('"');
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            return http;
+        }
+    }
+}

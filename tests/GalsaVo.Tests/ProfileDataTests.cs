@@ -1,0 +1,123 @@
+using System;
+using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Text.Json;
+using Xunit;
+
+namespace GalsaVo.Tests
+{
+    /// <summary>
+    /// Ana's saved data (J20–J22) on the screen: a delivery address placed on the map, invoicing data and a bank card
+    /// added during checkout. What a test only needs to be there (a cart line) is put in ShopApi through its API.
+    /// </summary>
+    public class ProfileDataTests
+    {
+        const string Advil = "7501109765423";
+
+        [Fact]
+        public void AnAddressPlacedOnTheMapIsSavedAndListed()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(
+                "tap Direcciones de entrega", "tap Agregar dirección", "tap Confirmar", "type Nombre Casa",
+                "pick StatePicker Baja California", "pick CityPicker Tijuana", "tap Guardar"));
+
+            Assert.Contains("Dirección registrada correctamente.", screen);
+            string list = screen.Substring(screen.LastIndexOf("== AddressListPage", StringComparison.Ordinal));
+            Assert.Contains("- Casa | ", list);
+            Assert.Contains("Zona Centro, Tijuana, Baja California, 22000", list);
+            Assert.Contains("\"Street\":\"Calle Segunda\"", Get(session, "api/Address/GetAllAddress?User_Id=1001"));
+        }
+
+        [Fact]
+        public void AnAddressWithoutStreetShowsTheRequiredLabelAndIsNotSaved()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(
+                "tap Direcciones de entrega", "tap Agregar dirección", "tap Confirmar", "type Calle",
+                "pick StatePicker Baja California", "pick CityPicker Tijuana", "tap Guardar"));
+
+            Assert.Contains("The Street field is required.", screen.Substring(screen.LastIndexOf("> tap Guardar", StringComparison.Ordinal)));
+            Assert.DoesNotContain("Dirección registrada correctamente.", screen);
+            Assert.Equal("[]", Get(session, "api/Address/GetAllAddress?User_Id=1001"));
+        }
+
+        [Fact]
+        public void InvoicingDataAddedAtCheckoutIsSavedAndOffered()
+        {
+            using var session = new AppSession();
+            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+
+            // The amount box is typed over: the app shows the cart's 99.00 as "990" (see the report).
+            string screen = session.Run(LoggedIn(ToPaymentPage(
+                "type BankCardAmountEntry 99", "check Sí", "tap Continuar", "tap Agregar datos",
+                "type Alias Casa", "pick RfcTypePicker FISICA", "type Razón Ana López García", "type RFC LOGA900514AB1",
+                "type Email cliente@example.com", "type Calle Avenida Revolución", "type exterior 1102",
+                "type postal 22000", "type Colonia Zona Centro", "pick StatePicker Baja California",
+                "pick CityPicker Tijuana", "tap Guardar")));
+
+            Assert.Contains("Datos de facturación guardados correctamente.", screen);
+            Assert.Contains("- Ana López García | LOGA900514AB1", screen.Substring(screen.LastIndexOf("== CartBillingPage", StringComparison.Ordinal)));
+            string billing = Get(session, "api/BillingData/GetAllBillingDate?User_Id=1001");
+            Assert.Contains("\"Rfc\":\"LOGA900514AB1\"", billing);
+            Assert.Contains("\"RfcType\":\"FISICA\"", billing);
+        }
+
+        [Fact]
+        public void ABankCardAddedOnTheOrderSummaryIsSaved()
+        {
+            using var session = new AppSession();
+            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+
+            string screen = session.Run(LoggedIn(ToPaymentPage(
+                "type BankCardAmountEntry 99", "tap Continuar", "tap Tarjeta bancaria",
+                "type Nombre Ana López García", "type tarjeta 4111111111111111", "type Año 30", "type Mes 12",
+                "type Teléfono 6641234567", "type Calle Avenida Revolución", "type exterior 1102", "type postal 22000",
+                "type Colonia Zona Centro", "pick Estado Baja California", "pick Ciudad Tijuana", "tap Guardar tarjeta")));
+
+            string after = screen.Substring(screen.LastIndexOf("> tap Guardar tarjeta", StringComparison.Ordinal));
+            // The app confirms a saved bank card with the loyalty card's text.
+            Assert.Contains("Tu Tarjeta Cliente se registró correctamente.", after);
+            Assert.Contains("== OrderDetailPage", after);
+            Assert.DoesNotContain("field is required", after);
+        }
+
+        /// <summary>The commands that log Ana in from the account tab and close the greeting, then COMMANDS.</summary>
+        static string[] LoggedIn(params string[] commands) => new[]
+        {
+            "tap Omitir", "tab Mi cuenta", "type Email cliente@example.com", "type *** Cliente123", "check Acepto", "tap Entrar", "back"
+        }.Concat(commands).ToArray();
+
+        /// <summary>From the cart to the payment page of a pickup at Galsa Centro, then COMMANDS.</summary>
+        static string[] ToPaymentPage(params string[] commands) => new[]
+        {
+            "tap cart", "tap delivery-store", "back", "tap Continuar", "tap Galsa Centro", "tap Forma de pago"
+        }.Concat(commands).ToArray();
+
+        static string Get(AppSession session, string path)
+        {
+            using var http = Client(session);
+            return http.GetStringAsync(session.Url + path).GetAwaiter().GetResult();
+        }
+
+        static void Post(AppSession session, string path, object body)
+        {
+            using var http = Client(session);
+            var content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
+            var response = http.PostAsync(session.Url + path, content).GetAwaiter().GetResult();
+            Assert.True(response.IsSuccessStatusCode, path + ": " + response.Content.ReadAsStringAsync().GetAwaiter().GetResult());
+        }
+
+        /// <summary>An HTTP client that carries Ana's token.</summary>
+        static HttpClient Client(AppSession session)
+        {
+            var http = new HttpClient();
+            string token = http.GetStringAsync(session.Url + "api/Account/GetToken?email=cliente@example.com&password=Cliente123")
+                .GetAwaiter().GetResult().Trim('"');
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            return http;
+        }
+    }
+}
