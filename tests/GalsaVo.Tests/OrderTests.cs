@@ -118,10 +118,9 @@ namespace GalsaVo.Tests
             AddHomeAddress(session);
             Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
-            // The amount box is typed over: the app shows the saved 99.0 as "990" (see the report).
             string screen = session.Run(LoggedIn(
                 "tap cart", "tap delivery-home", "back", "tap Continuar", "tap Casa", "tap Forma de pago",
-                "type BankCardAmountEntry 99", "tap Continuar", "type ContactNumberEntry 6641234567",
+                "tap Continuar", "type ContactNumberEntry 6641234567",
                 "tap Realizar pedido", "wait 4"));
 
             Assert.Contains("== CheckoutWebPage", screen);

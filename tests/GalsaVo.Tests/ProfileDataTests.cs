@@ -50,9 +50,8 @@ namespace GalsaVo.Tests
             using var session = new AppSession();
             Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
-            // The amount box is typed over: the app shows the cart's 99.00 as "990" (see the report).
             string screen = session.Run(LoggedIn(ToPaymentPage(
-                "type BankCardAmountEntry 99", "check Sí", "tap Continuar", "tap Agregar datos",
+                "check Sí", "tap Continuar", "tap Agregar datos",
                 "type Alias Casa", "pick RfcTypePicker FISICA", "type Razón Ana López García", "type RFC LOGA900514AB1",
                 "type Email cliente@example.com", "type Calle Avenida Revolución", "type exterior 1102",
                 "type postal 22000", "type Colonia Zona Centro", "pick StatePicker Baja California",
@@ -72,7 +71,7 @@ namespace GalsaVo.Tests
             Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
             string screen = session.Run(LoggedIn(ToPaymentPage(
-                "type BankCardAmountEntry 99", "tap Continuar", "tap Tarjeta bancaria",
+                "tap Continuar", "tap Tarjeta bancaria",
                 "type Nombre Ana López García", "type tarjeta 4111111111111111", "type Año 30", "type Mes 12",
                 "type Teléfono 6641234567", "type Calle Avenida Revolución", "type exterior 1102", "type postal 22000",
                 "type Colonia Zona Centro", "pick Estado Baja California", "pick Ciudad Tijuana", "tap Guardar tarjeta")));
