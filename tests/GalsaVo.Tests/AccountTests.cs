@@ -1,10 +1,5 @@
-using System;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
-using System.Text.Json;
 using Xunit;
+using static GalsaVo.Tests.AppSession;
 
 namespace GalsaVo.Tests
 {
@@ -38,7 +33,7 @@ namespace GalsaVo.Tests
         public void AWrongPasswordIsRefusedWithTheServersMessage()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn("Cliente999"));
+            string screen = session.Run(LoggedInAs(Email, "Cliente999"));
 
             Assert.Contains("Usuario y/o contraseña no válidos", screen);
             Assert.DoesNotContain("== Account", screen);
@@ -48,7 +43,7 @@ namespace GalsaVo.Tests
         public void MarkingAProductAsFavouriteListsItInTheWishList()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn(Password,
+            string screen = session.Run(LoggedIn(
                 "tab Inicio",
                 "tap heart_outline",
                 "wait 4",
@@ -56,8 +51,8 @@ namespace GalsaVo.Tests
                 "tap Lista de deseos"));
 
             Assert.Contains("Producto agregado a tu lista de deseos.", screen);
-            Assert.Contains("- Tempra 500 mg 20 tabletas | $68.50", After("> tap Lista de deseos", screen));
-            Assert.Contains("7501008490011", Get(session, "api/Favorite/GetFavorites?UserId=1001"));
+            Assert.Contains("- Tempra 500 mg 20 tabletas | $68.50", After(screen, "> tap Lista de deseos"));
+            Assert.Contains("7501008490011", session.Get("api/Favorite/GetFavorites?UserId=1001"));
         }
 
         [Fact]
@@ -78,7 +73,7 @@ namespace GalsaVo.Tests
                 "tap Crear cuenta");
 
             Assert.Contains("Tu cuenta fue creada con éxito.", screen);
-            Assert.Equal("Eva Ruiz Soto", Claim(Token(session, "eva@example.com", "Secreta123"), "unique_name"));
+            Assert.Equal("Eva Ruiz Soto", Claim(session.Token("eva@example.com", "Secreta123"), "unique_name"));
         }
 
         [Fact]
@@ -118,14 +113,14 @@ namespace GalsaVo.Tests
 
             Assert.Contains("Te enviamos un código", screen);
             Assert.Contains("Tu contraseña se cambió correctamente.", screen);
-            Assert.StartsWith("eyJ", Token(session, Email, "Nueva1234"));
+            Assert.StartsWith("eyJ", session.Token(Email, "Nueva1234"));
         }
 
         [Fact]
         public void TypingTheOneTimeCodeVerifiesTheNewAccount()
         {
             using var session = new AppSession();
-            Post(session, "api/Account/Register", "{\"Name\":\"Eva\",\"PaternalSurname\":\"Ruiz\",\"Sex\":\"F\",\"Phone\":\"6649876543\","
+            session.Post("api/Account/Register", "{\"Name\":\"Eva\",\"PaternalSurname\":\"Ruiz\",\"Sex\":\"F\",\"Phone\":\"6649876543\","
                 + "\"Email\":\"eva@example.com\",\"Password\":\"Secreta123\",\"ConfirmPassword\":\"Secreta123\"}");
             string code = session.CodeSentTo("otp", "eva@example.com");
 
@@ -144,29 +139,29 @@ namespace GalsaVo.Tests
                 "tap Continue");
 
             Assert.Contains("-- popup OTPValidationPopupPage", screen);
-            Assert.Equal("true", Claim(Token(session, "eva@example.com", "Secreta123"), "IsOtpVerified"));
+            Assert.Equal("true", Claim(session.Token("eva@example.com", "Secreta123"), "IsOtpVerified"));
         }
 
         [Fact]
         public void EditingTheProfileSavesTheNewPhone()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn(Password,
+            string screen = session.Run(LoggedIn(
                 "tap Editar cuenta",
                 "tap Editar datos",
                 "type Teléfono 6647654321",
                 "tap Actualizar"));
 
             Assert.Contains("Tus datos fueron actualizados.", screen);
-            Assert.Contains("6647654321", After("> tap Actualizar", screen));
-            Assert.Contains("6647654321", Get(session, "api/UserProfile/GetUserProfile?usrId=1001"));
+            Assert.Contains("6647654321", After(screen, "> tap Actualizar"));
+            Assert.Contains("6647654321", session.Get("api/UserProfile/GetUserProfile?usrId=1001"));
         }
 
         [Fact]
         public void ChangingThePasswordLogsOutAndOnlyTheNewOneWorks()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn(Password,
+            string screen = session.Run(LoggedIn(
                 "tap Editar cuenta",
                 "tap CONTRASEÑA",
                 "type Contraseña Nueva1234",
@@ -176,34 +171,34 @@ namespace GalsaVo.Tests
                 "tab Mi cuenta"));
 
             Assert.Contains("Tu contraseña se cambió correctamente.", screen);
-            Assert.Contains("== LoginPage", After("> tab Mi cuenta", screen));
-            Assert.StartsWith("eyJ", Token(session, Email, "Nueva1234"));
-            Assert.Contains("Usuario y/o contraseña no válidos", Token(session, Email, Password));
+            Assert.Contains("== LoginPage", After(screen, "> tab Mi cuenta"));
+            Assert.StartsWith("eyJ", session.Token(Email, "Nueva1234"));
+            Assert.Contains("Usuario y/o contraseña no válidos", session.Token(Email, Password));
         }
 
         [Fact]
         public void DeletingTheAccountAfterConfirmingShutsItOff()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn(Password,
+            string screen = session.Run(LoggedIn(
                 "answer yes",
                 "tap Eliminar cuenta"));
 
             Assert.Contains("¿Seguro que quieres eliminar tu cuenta?", screen);
             Assert.Contains("Tu cuenta fue eliminada.", screen);
-            Assert.Contains("La cuenta fue eliminada o está bloqueada.", Token(session, Email, Password));
+            Assert.Contains("La cuenta fue eliminada o está bloqueada.", session.Token(Email, Password));
         }
 
         [Fact]
         public void LoggingOutFromTheMenuAsksForTheLoginAgain()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn(Password,
+            string screen = session.Run(LoggedIn(
                 "menu",
                 "tap Cerrar sesión",
                 "tab Mi cuenta"));
 
-            string after = After("> tap Cerrar sesión", screen);
+            string after = After(screen, "> tap Cerrar sesión");
             Assert.Contains("== LoginPage", after);
             Assert.DoesNotContain("Ana López García", after);
         }
@@ -212,53 +207,14 @@ namespace GalsaVo.Tests
         public void SwitchingToEnglishRelabelsTheMenuAndTellsTheServer()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn(Password,
+            string screen = session.Run(LoggedIn(
                 "menu",
                 "tap Cambiar idioma"));
 
-            string after = After("> tap Cambiar idioma", screen);
+            string after = After(screen, "> tap Cambiar idioma");
             Assert.Contains("- Change language", after);
             Assert.Contains("All prices are in Mexican pesos (MXN).", after);
-            Assert.Equal("en", Claim(Token(session, Email, Password), "Language"));
-        }
-
-        /// <summary>Logs the demo customer in from the Account tab (waiting out the welcome message), then COMMANDS.</summary>
-        static string[] LoggedIn(string password, params string[] commands) =>
-            new[] { "tab Mi cuenta", "type Email " + Email, "type *** " + password, "check Acepto", "tap Entrar", "wait 5" }
-                .Concat(commands).ToArray();
-
-        /// <summary>What the screen showed from the command LINE on.</summary>
-        static string After(string line, string screen) => screen.Substring(screen.LastIndexOf(line, StringComparison.Ordinal));
-
-        /// <summary>ShopApi's answer to GetToken: a JWT, or the error's JSON.</summary>
-        static string Token(AppSession session, string email, string password)
-        {
-            using var http = new HttpClient();
-            var answer = http.GetAsync(session.Url + "api/Account/GetToken?email=" + Uri.EscapeDataString(email)
-                + "&password=" + Uri.EscapeDataString(password)).Result;
-            return answer.Content.ReadAsStringAsync().Result;
-        }
-
-        static string Claim(string token, string name)
-        {
-            string payload = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
-            payload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
-            using var claims = JsonDocument.Parse(Convert.FromBase64String(payload));
-            return claims.RootElement.GetProperty(name).GetString();
-        }
-
-        /// <summary>A GET of ShopApi as the demo customer.</summary>
-        static string Get(AppSession session, string path)
-        {
-            using var http = new HttpClient();
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token(session, Email, Password));
-            return http.GetStringAsync(session.Url + path).Result;
-        }
-
-        static void Post(AppSession session, string path, string json)
-        {
-            using var http = new HttpClient();
-            http.PostAsync(session.Url + path, new StringContent(json, Encoding.UTF8, "application/json")).Result.EnsureSuccessStatusCode();
+            Assert.Equal("en", Claim(session.Token(Email, Password), "Language"));
         }
     }
 }

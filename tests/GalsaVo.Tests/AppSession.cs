@@ -5,8 +5,12 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Net.Sockets;
+using System.Text;
+using System.Text.Json;
 using System.Threading;
+using Xunit;
 
 namespace GalsaVo.Tests
 {
@@ -99,6 +103,95 @@ namespace GalsaVo.Tests
             if (!app.WaitForExit(180_000))
                 app.Kill(entireProcessTree: true);
             return output.GetAwaiter().GetResult();
+        }
+
+        /// <summary>The demo customer (Ana, id 1001) of ShopApi's seed data.</summary>
+        public const string CustomerEmail = "cliente@example.com";
+        public const string CustomerPassword = "Cliente123";
+
+        /// <summary>
+        /// The commands that log EMAIL in from the account tab and close the greeting, then COMMANDS (the leading
+        /// "tap Omitir" skips the onboarding tour if it is still showing).
+        /// </summary>
+        public static string[] LoggedInAs(string email, string password, params string[] commands) => new[]
+        {
+            "tap Omitir", "tab Mi cuenta", "type Email " + email, "type *** " + password, "check Acepto", "tap Entrar", "back"
+        }.Concat(commands).ToArray();
+
+        /// <summary>LoggedInAs for the demo customer.</summary>
+        public static string[] LoggedIn(params string[] commands) => LoggedInAs(CustomerEmail, CustomerPassword, commands);
+
+        /// <summary>What the screen log SCREEN showed from the last FROM on (Run itself starts with "tap Omitir").</summary>
+        public static string After(string screen, string from)
+        {
+            int start = screen.LastIndexOf(from, StringComparison.Ordinal);
+            Assert.True(start >= 0, "'" + from + "' not found:" + Environment.NewLine + screen);
+            return screen.Substring(start);
+        }
+
+        /// <summary>What the screen log SCREEN showed from the first FROM up to the TO after it.</summary>
+        public static string Between(string screen, string from, string to)
+        {
+            int start = screen.IndexOf(from, StringComparison.Ordinal);
+            int end = screen.IndexOf(to, start + 1, StringComparison.Ordinal);
+            Assert.True(start >= 0 && end > start, "'" + from + "' then '" + to + "' not found:" + Environment.NewLine + screen);
+            return screen.Substring(start, end - start);
+        }
+
+        /// <summary>The last screen printed (with its popups), the commands' echoes left out.</summary>
+        public static string LastScreen(string screen)
+        {
+            int start = screen.LastIndexOf("== ", StringComparison.Ordinal);
+            Assert.True(start >= 0, "no screen printed:" + Environment.NewLine + screen);
+            return screen.Substring(start);
+        }
+
+        /// <summary>ShopApi's answer to GetToken: a JWT, or the error's JSON.</summary>
+        public string Token(string email, string password)
+        {
+            using var http = new HttpClient();
+            var answer = http.GetAsync(Url + "api/Account/GetToken?email=" + Uri.EscapeDataString(email)
+                + "&password=" + Uri.EscapeDataString(password)).GetAwaiter().GetResult();
+            return answer.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+        }
+
+        /// <summary>The claim NAME of the JWT TOKEN.</summary>
+        public static string Claim(string token, string name)
+        {
+            string payload = token.Split('.')[1].Replace('-', '+').Replace('_', '/');
+            payload = payload.PadRight(payload.Length + (4 - payload.Length % 4) % 4, '=');
+            using var claims = JsonDocument.Parse(Convert.FromBase64String(payload));
+            return claims.RootElement.GetProperty(name).GetString();
+        }
+
+        /// <summary>An HTTP client that carries the demo customer's token.</summary>
+        public HttpClient Client()
+        {
+            var http = new HttpClient();
+            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", Token(CustomerEmail, CustomerPassword).Trim('"'));
+            return http;
+        }
+
+        /// <summary>ShopApi's answer to a GET of PATH as the demo customer, whatever its status.</summary>
+        public string Get(string path)
+        {
+            using var http = Client();
+            var response = http.GetAsync(Url + path).GetAwaiter().GetResult();
+            return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+        }
+
+        /// <summary>
+        /// ShopApi's answer to a POST of BODY (JSON text, or an object to serialise) to PATH as the demo customer;
+        /// fails the test unless it succeeded.
+        /// </summary>
+        public string Post(string path, object body)
+        {
+            using var http = Client();
+            var content = new StringContent(body as string ?? JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
+            var response = http.PostAsync(Url + path, content).GetAwaiter().GetResult();
+            string text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
+            Assert.True(response.IsSuccessStatusCode, path + ": " + text);
+            return text;
         }
 
         public void Dispose()

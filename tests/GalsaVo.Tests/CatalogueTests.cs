@@ -1,7 +1,6 @@
 using System;
-using System.Net.Http;
-using System.Text;
 using Xunit;
+using static GalsaVo.Tests.AppSession;
 
 namespace GalsaVo.Tests
 {
@@ -113,35 +112,13 @@ namespace GalsaVo.Tests
             Assert.Contains("AGREGAR AL CARRITO", shown);
         }
 
-        /// <summary>The last screen printed (with its popups), the commands' echoes left out.</summary>
-        static string LastScreen(string screen)
-        {
-            int start = screen.LastIndexOf("== ", StringComparison.Ordinal);
-            Assert.True(start >= 0, "no screen printed:" + Environment.NewLine + screen);
-            return screen.Substring(start);
-        }
-
-        static string Between(string screen, string from, string to)
-        {
-            int start = screen.IndexOf(from, StringComparison.Ordinal);
-            int end = screen.IndexOf(to, start + 1, StringComparison.Ordinal);
-            Assert.True(start >= 0 && end > start, "'" + from + "' then '" + to + "' not found:" + Environment.NewLine + screen);
-            return screen.Substring(start, end - start);
-        }
-
         /// <summary>The demo customer buys one unit of a product (pickup at store 1, cash) through ShopApi's API.</summary>
         static void PlaceOrder(AppSession session, string barcode, decimal price)
         {
-            using var http = new HttpClient { BaseAddress = new Uri(session.Url) };
-            string token = http.GetStringAsync("api/Account/GetToken?email=cliente@example.com&password=Cliente123")
-                .GetAwaiter().GetResult().Trim('"');
-            http.DefaultRequestHeaders.Authorization = new System.Net.Http.Headers.AuthenticationHeaderValue("Bearer", token);
             string body = "{\"User_Id\":1001,\"IsPickupStore\":true,\"IdStoreAddress\":1,\"DatePickUp\":\"" + DateTime.Today.ToString("yyyy-MM-dd")
                 + "\",\"ContactNumber\":\"6641234567\",\"OrderType\":\"PRODUCT\",\"products\":[{\"Bar_Code\":\"" + barcode
                 + "\",\"Units\":1}],\"Payments\":[{\"IdPaymentType\":1,\"TotalAmount\":" + price.ToString(System.Globalization.CultureInfo.InvariantCulture) + "}]}";
-            var answer = http.PostAsync("api/Order/AddOrders", new StringContent(body, Encoding.UTF8, "application/json"))
-                .GetAwaiter().GetResult().Content.ReadAsStringAsync().GetAwaiter().GetResult();
-            Assert.Contains("recibido", answer);
+            Assert.Contains("recibido", session.Post("api/Order/AddOrders", body));
         }
     }
 }

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net.Http;
-using System.Net.Http.Headers;
 using Xunit;
+using static GalsaVo.Tests.AppSession;
 
 namespace GalsaVo.Tests
 {
@@ -75,19 +74,8 @@ namespace GalsaVo.Tests
         /// <summary>Ana deletes her account from another device (DELETE api/User/DeleteEmployee with her token).</summary>
         static void DeleteAnasAccount(AppSession session)
         {
-            using var http = new HttpClient();
-            string token = http.GetStringAsync(session.Url + "api/Account/GetToken?email=cliente@example.com&password=Cliente123")
-                .GetAwaiter().GetResult().Trim('"');
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            using var http = session.Client();
             http.DeleteAsync(session.Url + "api/User/DeleteEmployee?id=1001").GetAwaiter().GetResult().EnsureSuccessStatusCode();
-        }
-
-        /// <summary>The screen log from the last FROM on (Run itself starts with "tap Omitir").</summary>
-        static string After(string text, string from)
-        {
-            int start = text.LastIndexOf(from, StringComparison.Ordinal);
-            Assert.True(start >= 0, "'" + from + "' not in the screen log");
-            return text.Substring(start);
         }
     }
 }

@@ -1,6 +1,6 @@
 using System;
-using System.Linq;
 using Xunit;
+using static GalsaVo.Tests.AppSession;
 
 namespace GalsaVo.Tests
 {
@@ -15,7 +15,7 @@ namespace GalsaVo.Tests
         public void LinkingTheLoyaltyCardShowsItsNumberBalanceAndMovements()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn("cliente@example.com", "Cliente123",
+            string screen = session.Run(LoggedIn(
                 "menu", "tap Tarjeta Cliente", "type NumberEntry 7000123456789012", "type PhoneEntry 6641234567",
                 "pick BirthPicker 1990-05-14", "tap Regístrate", "back", "tap Últimos movimientos"));
 
@@ -30,7 +30,7 @@ namespace GalsaVo.Tests
         public void ACardWhoseBirthDateDoesNotMatchIsRefused()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn("cliente@example.com", "Cliente123",
+            string screen = session.Run(LoggedIn(
                 "menu", "tap Tarjeta Cliente", "type NumberEntry 7000123456789012", "type PhoneEntry 6641234567",
                 "pick BirthPicker 1991-05-14", "tap Regístrate"));
 
@@ -44,7 +44,7 @@ namespace GalsaVo.Tests
         public void TheProgrammesFlipToTheirTermsAndMyStatementListsMyPurchases()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn("empleado@example.com", "Empleado123",
+            string screen = session.Run(LoggedInAs("empleado@example.com", "Empleado123",
                 "tab Inicio", "tap Planes de lealtad", "tap 1.png", "tap Compras acumuladas"));
 
             string programmes = Between(screen, "> tap 1.png", "> tap Compras acumuladas");
@@ -57,26 +57,12 @@ namespace GalsaVo.Tests
         public void AlliancesOfTheCardPageFlipToTheirBenefit()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn("empleado@example.com", "Empleado123",
+            string screen = session.Run(LoggedInAs("empleado@example.com", "Empleado123",
                 "menu", "tap Tarjeta Cliente", "tap card-right", "tap 2.png"));
 
             string alliances = screen.Substring(screen.LastIndexOf("== AlliancesPage", StringComparison.Ordinal));
             Assert.Contains("Nuestras alianzas", alliances);
             Assert.Contains("[Gimnasio Fit] | [Inscripción gratis presentando tu Tarjeta Cliente.]", alliances);
-        }
-
-        /// <summary>The commands that log EMAIL in from the account tab and close the greeting, then COMMANDS.</summary>
-        static string[] LoggedIn(string email, string password, params string[] commands) => new[]
-        {
-            "tap Omitir", "tab Mi cuenta", "type Email " + email, "type *** " + password, "check Acepto", "tap Entrar", "back"
-        }.Concat(commands).ToArray();
-
-        static string Between(string text, string from, string to)
-        {
-            int start = text.IndexOf(from, StringComparison.Ordinal);
-            int end = text.IndexOf(to, start + 1, StringComparison.Ordinal);
-            Assert.True(start >= 0 && end > start, "'" + from + "' … '" + to + "' not in the screen log");
-            return text.Substring(start, end - start);
         }
     }
 }

@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
 using System.Text.Json;
 using System.Threading;
 using Xunit;
+using static GalsaVo.Tests.AppSession;
 
 namespace GalsaVo.Tests
 {
@@ -30,7 +28,7 @@ namespace GalsaVo.Tests
 
             Assert.Contains("Producto agregado al carrito.", screen);
             Assert.Contains("[cart] | 1", screen);
-            string cart = Get(session, "api/ShoppingCart/GetShoppingCart?ClientId=1001");
+            string cart = session.Get("api/ShoppingCart/GetShoppingCart?ClientId=1001");
             Assert.Contains("\"BarCode\":\"" + Advil + "\"", cart);
             Assert.Contains("\"Units\":1}", cart);
         }
@@ -39,14 +37,14 @@ namespace GalsaVo.Tests
         public void CartUnitsChangeTheTotalsAndTakingTheLastUnitAwayRemovesTheProduct()
         {
             using var session = new AppSession();
-            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
             string screen = session.Run(LoggedIn("tap cart", "tap delivery-home", "back", Plus, Minus, Minus));
 
             Assert.Contains("Advil 400 mg 24 tabletas | Ibuprofeno | $198.00 | MXN | [\uF068] | 2 | [\uF067]", screen);
             Assert.Contains("Total $198.00 MXN", screen);
             Assert.Contains("Total $0.00 MXN", screen.Substring(screen.LastIndexOf("== CartPage", StringComparison.Ordinal)));
-            Assert.Equal("[]", Get(session, "api/ShoppingCart/GetShoppingCart?ClientId=1001"));
+            Assert.Equal("[]", session.Get("api/ShoppingCart/GetShoppingCart?ClientId=1001"));
         }
 
         [Fact]
@@ -54,7 +52,7 @@ namespace GalsaVo.Tests
         {
             using var session = new AppSession();
             AddHomeAddress(session);
-            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
             string screen = session.Run(LoggedIn(
                 "tap cart", "tap delivery-home", "back", "tap Continuar", "tap Casa", "tap Forma de pago",
@@ -102,7 +100,7 @@ namespace GalsaVo.Tests
         public void AnOutOfStockProductInTheCartStopsTheCheckout()
         {
             using var session = new AppSession();
-            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = FajaLumbar, Units = 1 });
+            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = FajaLumbar, Units = 1 });
 
             string screen = session.Run(LoggedIn("tap cart", "tap delivery-home", "back", "tap Continuar"));
 
@@ -116,7 +114,7 @@ namespace GalsaVo.Tests
         {
             using var session = new AppSession();
             AddHomeAddress(session);
-            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
             string screen = session.Run(LoggedIn(
                 "tap cart", "tap delivery-home", "back", "tap Continuar", "tap Casa", "tap Forma de pago",
@@ -128,14 +126,8 @@ namespace GalsaVo.Tests
             Assert.DoesNotContain("¡Pago confirmado!", screen);
         }
 
-        /// <summary>The commands that log Ana in from the account tab and close the greeting, then COMMANDS.</summary>
-        static string[] LoggedIn(params string[] commands) => new[]
-        {
-            "tab Mi cuenta", "type Email cliente@example.com", "type *** Cliente123", "check Acepto", "tap Entrar", "back"
-        }.Concat(commands).ToArray();
-
         static void AddHomeAddress(AppSession session) =>
-            Post(session, "api/Address/RegisterAddres", new
+            session.Post("api/Address/RegisterAddres", new
             {
                 User_Id = 1001, Street = "Avenida Revolución", Exterior_Number = "1102", Suburb = "Zona Centro",
                 ZipCode = "22000", City = "Tijuana", State = "Baja California", Alias = "Casa"
@@ -145,7 +137,7 @@ namespace GalsaVo.Tests
         static void PlaceCashOrder(AppSession session)
         {
             AddHomeAddress(session);
-            string answer = Post(session, "api/Order/AddOrders", new
+            string answer = session.Post("api/Order/AddOrders", new
             {
                 User_Id = 1001, IdAddress = 1, IsPayDelivery = true, ContactNumber = "6641234567", OrderType = "PRODUCT",
                 products = new[] { new { Bar_Code = Advil, Units = 1 } },
@@ -155,7 +147,7 @@ namespace GalsaVo.Tests
         }
 
         static List<JsonElement> Orders(AppSession session) =>
-            JsonDocument.Parse(Get(session, "api/Order/GetOrders?User_Id=1001")).RootElement.EnumerateArray().ToList();
+            JsonDocument.Parse(session.Get("api/Order/GetOrders?User_Id=1001")).RootElement.EnumerateArray().ToList();
 
         static void WaitUntil(Func<bool> done)
         {
@@ -165,33 +157,6 @@ namespace GalsaVo.Tests
                 Assert.True(clock.Elapsed < TimeSpan.FromSeconds(30), "timed out");
                 Thread.Sleep(250);
             }
-        }
-
-        static string Get(AppSession session, string path)
-        {
-            using var http = Client(session);
-            var response = http.GetAsync(session.Url + path).GetAwaiter().GetResult();
-            return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-        }
-
-        static string Post(AppSession session, string path, object body)
-        {
-            using var http = Client(session);
-            var content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
-            var response = http.PostAsync(session.Url + path, content).GetAwaiter().GetResult();
-            string text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
-            Assert.True(response.IsSuccessStatusCode, path + ": " + text);
-            return text;
-        }
-
-        /// <summary>An HTTP client that carries Ana's token.</summary>
-        static HttpClient Client(AppSession session)
-        {
-            var http = new HttpClient();
-            string token = http.GetStringAsync(session.Url + "api/Account/GetToken?email=cliente@example.com&password=Cliente123")
-                .GetAwaiter().GetResult().Trim('"');
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            return http;
         }
     }
 }

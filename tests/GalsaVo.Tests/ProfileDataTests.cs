@@ -1,10 +1,7 @@
 using System;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text;
-using System.Text.Json;
 using Xunit;
+using static GalsaVo.Tests.AppSession;
 
 namespace GalsaVo.Tests
 {
@@ -28,7 +25,7 @@ namespace GalsaVo.Tests
             string list = screen.Substring(screen.LastIndexOf("== AddressListPage", StringComparison.Ordinal));
             Assert.Contains("- Casa | ", list);
             Assert.Contains("Zona Centro, Tijuana, Baja California, 22000", list);
-            Assert.Contains("\"Street\":\"Calle Segunda\"", Get(session, "api/Address/GetAllAddress?User_Id=1001"));
+            Assert.Contains("\"Street\":\"Calle Segunda\"", session.Get("api/Address/GetAllAddress?User_Id=1001"));
         }
 
         [Fact]
@@ -41,14 +38,14 @@ namespace GalsaVo.Tests
 
             Assert.Contains("The Street field is required.", screen.Substring(screen.LastIndexOf("> tap Guardar", StringComparison.Ordinal)));
             Assert.DoesNotContain("Dirección registrada correctamente.", screen);
-            Assert.Equal("[]", Get(session, "api/Address/GetAllAddress?User_Id=1001"));
+            Assert.Equal("[]", session.Get("api/Address/GetAllAddress?User_Id=1001"));
         }
 
         [Fact]
         public void InvoicingDataAddedAtCheckoutIsSavedAndOffered()
         {
             using var session = new AppSession();
-            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
             string screen = session.Run(LoggedIn(ToPaymentPage(
                 "check Sí", "tap Continuar", "tap Agregar datos",
@@ -59,7 +56,7 @@ namespace GalsaVo.Tests
 
             Assert.Contains("Datos de facturación guardados correctamente.", screen);
             Assert.Contains("- Ana López García | LOGA900514AB1", screen.Substring(screen.LastIndexOf("== CartBillingPage", StringComparison.Ordinal)));
-            string billing = Get(session, "api/BillingData/GetAllBillingDate?User_Id=1001");
+            string billing = session.Get("api/BillingData/GetAllBillingDate?User_Id=1001");
             Assert.Contains("\"Rfc\":\"LOGA900514AB1\"", billing);
             Assert.Contains("\"RfcType\":\"FISICA\"", billing);
         }
@@ -68,7 +65,7 @@ namespace GalsaVo.Tests
         public void ABankCardAddedOnTheOrderSummaryIsSaved()
         {
             using var session = new AppSession();
-            Post(session, "api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
             string screen = session.Run(LoggedIn(ToPaymentPage(
                 "tap Continuar", "tap Tarjeta bancaria",
@@ -83,40 +80,10 @@ namespace GalsaVo.Tests
             Assert.DoesNotContain("field is required", after);
         }
 
-        /// <summary>The commands that log Ana in from the account tab and close the greeting, then COMMANDS.</summary>
-        static string[] LoggedIn(params string[] commands) => new[]
-        {
-            "tap Omitir", "tab Mi cuenta", "type Email cliente@example.com", "type *** Cliente123", "check Acepto", "tap Entrar", "back"
-        }.Concat(commands).ToArray();
-
         /// <summary>From the cart to the payment page of a pickup at Galsa Centro, then COMMANDS.</summary>
         static string[] ToPaymentPage(params string[] commands) => new[]
         {
             "tap cart", "tap delivery-store", "back", "tap Continuar", "tap Galsa Centro", "tap Forma de pago"
         }.Concat(commands).ToArray();
-
-        static string Get(AppSession session, string path)
-        {
-            using var http = Client(session);
-            return http.GetStringAsync(session.Url + path).GetAwaiter().GetResult();
-        }
-
-        static void Post(AppSession session, string path, object body)
-        {
-            using var http = Client(session);
-            var content = new StringContent(JsonSerializer.Serialize(body), Encoding.UTF8, "application/json");
-            var response = http.PostAsync(session.Url + path, content).GetAwaiter().GetResult();
-            Assert.True(response.IsSuccessStatusCode, path + ": " + response.Content.ReadAsStringAsync().GetAwaiter().GetResult());
-        }
-
-        /// <summary>An HTTP client that carries Ana's token.</summary>
-        static HttpClient Client(AppSession session)
-        {
-            var http = new HttpClient();
-            string token = http.GetStringAsync(session.Url + "api/Account/GetToken?email=cliente@example.com&password=Cliente123")
-                .GetAwaiter().GetResult().Trim('"');
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            return http;
-        }
     }
 }

@@ -1,9 +1,9 @@
 using System;
 using System.Linq;
 using System.Net.Http;
-using System.Net.Http.Headers;
 using System.Text.Json;
 using Xunit;
+using static GalsaVo.Tests.AppSession;
 
 namespace GalsaVo.Tests
 {
@@ -53,7 +53,7 @@ namespace GalsaVo.Tests
             Assert.Contains("Concierto Sinfónico de Verano", eventPage);
             Assert.Contains("$350.00 MXN", eventPage);
             Assert.Contains("Producto agregado al carrito.", After(screen, "> tap Agregar al carrito"));
-            var tickets = Get(session, "api/ShoppingCartTicket/GetShoppingCart?ClientId=1001").EnumerateArray()
+            var tickets = JsonDocument.Parse(session.Get("api/ShoppingCartTicket/GetShoppingCart?ClientId=1001")).RootElement.EnumerateArray()
                 .Select(t => t.GetProperty("BarCode").GetString() + " x" + t.GetProperty("Units").GetInt32());
             Assert.Equal(new[] { "EV0001 x1" }, tickets);
         }
@@ -113,42 +113,11 @@ namespace GalsaVo.Tests
             Assert.Contains("browser: https://invoicing.example/autofacturacion_web/home", After(screen, "> tap Datos de facturación"));
         }
 
-        /// <summary>The commands that log Ana in from the account tab and close the greeting, then COMMANDS.</summary>
-        static string[] LoggedIn(params string[] commands) => new[]
-        {
-            "tab Mi cuenta", "type Email cliente@example.com", "type *** Cliente123", "check Acepto", "tap Entrar", "back"
-        }.Concat(commands).ToArray();
-
         /// <summary>The gateway stand-in answers every charge approved from now on.</summary>
         static void ApproveAllCharges(AppSession session)
         {
             using var http = new HttpClient();
             http.PostAsync(session.Url + "gateway/test/approve/all", null).GetAwaiter().GetResult().EnsureSuccessStatusCode();
-        }
-
-        /// <summary>ShopApi's JSON answer to GET PATH with Ana's token.</summary>
-        static JsonElement Get(AppSession session, string path)
-        {
-            using var http = new HttpClient();
-            string token = http.GetStringAsync(session.Url + "api/Account/GetToken?email=cliente@example.com&password=Cliente123")
-                .GetAwaiter().GetResult().Trim('"');
-            http.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
-            return JsonDocument.Parse(http.GetStringAsync(session.Url + path).GetAwaiter().GetResult()).RootElement.Clone();
-        }
-
-        static string After(string text, string from)
-        {
-            int start = text.IndexOf(from, StringComparison.Ordinal);
-            Assert.True(start >= 0, "'" + from + "' not in the screen log");
-            return text.Substring(start);
-        }
-
-        static string Between(string text, string from, string to)
-        {
-            int start = text.IndexOf(from, StringComparison.Ordinal);
-            int end = text.IndexOf(to, start + 1, StringComparison.Ordinal);
-            Assert.True(start >= 0 && end > start, "'" + from + "' … '" + to + "' not in the screen log");
-            return text.Substring(start, end - start);
         }
     }
 }
