@@ -168,15 +168,11 @@ namespace Android.Content.PM
 
     public enum LaunchMode
     {
-        Multiple,
-        SingleTop,
-        SingleTask,
-        SingleInstance
+        SingleTask = 2
     }
 
     public enum ScreenOrientation
     {
-        Unspecified = -1,
         Portrait = 1
     }
 
@@ -230,14 +226,9 @@ namespace Android.Content.Res
 
 namespace Android.Util
 {
-    /// <summary>The screen Xamarin.Essentials' stand-in reports: 1080 x 1920 pixels at density 2.625.</summary>
+    /// <summary>The screen's metrics; MainActivity only hands them back to Resources.UpdateConfiguration.</summary>
     public class DisplayMetrics
     {
-        public int WidthPixels { get; } = 1080;
-
-        public int HeightPixels { get; } = 1920;
-
-        public float Density { get; } = 2.625f;
     }
 }
 

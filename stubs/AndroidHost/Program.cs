@@ -41,7 +41,6 @@ namespace AndroidHost
             DialogAnswers.Showing += text => Console.WriteLine("alert: " + text);
             Browser.Opened += url => Console.WriteLine("browser: " + url);
             Launcher.Opened += url => Console.WriteLine("launcher: " + url);
-            Share.Shared += text => Console.WriteLine("share: " + text);
 
             activity = instrumentation.StartActivitySync(new Intent(null, typeof(MainActivity)));
             instrumentation.RunOnMainSync(() => Device.StartTimer(TimeSpan.FromMilliseconds(250), () =>

@@ -6,7 +6,6 @@
 // item, what only selects the item is shown plain). While popups are open, commands act on the top popup only
 // (it covers the page).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -214,7 +213,7 @@ namespace AndroidHost
             return leaves;
         }
 
-        /// <summary>The navigation bar: the title view and toolbar items of the page a navigation page shows.</summary>
+        /// <summary>The navigation bar: the title view of the page a navigation page shows.</summary>
         static List<Leaf> BarLeaves(IReadOnlyList<Page> pages)
         {
             var leaves = new List<Leaf>();
@@ -225,8 +224,6 @@ namespace AndroidHost
                 var titleView = NavigationPage.GetTitleView(pages[i]);
                 if (titleView != null)
                     Walk(titleView, leaves);
-                foreach (var item in pages[i].ToolbarItems)
-                    leaves.Add(new Leaf { Element = item, Text = item.Text, Line = "[" + item.Text + "]", Act = () => ((IMenuItemController)item).Activate() });
             }
             return leaves;
         }
@@ -337,46 +334,11 @@ namespace AndroidHost
 
         static void WalkItems(ItemsView view, List<Leaf> leaves)
         {
-            var structured = view as StructuredItemsView;
-            if (structured != null)
-                WalkDecoration(view, structured.Header, structured.HeaderTemplate, leaves);
             realised.TryGetValue(view, out var before);
             var now = new Dictionary<object, View>(ReferenceEqualityComparer.Instance);
-            int count = 0;
             foreach (var item in view.ItemsSource?.Cast<object>().ToList() ?? new List<object>())
-            {
-                if (view is GroupableItemsView groupable && groupable.IsGrouped)
-                {
-                    if (groupable.GroupHeaderTemplate != null)
-                        AddItem(Realise(view, item, groupable.GroupHeaderTemplate, before, now), leaves);
-                    foreach (var member in (item as IEnumerable)?.Cast<object>().ToList() ?? new List<object>())
-                    {
-                        AddItem(Realise(view, member, view.ItemTemplate, before, now), leaves);
-                        count++;
-                    }
-                }
-                else
-                {
-                    AddItem(Realise(view, item, view.ItemTemplate, before, now), leaves);
-                    count++;
-                }
-            }
+                AddItem(Realise(view, item, view.ItemTemplate, before, now), leaves);
             realised.AddOrUpdate(view, now);
-            if (count == 0)
-                WalkDecoration(view, view.EmptyView, view.EmptyViewTemplate, leaves);
-            if (structured != null)
-                WalkDecoration(view, structured.Footer, structured.FooterTemplate, leaves);
-        }
-
-        /// <summary>A header, footer or empty view: a view, a text, or data shown with its template.</summary>
-        static void WalkDecoration(ItemsView owner, object content, DataTemplate template, List<Leaf> leaves)
-        {
-            if (content is View view)
-                Walk(view, leaves);
-            else if (content != null && template != null)
-                Walk(Realise(owner, content, template, null, new Dictionary<object, View>()), leaves);
-            else if (content is string text && IsText(text))
-                Add(leaves, owner, text, text);
         }
 
         static View Realise(ItemsView owner, object item, DataTemplate template, Dictionary<object, View> before, Dictionary<object, View> now)
@@ -386,8 +348,6 @@ namespace AndroidHost
                 now[item] = view;
                 return view;
             }
-            if (template is DataTemplateSelector selector)
-                template = selector.SelectTemplate(item, owner);
             var content = template?.CreateContent();
             view = content as View ?? (content as ViewCell)?.View ?? new Label { Text = item?.ToString() };
             view.BindingContext = item;
@@ -406,17 +366,6 @@ namespace AndroidHost
             var inner = new List<Leaf>();
             switch (item)
             {
-                case TextCell textCell:
-                    Add(inner, textCell, textCell.Text, textCell.Text);
-                    if (IsText(textCell.Detail))
-                        Add(inner, textCell, textCell.Detail, textCell.Detail);
-                    break;
-                case SwitchCell switchCell:
-                    inner.Add(new Leaf { Element = switchCell, Text = switchCell.Text, Input = true, Line = "switch " + switchCell.Text + ": " + (switchCell.On ? "on" : "off"), Act = () => switchCell.On = !switchCell.On });
-                    break;
-                case EntryCell entryCell:
-                    inner.Add(new Leaf { Element = entryCell, Text = entryCell.Label, Line = entryCell.Label + ": " + entryCell.Text });
-                    break;
                 case ViewCell viewCell:
                     Walk(viewCell.View, inner);
                     break;
@@ -612,16 +561,8 @@ namespace AndroidHost
             }
         }
 
-        static void Select(SelectableItemsView view, object item)
-        {
-            if (view.SelectionMode == SelectionMode.Multiple)
-            {
-                if (!view.SelectedItems.Remove(item))
-                    view.SelectedItems.Add(item);
-                return;
-            }
+        static void Select(SelectableItemsView view, object item) =>
             ((IElementController)view).SetValueFromRenderer(SelectableItemsView.SelectedItemProperty, item);
-        }
 
         static void TapRow(ListView list, Cell cell)
         {

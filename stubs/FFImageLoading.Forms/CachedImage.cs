@@ -40,11 +40,3 @@ namespace FFImageLoading.Forms
         }
     }
 }
-
-// The app imports the FFImageLoading namespace without naming anything from it; this keeps the namespace.
-namespace FFImageLoading
-{
-    internal static class NamespaceAnchor
-    {
-    }
-}

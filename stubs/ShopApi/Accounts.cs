@@ -79,7 +79,7 @@ namespace ShopApi
 
     public static class Accounts
     {
-        const string EmailPattern = @"^[^@\s]+@[^@\s]+\.[^@\s]+$";
+        internal const string EmailPattern = @"^[^@\s]+@[^@\s]+\.[^@\s]+$";
         static readonly TimeSpan OtpLifetime = TimeSpan.FromMinutes(15);
 
         /// <summary>Endpoints that send a token: 401 when it is missing or not valid; the user is in Items["user"].</summary>

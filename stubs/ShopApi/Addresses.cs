@@ -151,7 +151,7 @@ namespace ShopApi
             var rfc = r.Rfc?.Trim().ToUpperInvariant() ?? "";
             if (!errors.ContainsKey("Rfc") && !Regex.IsMatch(rfc, type == "MORAL" ? @"^[A-ZÑ&]{3}\d{6}[A-Z0-9]{3}$" : @"^[A-ZÑ&]{4}\d{6}[A-Z0-9]{3}$"))
                 errors["Rfc"] = new[] { "El RFC no es válido." };
-            if (!errors.ContainsKey("Email") && !Regex.IsMatch(r.Email.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$")) errors["Email"] = new[] { "El correo electrónico no es válido." };
+            if (!errors.ContainsKey("Email") && !Regex.IsMatch(r.Email.Trim(), Accounts.EmailPattern)) errors["Email"] = new[] { "El correo electrónico no es válido." };
             if (!errors.ContainsKey("ZipCode") && !Regex.IsMatch(r.ZipCode.Trim(), @"^\d{5}$")) errors["ZipCode"] = new[] { "El código postal debe tener 5 dígitos." };
             if (errors.Count > 0) return Db.Bad("La solicitud no es válida.", errors);
             var mine = db.Billings.Where(b => b.IdClient == r.User_Id).ToList();

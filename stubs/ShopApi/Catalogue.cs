@@ -86,13 +86,7 @@ namespace ShopApi
 
         public static void MapCatalogue(this IEndpointRouteBuilder app, Db db)
         {
-            app.MapGet("/api/Categories/GetCategories", (HttpContext ctx) => Results.Ok(db.Seed.Categories.Select(c => new
-            {
-                c.Id,
-                Description = Db.Lang(ctx) == "en" ? c.En : c.Es,
-                ImageLink1 = Db.ImageUrl(ctx, "categories/" + c.Id),
-                ImageLink2 = Db.ImageUrl(ctx, "categories/" + c.Id + "-2")
-            })));
+            app.MapGet("/api/Categories/GetCategories", (HttpContext ctx) => Results.Ok(db.Seed.Categories.Select(c => CategoryJson(c, ctx))));
 
             app.MapGet("/api/Product/GetProductsByCategory", (int? top, string category, HttpContext ctx) =>
                 Results.Ok(db.ProductsJson(ByCategory(db, category ?? "").OrderBy(p => p.Name).Take(top ?? 100), ctx)));
@@ -172,13 +166,7 @@ namespace ShopApi
                     Result = new
                     {
                         Ads = Ads(db, ctx),
-                        Categories = db.Seed.Categories.Select(c => new
-                        {
-                            c.Id,
-                            Description = Db.Lang(ctx) == "en" ? c.En : c.Es,
-                            ImageLink1 = Db.ImageUrl(ctx, "categories/" + c.Id),
-                            ImageLink2 = Db.ImageUrl(ctx, "categories/" + c.Id + "-2")
-                        }),
+                        Categories = db.Seed.Categories.Select(c => CategoryJson(c, ctx)),
                         Products = lists,
                         Actions = Actions(db, ctx),
                         ServiceHours = Accounts.ServiceHours(db),
@@ -304,6 +292,14 @@ namespace ShopApi
                     : Results.Ok(new { Result = EventJson(db, e, ctx), Success = true, Messages = "" });
             }).Secure(db);
         }
+
+        static object CategoryJson(CategoryRec c, HttpContext ctx) => new
+        {
+            c.Id,
+            Description = Db.Lang(ctx) == "en" ? c.En : c.Es,
+            ImageLink1 = Db.ImageUrl(ctx, "categories/" + c.Id),
+            ImageLink2 = Db.ImageUrl(ctx, "categories/" + c.Id + "-2")
+        };
 
         public static object StoreJson(StoreRec s, HttpContext ctx) => new
         {

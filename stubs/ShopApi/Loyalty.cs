@@ -132,7 +132,7 @@ namespace ShopApi
                 if (string.IsNullOrWhiteSpace(r.cardLastName)) problems.Add("El apellido es obligatorio.");
                 var birth = Text.ParseDate(r.cardBirthDate);
                 if (birth == null || birth.Value.Year <= 1900) problems.Add("La fecha de nacimiento no es válida.");
-                if (string.IsNullOrWhiteSpace(r.cardEmail) || !Regex.IsMatch(r.cardEmail.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$")) problems.Add("El correo electrónico no es válido.");
+                if (string.IsNullOrWhiteSpace(r.cardEmail) || !Regex.IsMatch(r.cardEmail.Trim(), Accounts.EmailPattern)) problems.Add("El correo electrónico no es válido.");
                 var phone = Text.Digits(string.IsNullOrEmpty(r.cardCellPhone) ? r.cardPhone : r.cardCellPhone);
                 if (phone.Length < 10) problems.Add("El teléfono debe tener 10 dígitos.");
                 if (problems.Count > 0)

@@ -598,8 +598,7 @@ namespace ShopApi
                 TRCustomerPoints = Math.Round(l.UnitPrice * db.ConfigNumber("PointsPercent", 3) / 100, 2),
                 TREmployeePoints = (long?)null,
                 ProductCategory = e != null ? "11 BOLETOS" : db.Category(p?.CategoryId ?? 0)?.Code,
-                OutOfStock = p != null && p.TotalStock <= 0,
-                IsFavorite = false
+                OutOfStock = p != null && p.TotalStock <= 0
             };
         }
 

@@ -12,7 +12,6 @@
 // ("00:00-23:59" overrides the seeded service hours). Tests make the gateway approve with POST /gateway/test/approve/{id|all}.
 using System;
 using System.IO;
-using System.IO.Compression;
 using System.Linq;
 using System.Text.Json.Serialization;
 using System.Text.RegularExpressions;
@@ -41,7 +40,8 @@ var app = builder.Build();
 var seedPath = Environment.GetEnvironmentVariable("SHOPAPI_SEED") ?? Path.Combine(AppContext.BaseDirectory, "seed.json");
 var db = Db.Load(seedPath);
 var gate = new SemaphoreSlim(1);
-var png = Png.Blank(16, 16, 0xEE, 0xEE, 0xEE);
+// A 16x16 light grey PNG (RGB, 8 bits).
+var png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAABAAAAAQCAIAAACQkWg2AAAAFElEQVR42mN4RyJgGNUwqmH4agAAkxvKH09ekeIAAAAASUVORK5CYII=");
 
 app.Use(async (ctx, next) =>
 {
@@ -85,51 +85,3 @@ api.MapLoyalty(db);
 api.MapPayments(db);
 
 app.Run();
-
-static class Png
-{
-    /// <summary>A valid PNG of one flat colour (RGB, 8 bits), built by hand: signature, IHDR, IDAT (zlib), IEND.</summary>
-    public static byte[] Blank(int width, int height, byte r, byte g, byte b)
-    {
-        var raw = new byte[height * (1 + width * 3)];
-        for (int y = 0, i = 0; y < height; y++)
-        {
-            raw[i++] = 0;
-            for (int x = 0; x < width; x++) { raw[i++] = r; raw[i++] = g; raw[i++] = b; }
-        }
-        var packed = new MemoryStream();
-        using (var z = new ZLibStream(packed, CompressionLevel.Optimal, true)) z.Write(raw);
-        var header = new byte[13];
-        BigEndian(header, 0, (uint)width);
-        BigEndian(header, 4, (uint)height);
-        header[8] = 8;
-        header[9] = 2;
-        var png = new MemoryStream();
-        png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-        Chunk(png, "IHDR", header);
-        Chunk(png, "IDAT", packed.ToArray());
-        Chunk(png, "IEND", Array.Empty<byte>());
-        return png.ToArray();
-    }
-
-    static void Chunk(Stream s, string type, byte[] data)
-    {
-        var buf = new byte[12 + data.Length];
-        BigEndian(buf, 0, (uint)data.Length);
-        for (int i = 0; i < 4; i++) buf[4 + i] = (byte)type[i];
-        data.CopyTo(buf, 8);
-        uint crc = 0xFFFFFFFF;
-        for (int i = 4; i < 8 + data.Length; i++)
-        {
-            crc ^= buf[i];
-            for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-        }
-        BigEndian(buf, 8 + data.Length, ~crc);
-        s.Write(buf);
-    }
-
-    static void BigEndian(byte[] buf, int at, uint v)
-    {
-        buf[at] = (byte)(v >> 24); buf[at + 1] = (byte)(v >> 16); buf[at + 2] = (byte)(v >> 8); buf[at + 3] = (byte)v;
-    }
-}

@@ -1,5 +1,5 @@
-// Stand-in for Xamarin.Essentials Browser, Launcher and Share: nothing is opened or shared; each URL or text is
-// recorded in a public list and announced by an event, so a host or a test can show or check it.
+// Stand-in for Xamarin.Essentials Browser and Launcher: nothing is opened; each URL is recorded in a public list and
+// announced by an event, so a host or a test can show or check it.
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
@@ -12,11 +12,6 @@ namespace Xamarin.Essentials
         External
     }
 
-    public class BrowserLaunchOptions
-    {
-        public BrowserLaunchMode LaunchMode { get; set; }
-    }
-
     public static class Browser
     {
         /// <summary>Every URL passed to OpenAsync, in order.</summary>
@@ -25,17 +20,11 @@ namespace Xamarin.Essentials
         /// <summary>Raised with each URL passed to OpenAsync.</summary>
         public static event Action<string> Opened;
 
-        public static Task OpenAsync(string uri) => Open(uri);
-
         public static Task OpenAsync(Uri uri) => Open(uri?.ToString());
 
         public static Task OpenAsync(string uri, BrowserLaunchMode launchMode) => Open(uri);
 
         public static Task OpenAsync(Uri uri, BrowserLaunchMode launchMode) => Open(uri?.ToString());
-
-        public static Task OpenAsync(string uri, BrowserLaunchOptions options) => Open(uri);
-
-        public static Task OpenAsync(Uri uri, BrowserLaunchOptions options) => Open(uri?.ToString());
 
         static Task Open(string uri)
         {
@@ -58,22 +47,6 @@ namespace Xamarin.Essentials
             OpenedUrls.Add(uri);
             Opened?.Invoke(uri);
             return Task.FromResult(true);
-        }
-    }
-
-    public static class Share
-    {
-        /// <summary>Every text passed to RequestAsync, in order.</summary>
-        public static List<string> SharedTexts { get; } = new List<string>();
-
-        /// <summary>Raised with each text passed to RequestAsync.</summary>
-        public static event Action<string> Shared;
-
-        public static Task RequestAsync(string text)
-        {
-            SharedTexts.Add(text);
-            Shared?.Invoke(text);
-            return Task.CompletedTask;
         }
     }
 }

@@ -28,12 +28,6 @@ namespace ZXing.Net.Mobile.Forms
 
         public event ScanResultDelegate OnScanResult;
 
-        public string DefaultOverlayTopText { get; set; }
-
-        public string DefaultOverlayBottomText { get; set; }
-
-        public bool DefaultOverlayShowFlashButton { get; set; }
-
         public bool IsScanning
         {
             get => isScanning;

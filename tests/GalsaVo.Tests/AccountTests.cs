@@ -10,8 +10,6 @@ namespace GalsaVo.Tests
     /// </summary>
     public class AccountTests
     {
-        const string Email = "cliente@example.com";
-        const string Password = "Cliente123";
 
         [Fact]
         public void LoggingInFromTheAccountTabShowsTheCustomersName()
@@ -33,7 +31,7 @@ namespace GalsaVo.Tests
         public void AWrongPasswordIsRefusedWithTheServersMessage()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedInAs(Email, "Cliente999"));
+            string screen = session.Run(LoggedInAs(CustomerEmail, "Cliente999"));
 
             Assert.Contains("Usuario y/o contraseña no válidos", screen);
             Assert.DoesNotContain("== Account", screen);
@@ -87,7 +85,7 @@ namespace GalsaVo.Tests
                 "type paterno Ruiz",
                 "check Femenino",
                 "type Teléfono 6649876543",
-                "type Correo " + Email,
+                "type Correo " + CustomerEmail,
                 "type Contraseña Secreta123",
                 "type Confirmar Secreta123",
                 "tap Crear cuenta");
@@ -103,17 +101,17 @@ namespace GalsaVo.Tests
             string screen = session.Run(
                 "tab Mi cuenta",
                 "tap Recupérala",
-                "type Correo " + Email,
+                "type Correo " + CustomerEmail,
                 "tap Enviar",
                 "wait 5",
                 "type Contraseña Nueva1234",
                 "type Confirmar Nueva1234",
-                AppSession.Later(() => "type Código " + session.CodeSentTo("password-reset", Email)),
+                AppSession.Later(() => "type Código " + session.CodeSentTo("password-reset", CustomerEmail)),
                 "tap Actualizar");
 
             Assert.Contains("Te enviamos un código", screen);
             Assert.Contains("Tu contraseña se cambió correctamente.", screen);
-            Assert.StartsWith("eyJ", session.Token(Email, "Nueva1234"));
+            Assert.StartsWith("eyJ", session.Token(CustomerEmail, "Nueva1234"));
         }
 
         [Fact]
@@ -172,8 +170,8 @@ namespace GalsaVo.Tests
 
             Assert.Contains("Tu contraseña se cambió correctamente.", screen);
             Assert.Contains("== LoginPage", After(screen, "> tab Mi cuenta"));
-            Assert.StartsWith("eyJ", session.Token(Email, "Nueva1234"));
-            Assert.Contains("Usuario y/o contraseña no válidos", session.Token(Email, Password));
+            Assert.StartsWith("eyJ", session.Token(CustomerEmail, "Nueva1234"));
+            Assert.Contains("Usuario y/o contraseña no válidos", session.Token(CustomerEmail, CustomerPassword));
         }
 
         [Fact]
@@ -186,7 +184,7 @@ namespace GalsaVo.Tests
 
             Assert.Contains("¿Seguro que quieres eliminar tu cuenta?", screen);
             Assert.Contains("Tu cuenta fue eliminada.", screen);
-            Assert.Contains("La cuenta fue eliminada o está bloqueada.", session.Token(Email, Password));
+            Assert.Contains("La cuenta fue eliminada o está bloqueada.", session.Token(CustomerEmail, CustomerPassword));
         }
 
         [Fact]
@@ -214,7 +212,7 @@ namespace GalsaVo.Tests
             string after = After(screen, "> tap Cambiar idioma");
             Assert.Contains("- Change language", after);
             Assert.Contains("All prices are in Mexican pesos (MXN).", after);
-            Assert.Equal("en", Claim(session.Token(Email, Password), "Language"));
+            Assert.Equal("en", Claim(session.Token(CustomerEmail, CustomerPassword), "Language"));
         }
     }
 }

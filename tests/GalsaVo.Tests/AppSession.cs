@@ -198,6 +198,7 @@ namespace GalsaVo.Tests
         {
             server.Kill(entireProcessTree: true);
             server.WaitForExit();
+            try { Directory.Delete(StorageDir, true); } catch (IOException) { }
         }
 
         Process Start(string dll, IReadOnlyDictionary<string, string> environment, params string[] args)

@@ -1,4 +1,3 @@
-using System;
 using Xunit;
 using static GalsaVo.Tests.AppSession;
 
@@ -23,7 +22,7 @@ namespace GalsaVo.Tests
             string card = Between(screen, "> tap Regístrate", "> back");
             Assert.Contains("[7000123456789012]", card);
             Assert.Contains("[350.75]", card);
-            Assert.Contains("- 2026-01-10 12:31 | 12.4", screen.Substring(screen.LastIndexOf("== TorvoVelPage", StringComparison.Ordinal)));
+            Assert.Contains("- 2026-01-10 12:31 | 12.4", After(screen, "== TorvoVelPage"));
         }
 
         [Fact]
@@ -34,7 +33,7 @@ namespace GalsaVo.Tests
                 "menu", "tap Tarjeta Cliente", "type NumberEntry 7000123456789012", "type PhoneEntry 6641234567",
                 "pick BirthPicker 1991-05-14", "tap Regístrate"));
 
-            string after = screen.Substring(screen.LastIndexOf("> tap Regístrate", StringComparison.Ordinal));
+            string after = After(screen, "> tap Regístrate");
             Assert.Contains("El teléfono o la fecha de nacimiento no coinciden con la tarjeta.", after);
             Assert.DoesNotContain("Tu Tarjeta Cliente se registró correctamente.", after);
             Assert.DoesNotContain("[350.75]", after);
@@ -49,7 +48,7 @@ namespace GalsaVo.Tests
 
             string programmes = Between(screen, "> tap 1.png", "> tap Compras acumuladas");
             Assert.Contains("[Corazón Sano] | [Por cada 3 cajas de Cozaar 50 mg, la cuarta es gratis.]", programmes);
-            string statement = screen.Substring(screen.LastIndexOf("== LoyaltiesUserPage", StringComparison.Ordinal));
+            string statement = After(screen, "== LoyaltiesUserPage");
             Assert.Contains("- Cozaar 50 mg 30 tabletas | 2 piezas", statement);
         }
 
@@ -60,7 +59,7 @@ namespace GalsaVo.Tests
             string screen = session.Run(LoggedInAs("empleado@example.com", "Empleado123",
                 "menu", "tap Tarjeta Cliente", "tap card-right", "tap 2.png"));
 
-            string alliances = screen.Substring(screen.LastIndexOf("== AlliancesPage", StringComparison.Ordinal));
+            string alliances = After(screen, "== AlliancesPage");
             Assert.Contains("Nuestras alianzas", alliances);
             Assert.Contains("[Gimnasio Fit] | [Inscripción gratis presentando tu Tarjeta Cliente.]", alliances);
         }

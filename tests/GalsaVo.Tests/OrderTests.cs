@@ -43,7 +43,7 @@ namespace GalsaVo.Tests
 
             Assert.Contains("Advil 400 mg 24 tabletas | Ibuprofeno | $198.00 | MXN | [\uF068] | 2 | [\uF067]", screen);
             Assert.Contains("Total $198.00 MXN", screen);
-            Assert.Contains("Total $0.00 MXN", screen.Substring(screen.LastIndexOf("== CartPage", StringComparison.Ordinal)));
+            Assert.Contains("Total $0.00 MXN", After(screen, "== CartPage"));
             Assert.Equal("[]", session.Get("api/ShoppingCart/GetShoppingCart?ClientId=1001"));
         }
 
@@ -59,7 +59,7 @@ namespace GalsaVo.Tests
                 "check OfflineCheckbox", "tap Continuar", "type ContactNumberEntry 6641234567", "tap Realizar pedido"));
 
             Assert.Contains("Tu pedido se realizó con éxito.", screen);
-            Assert.Contains("1001", screen.Substring(screen.LastIndexOf("== CartOrderSuccessPage", StringComparison.Ordinal)));
+            Assert.Contains("1001", After(screen, "== CartOrderSuccessPage"));
             var order = Orders(session).Single();
             Assert.Equal(1, order.GetProperty("IdPaymentType").GetInt32());
         }

@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using Xunit;
 using static GalsaVo.Tests.AppSession;
@@ -22,7 +21,7 @@ namespace GalsaVo.Tests
                 "pick StatePicker Baja California", "pick CityPicker Tijuana", "tap Guardar"));
 
             Assert.Contains("Dirección registrada correctamente.", screen);
-            string list = screen.Substring(screen.LastIndexOf("== AddressListPage", StringComparison.Ordinal));
+            string list = After(screen, "== AddressListPage");
             Assert.Contains("- Casa | ", list);
             Assert.Contains("Zona Centro, Tijuana, Baja California, 22000", list);
             Assert.Contains("\"Street\":\"Calle Segunda\"", session.Get("api/Address/GetAllAddress?User_Id=1001"));
@@ -36,7 +35,7 @@ namespace GalsaVo.Tests
                 "tap Direcciones de entrega", "tap Agregar dirección", "tap Confirmar", "type Calle",
                 "pick StatePicker Baja California", "pick CityPicker Tijuana", "tap Guardar"));
 
-            Assert.Contains("The Street field is required.", screen.Substring(screen.LastIndexOf("> tap Guardar", StringComparison.Ordinal)));
+            Assert.Contains("The Street field is required.", After(screen, "> tap Guardar"));
             Assert.DoesNotContain("Dirección registrada correctamente.", screen);
             Assert.Equal("[]", session.Get("api/Address/GetAllAddress?User_Id=1001"));
         }
@@ -55,7 +54,7 @@ namespace GalsaVo.Tests
                 "pick CityPicker Tijuana", "tap Guardar")));
 
             Assert.Contains("Datos de facturación guardados correctamente.", screen);
-            Assert.Contains("- Ana López García | LOGA900514AB1", screen.Substring(screen.LastIndexOf("== CartBillingPage", StringComparison.Ordinal)));
+            Assert.Contains("- Ana López García | LOGA900514AB1", After(screen, "== CartBillingPage"));
             string billing = session.Get("api/BillingData/GetAllBillingDate?User_Id=1001");
             Assert.Contains("\"Rfc\":\"LOGA900514AB1\"", billing);
             Assert.Contains("\"RfcType\":\"FISICA\"", billing);
@@ -73,7 +72,7 @@ namespace GalsaVo.Tests
                 "type Teléfono 6641234567", "type Calle Avenida Revolución", "type exterior 1102", "type postal 22000",
                 "type Colonia Zona Centro", "pick Estado Baja California", "pick Ciudad Tijuana", "tap Guardar tarjeta")));
 
-            string after = screen.Substring(screen.LastIndexOf("> tap Guardar tarjeta", StringComparison.Ordinal));
+            string after = After(screen, "> tap Guardar tarjeta");
             // The app confirms a saved bank card with the loyalty card's text.
             Assert.Contains("Tu Tarjeta Cliente se registró correctamente.", after);
             Assert.Contains("== OrderDetailPage", after);

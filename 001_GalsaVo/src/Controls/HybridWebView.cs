@@ -22,8 +22,6 @@ namespace GalsaVo.Controls
 
         public void RegisterAction(Action<string> callback) => action = callback;
 
-        public void Cleanup() => action = null;
-
         public void InvokeAction(string data) => action?.Invoke(data);
     }
 }
