@@ -25,6 +25,20 @@ namespace GalsaVo.Tests
         }
 
         [Fact]
+        public void SeeMoreOfTheFeaturedStripListsTheFeaturedProductsAndTheyStay()
+        {
+            using var session = new AppSession();
+            // The first "Ver más" on Home is the featured products' strip.
+            string screen = session.Run("tap Ver más", "wait 2");
+
+            string shown = LastScreen(screen);
+            Assert.StartsWith("== ItemsPage", shown);
+            Assert.Contains("Tempra 500 mg 20 tabletas", shown);
+            // Cozaar is a promotion only: the Offers tab's own list did not replace the featured one.
+            Assert.DoesNotContain("Cozaar 50 mg", shown);
+        }
+
+        [Fact]
         public void SearchingByTextShowsTheResultsAndThenTheSuggestions()
         {
             using var session = new AppSession();
@@ -81,14 +95,16 @@ namespace GalsaVo.Tests
         public void TappingAProductShowsItsDetail()
         {
             using var session = new AppSession();
-            string screen = session.Run("tap Tempra 500 mg", "wait 1");
+            string screen = session.Run("tap Tempra 500 mg", "wait 1", "back", "tab Ofertas", "wait 1");
 
-            string shown = LastScreen(screen);
+            string shown = LastScreen(Between(screen, "> tap Tempra 500 mg", "> back"));
             Assert.StartsWith("== ProductDetailPage", shown);
             Assert.Contains("(SKU) 7501008490011", shown);
             Assert.Contains("Sustancia activa | [Paracetamol]", shown);
             // The product with the same active substance, as ShopApi's detail lists it.
             Assert.Contains("Paracetamol 500 mg 10 tabletas", shown);
+            // The Offers tab, first visited after the detail, lists the promotions.
+            Assert.Contains("Cozaar 50 mg 30 tabletas", LastScreen(screen));
         }
 
         [Fact]

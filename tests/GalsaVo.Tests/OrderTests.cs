@@ -48,20 +48,28 @@ namespace GalsaVo.Tests
         }
 
         [Fact]
-        public void ADeliveryOrderPaidInCashIsPlacedAndItsNumberShown()
+        public void ADeliveryOrderPaidInCashWithInvoicingIsPlacedAndItsNumberShown()
         {
             using var session = new AppSession();
             AddHomeAddress(session);
+            session.Post("api/BillingData/RegisterBillingDate", new
+            {
+                User_Id = 1001, Name = "Casa", Business_Name = "Ana López García", Rfc = "LOGA900514AB1", RfcType = "FISICA",
+                Street = "Avenida Revolución", Exterior_Number = "1102", Suburb = "Zona Centro", ZipCode = "22000",
+                City = "Tijuana", State = "Baja California", Email = "cliente@example.com"
+            });
             session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
             string screen = session.Run(LoggedIn(
                 "tap cart", "tap delivery-home", "back", "tap Continuar", "tap Casa", "tap Forma de pago",
-                "check OfflineCheckbox", "tap Continuar", "type ContactNumberEntry 6641234567", "tap Realizar pedido"));
+                "check OfflineCheckbox", "check Sí", "tap Continuar", "tap LOGA900514AB1", "tap Continuar",
+                "type ContactNumberEntry 6641234567", "tap Realizar pedido"));
 
             Assert.Contains("Tu pedido se realizó con éxito.", screen);
             Assert.Contains("1001", After(screen, "== CartOrderSuccessPage"));
             var order = Orders(session).Single();
             Assert.Equal(1, order.GetProperty("IdPaymentType").GetInt32());
+            Assert.Contains("\"IdBilling\":1,", session.Get("api/Order/GetOrder?User_Id=1001&Order_Number=1001"));
         }
 
         [Fact]

@@ -14,8 +14,10 @@ namespace GalsaVo.Views
     public partial class CartBillingPage : ContentPage
     {
         private CartBillingViewModel _vm;
-        public CartBillingPage(CartViewModel cartViewModel)
+        private CartPaymentMethodViewModel _cartPaymentMethodViewModel;
+        public CartBillingPage(CartViewModel cartViewModel, CartPaymentMethodViewModel cartPaymentMethodViewModel)
         {
+            _cartPaymentMethodViewModel = cartPaymentMethodViewModel;
             InitializeComponent();
 
             // The view model is kept in a field so the event handlers and OnAppearing act on the
@@ -36,6 +38,7 @@ namespace GalsaVo.Views
         private async void CommitButton_Clicked(object sender, EventArgs e)
         {
             _vm.CartViewModel.SelectedBilling = _vm.SelectedBilling;
+            await Navigation.PushAsync(new OrderDetailPage(_vm.CartViewModel, _cartPaymentMethodViewModel));
         }
 
         private void ItemsCollectionView_ItemTapped(object sender, ItemTappedEventArgs e)

@@ -231,12 +231,12 @@ namespace GalsaVo.Views
                 return;
             }
 
-            // With billing on, the flow goes to the billing page, which receives only the cart.
-            // Otherwise it goes straight to the order summary, which also receives this view
-            // model.
+            // With billing on, the flow goes to the billing page, which receives the cart and this
+            // view model and goes on to the order summary. Otherwise it goes straight to the order
+            // summary, which also receives this view model.
             if (_vm.CartViewModel.WithBilling)
             {
-                await Navigation.PushAsync(new CartBillingPage(_vm.CartViewModel));
+                await Navigation.PushAsync(new CartBillingPage(_vm.CartViewModel, _vm));
             }
             else
             {

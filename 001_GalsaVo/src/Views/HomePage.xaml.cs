@@ -364,18 +364,21 @@ namespace GalsaVo.Views
             {
                 case "FeaturedProducts":
                     var featured_products_page = Util.TabNavigation.LoadTab<ItemsPage>();
+                    featured_products_page.ViewModel.LastNavigatedPage = "HomePageSearch";
                     featured_products_page.ViewModel.ItemsSearchType = ItemsSearchType.Featured;
                     featured_products_page.ViewModel.LoadProductsCommand.Execute(null);
                 break;
 
                 case "LastShopping":
                     var last_shopping_products_page = Util.TabNavigation.LoadTab<ItemsPage>();
+                    last_shopping_products_page.ViewModel.LastNavigatedPage = "HomePageSearch";
                     last_shopping_products_page.ViewModel.ItemsSearchType = ItemsSearchType.LastShopping;
                     last_shopping_products_page.ViewModel.LoadProductsCommand.Execute(null);
                     break;
 
                 case "TopRanking":
                     var top_ranking_products_page = Util.TabNavigation.LoadTab<ItemsPage>();
+                    top_ranking_products_page.ViewModel.LastNavigatedPage = "HomePageSearch";
                     top_ranking_products_page.ViewModel.ItemsSearchType = ItemsSearchType.TopSales;
                     top_ranking_products_page.ViewModel.LoadProductsCommand.Execute(null);
                     break;

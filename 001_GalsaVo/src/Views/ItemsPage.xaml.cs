@@ -72,14 +72,14 @@ namespace GalsaVo.Views
             base.OnAppearing();
 
             // The check runs once, 100 ms after the page appears, because the timer callback
-            // returns false. Unless LastNavigatedPage is in ViewsListNoLoad, the category is
-            // cleared and promotions are reloaded. Coming back from a listed page keeps the
-            // current results.
+            // returns false. Unless LastNavigatedPage is in ViewsListNoLoad and the page holds
+            // products, the category is cleared and promotions are reloaded. Coming back from a
+            // listed page keeps the current results.
             Device.StartTimer(TimeSpan.FromMilliseconds(100),
                () =>
                {
 
-                   if( !_viewModel.ViewsListNoLoad.Contains(_viewModel.LastNavigatedPage))
+                   if( !_viewModel.ViewsListNoLoad.Contains(_viewModel.LastNavigatedPage) || _viewModel.Products.Count == 0)
                    {
                        _viewModel.Category = string.Empty;
                        _viewModel.IsPromotion = true;
