@@ -112,7 +112,8 @@ namespace ShopApi
                 if (biller == null) return Db.Bad("El servicio no existe.");
                 var reference = r.Ref1?.Trim() ?? "";
                 var bill = Bill(db, r.Emisor, reference);
-                var pending = bill == null ? 0 : bill.Amount - bill.Paid;
+                // Only a biller whose EntryMode is "Line" has a balance to give; the customer types the others' amount.
+                var pending = bill == null || biller.EntryMode != "Line" ? 0 : bill.Amount - bill.Paid;
                 string fail = null;
                 if (reference.Length == 0 || (biller.Strlength > 0 && reference.Length > biller.Strlength)) fail = "La referencia no es válida.";
                 else if (biller.EntryMode == "Line" && bill == null) fail = "No encontramos un adeudo con esa referencia.";

@@ -30,6 +30,20 @@ namespace GalsaVo.Tests
         }
 
         [Fact]
+        public void PayingABillWhoseAmountIsTypedChargesTheTypedAmount()
+        {
+            using var session = new AppSession();
+            ApproveAllCharges(session);
+            // Gas Natural's amount is typed, not looked up: ShopApi's seed has another balance for this reference.
+            string screen = session.Run(LoggedIn("menu", "tap Servicios", "tap 1.png", "type ServicesSearchBar Gas", "tap 4.png",
+                "type ServiceReferenceEntry GN00001234", "type AmountEntry 150.25", "tap Consultar referencia", "back",
+                "tap Pagar", "wait 2"));
+
+            Assert.Contains("Tu pago se realizó correctamente.", After(screen, "> tap Pagar"));
+            Assert.Contains(session.ServerLines, l => l.StartsWith("[service-payment] Gas Natural ref GN00001234 importe 150.25", StringComparison.Ordinal));
+        }
+
+        [Fact]
         public void BuyingATopUpChargesTheChosenAmountToTheConfirmedNumber()
         {
             using var session = new AppSession();

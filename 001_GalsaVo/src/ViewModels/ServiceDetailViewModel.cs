@@ -173,9 +173,10 @@ namespace GalsaVo.ViewModels
             var searchResult = await _productService.GetBalanceServicePay(ServiceDetail.Emisor, ServiceDetail.Commision, Reference);
             if (searchResult != null)
             {
-                // The amount is filled in only when the response flag is set; otherwise the
-                // returned result is left for the caller to handle.
-                if (searchResult.CodigoRespuesta)
+                // The amount is filled in only when the response flag is set and the biller's
+                // amount is looked up (the customer types the others'); otherwise the returned
+                // result is left for the caller to handle.
+                if (searchResult.CodigoRespuesta && CanSearchReference)
                 {
                     Amount = searchResult.Saldo.SaldoFactura;
                 }
