@@ -8,14 +8,17 @@
 // thread is idle the pages on screen (top modal page, or MainPage, down through flyout, detail, navigation and
 // tab pages) are made platform-enabled and sent Appearing, and pages no longer on screen are sent Disappearing;
 // setting a new MainPage closes the modal pages, as Android does. Back goes to the page on screen
-// (SendBackButtonPressed); when nothing handles it the activity finishes. Nothing is drawn: alerts, action
-// sheets and prompts are answered by DialogAnswers (what a host or a test queued, else the accept button).
+// (SendBackButtonPressed); when nothing handles it the activity finishes. A ScrollView on a page shown (or added
+// to it later) scrolls where it is asked to and reports the scroll done, as its renderer does. Nothing is drawn:
+// alerts, action sheets and prompts are answered by DialogAnswers (what a host or a test queued, else the accept
+// button).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
@@ -216,6 +219,7 @@ namespace Xamarin.Forms.Platform.Android
     /// <summary>Sends Appearing and Disappearing to the pages on screen, as the page renderers do on Android.</summary>
     sealed class PageTracker
     {
+        static readonly ConditionalWeakTable<Element, object> hooked = new ConditionalWeakTable<Element, object>();
         readonly Application application;
         List<Page> shown = new List<Page>();
         bool active;
@@ -264,7 +268,34 @@ namespace Xamarin.Forms.Platform.Android
                 page.IsPlatformEnabled = true;
                 if (!before.Contains(page))
                     page.SendAppearing();
+                if (!hooked.TryGetValue(page, out _))
+                {
+                    hooked.Add(page, null);
+                    HookScrollViews(page);
+                    page.DescendantAdded += (sender, e) => HookScrollViews(e.Element);
+                }
             }
+        }
+
+        static void HookScrollViews(Element element)
+        {
+            if (element is ScrollView scroll && !hooked.TryGetValue(scroll, out _))
+            {
+                hooked.Add(scroll, null);
+                scroll.ScrollToRequested += (sender, e) =>
+                {
+                    var controller = (IScrollViewController)scroll;
+                    var point = e.Mode == ScrollToMode.Element
+                        ? controller.GetScrollPositionForElement((VisualElement)e.Element, e.Position) : new Point(e.ScrollX, e.ScrollY);
+                    Looper.MainLooper.Post(() =>
+                    {
+                        controller.SetScrolledPosition(point.X, point.Y);
+                        controller.SendScrollFinished();
+                    });
+                };
+            }
+            foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+                HookScrollViews(child);
         }
 
         Page Root()

@@ -4,7 +4,8 @@
 // it come back to it. Each time the queue runs empty, the (internal) Idle event runs on the thread. An
 // exception thrown by an action is handed to UncaughtException (written to standard error when nobody
 // listens) and the loop goes on. The device's locale, es-MX (a phone in Mexico), is the culture of the main
-// thread and the default of every other thread, as Xamarin.Android sets it from the device settings.
+// thread and the default of every other thread, as Xamarin.Android sets it from the device settings; numbers
+// ({0:N}) have 2 decimals there, as on the phone (this machine's es-MX data has 3).
 namespace Android.OS
 {
     using System;
@@ -29,7 +30,7 @@ namespace Android.OS
 
         public static Looper MainLooper => main.Value;
 
-        internal static CultureInfo DeviceLocale { get; } = new CultureInfo("es-MX");
+        internal static CultureInfo DeviceLocale { get; } = new CultureInfo("es-MX") { NumberFormat = { NumberDecimalDigits = 2 } };
 
         public Thread Thread { get; }
 

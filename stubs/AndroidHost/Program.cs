@@ -14,7 +14,9 @@ using Android.Content;
 using Android.OS;
 using Android.Widget;
 using GalsaVo.Droid;
+using Plugin.ExternalMaps;
 using Plugin.FirebasePushNotification;
+using Plugin.Messaging;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
@@ -41,6 +43,9 @@ namespace AndroidHost
             DialogAnswers.Showing += text => Console.WriteLine("alert: " + text);
             Browser.Opened += url => Console.WriteLine("browser: " + url);
             Launcher.Opened += url => Console.WriteLine("launcher: " + url);
+            ((PhoneCallTask)CrossMessaging.Current.PhoneDialer).Dialed += number => Console.WriteLine("dialer: " + number);
+            ((ExternalMapsImplementation)CrossExternalMaps.Current).Requested += (name, latitude, longitude) =>
+                Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "maps: {0} {1},{2}", name, latitude, longitude));
 
             activity = instrumentation.StartActivitySync(new Intent(null, typeof(MainActivity)));
             instrumentation.RunOnMainSync(() => Device.StartTimer(TimeSpan.FromMilliseconds(250), () =>
@@ -98,6 +103,13 @@ namespace AndroidHost
                 case "tab":
                     instrumentation.RunOnMainSync(() => error = Screen.Tab(rest));
                     return error;
+                case "map":
+                    var point = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+                    if (point.Length != 2 || !double.TryParse(point[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var latitude)
+                        || !double.TryParse(point[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var longitude))
+                        return "map LATITUDE LONGITUDE";
+                    instrumentation.RunOnMainSync(() => error = Screen.Pan(latitude, longitude));
+                    return error;
                 case "answer":
                     DialogAnswers.Enqueue(rest);
                     return null;
@@ -127,7 +139,7 @@ namespace AndroidHost
                     Thread.Sleep(TimeSpan.FromSeconds(seconds));
                     return null;
                 default:
-                    return "unknown command (tap, type, pick, check, back, menu, tab, answer, scan, link, notify, wait, quit)";
+                    return "unknown command (tap, type, pick, check, back, menu, tab, map, answer, scan, link, notify, wait, quit)";
             }
         }
 

@@ -3,7 +3,8 @@
 // are realised from their item templates (ListView cells, CollectionView and CarouselView items; a bindable
 // layout's children are shown as its items), and a HybridWebView's page is fetched from its Uri, what it answers
 // being handed to InvokeAction as the page's script would. Tappable things are shown in [brackets] (inside a list
-// item, what only selects the item is shown plain). While popups are open, commands act on the top popup only
+// item, what only selects the item is shown plain); a tappable view that shows only icon-font glyphs is shown by
+// their code points, as [icon f067]. While popups are open, commands act on the top popup only
 // (it covers the page).
 using System;
 using System.Collections.Generic;
@@ -15,7 +16,9 @@ using System.Runtime.CompilerServices;
 using System.Text;
 using GalsaVo.Controls;
 using Rg.Plugins.Popup.Services;
+using Xamarin.CommunityToolkit.UI.Views;
 using Xamarin.Forms;
+using Xamarin.Forms.GoogleMaps;
 using Xamarin.Forms.Internals;
 
 namespace AndroidHost
@@ -94,12 +97,17 @@ namespace AndroidHost
 
         /// <summary>
         /// Taps the button, tappable view or list item whose text is TEXT (else the first that contains it);
-        /// "[]" taps the first button that shows no text, as it is printed.
+        /// "TEXT #N" taps the N-th of those, in screen order; "[]" taps the first button that shows no text, as it
+        /// is printed.
         /// </summary>
         public static string Tap(string text)
         {
+            var numbered = System.Text.RegularExpressions.Regex.Match(text, @"^(.*\S)\s+#(\d+)$");
             var leaf = text == "[]"
                 ? Targets().FirstOrDefault(l => l.Element is Button button && string.IsNullOrEmpty(button.Text) && ActionOf(l) != null)
+                : numbered.Success
+                ? FindAll(Targets().Where(l => l.Text != null && ActionOf(l) != null).ToList(), numbered.Groups[1].Value, l => l.Text)
+                    .ElementAtOrDefault(int.Parse(numbered.Groups[2].Value) - 1)
                 : Find(Targets().Where(l => l.Text != null && ActionOf(l) != null).ToList(), text, l => l.Text);
             if (leaf == null)
                 return "nothing tappable on screen shows '" + text + "'";
@@ -128,10 +136,13 @@ namespace AndroidHost
             return null;
         }
 
-        /// <summary>Picks an item of a picker (by name or title), or a date (yyyy-MM-dd) of a date picker.</summary>
+        /// <summary>
+        /// Picks an item of a picker (by name or title), a date (yyyy-MM-dd) of a date picker, a time (HH:mm) of a
+        /// time picker, or the values (LOW-HIGH) of a range slider: the lower thumb moves first, then the upper.
+        /// </summary>
         public static string Pick(string name, string item)
         {
-            var leaf = FindInput(name, e => e is Picker || e is DatePicker);
+            var leaf = FindInput(name, e => e is Picker || e is DatePicker || e is TimePicker || e is RangeSlider);
             if (leaf == null)
                 return "no picker '" + name + "' on screen";
             var controller = (IElementController)leaf.Element;
@@ -140,6 +151,23 @@ namespace AndroidHost
                 if (!DateTime.TryParse(item, CultureInfo.InvariantCulture, DateTimeStyles.None, out var date))
                     return "not a date: " + item;
                 controller.SetValueFromRenderer(DatePicker.DateProperty, date.Date);
+                return null;
+            }
+            if (leaf.Element is TimePicker)
+            {
+                if (!TimeSpan.TryParseExact(item, @"h\:mm", CultureInfo.InvariantCulture, out var time))
+                    return "not a time (HH:mm): " + item;
+                controller.SetValueFromRenderer(TimePicker.TimeProperty, time);
+                return null;
+            }
+            if (leaf.Element is RangeSlider)
+            {
+                var values = item.Split('-');
+                if (values.Length != 2 || !double.TryParse(values[0], NumberStyles.Float, CultureInfo.InvariantCulture, out var low)
+                    || !double.TryParse(values[1], NumberStyles.Float, CultureInfo.InvariantCulture, out var high) || low > high)
+                    return "not a range (LOW-HIGH): " + item;
+                controller.SetValueFromRenderer(RangeSlider.LowerValueProperty, low);
+                controller.SetValueFromRenderer(RangeSlider.UpperValueProperty, high);
                 return null;
             }
             var picker = (Picker)leaf.Element;
@@ -172,6 +200,16 @@ namespace AndroidHost
             if (page == null)
                 return "no tab '" + title + "'";
             tabs.CurrentPage = page;
+            return null;
+        }
+
+        /// <summary>Pans the map on screen to centre LATITUDE, LONGITUDE: its camera moves, then CameraIdled is raised.</summary>
+        public static string Pan(double latitude, double longitude)
+        {
+            var map = Targets().Select(l => l.Element).OfType<Map>().FirstOrDefault();
+            if (map == null)
+                return "no map on screen";
+            map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(latitude, longitude), map.VisibleRegion?.Radius ?? Distance.FromMiles(1)));
             return null;
         }
 
@@ -254,6 +292,11 @@ namespace AndroidHost
                     var text = TextOf(label);
                     if (IsText(text))
                         Add(leaves, label, text, Mark(label, text));
+                    else if (!string.IsNullOrWhiteSpace(text) && Resolve(label, out var target) != null && !ShowsWords(target))
+                    {
+                        var icon = "icon " + string.Join(" ", text.Where(c => !char.IsWhiteSpace(c)).Select(c => ((int)c).ToString("x")));
+                        Add(leaves, label, icon, "[" + icon + "]");
+                    }
                     return;
                 case Button button:
                     Add(leaves, button, button.Text, "[" + button.Text + "]" + (button.IsEnabled ? "" : " (disabled)"));
@@ -279,6 +322,12 @@ namespace AndroidHost
                 case DatePicker datePicker:
                     AddInput(leaves, datePicker, null, "date {0}: " + datePicker.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
                     return;
+                case TimePicker timePicker:
+                    AddInput(leaves, timePicker, null, "time {0}: " + timePicker.Time.ToString(@"hh\:mm", CultureInfo.InvariantCulture));
+                    return;
+                case RangeSlider range:
+                    AddInput(leaves, range, null, "range {0}: " + string.Format(CultureInfo.InvariantCulture, "{0:0.##}-{1:0.##}", range.LowerValue, range.UpperValue));
+                    return;
                 case Switch toggle:
                     AddInput(leaves, toggle, null, "switch {0}: " + (toggle.IsToggled ? "on" : "off"));
                     return;
@@ -289,7 +338,7 @@ namespace AndroidHost
                     var content = radio.Content as string ?? radio.Value?.ToString();
                     leaves.Add(new Leaf { Element = radio, Text = content, Input = true, Line = "radio " + content + ": " + (radio.IsChecked ? "on" : "off") });
                     return;
-                case Xamarin.Forms.GoogleMaps.Map map:
+                case Map map:
                     Add(leaves, map, null, "map: " + map.Pins.Count + " pins");
                     foreach (var pin in map.Pins.ToList())
                         leaves.Add(new Leaf { Element = map, Text = pin.Label, Line = "  [pin " + pin.Label + "]", Act = () => { map.SelectedPin = pin; map.SendPinClicked(pin); } });
@@ -421,7 +470,7 @@ namespace AndroidHost
         /// The x:Name an input is known by on its page: the outermost name among itself and the controls wrapping it
         /// (a control that wraps one input is named for it), skipping the names inside a control's own XAML; views
         /// built in code are known by their StyleId; an unnamed switch or check box by the label beside it;
-        /// an unnamed entry without placeholder, or date picker, by the caption just before it.
+        /// an unnamed entry without placeholder, or date or time picker, by the caption just before it.
         /// </summary>
         static string NameOf(Element input)
         {
@@ -439,7 +488,7 @@ namespace AndroidHost
                 name = ((IElementController)input.Parent).LogicalChildren.OfType<Label>()
                     .Select(l => l.Text).FirstOrDefault(IsText);
             }
-            if (name == null && (input is InputView field && string.IsNullOrEmpty(field.Placeholder) || input is DatePicker
+            if (name == null && (input is InputView field && string.IsNullOrEmpty(field.Placeholder) || input is DatePicker || input is TimePicker
                 || input is Picker picker && string.IsNullOrEmpty(picker.Title)) && input.Parent != null)
                 name = CaptionOf(input);
             return name ?? "";
@@ -458,6 +507,10 @@ namespace AndroidHost
 
         static bool ShowsText(Element element) => element is Label || element is Button || element is InputView
             || ((IElementController)element).LogicalChildren.Any(ShowsText);
+
+        /// <summary>Like ShowsText, but a label that shows only icon-font glyphs does not count.</summary>
+        static bool ShowsWords(Element element) => element is Label label ? IsText(TextOf(label)) : element is Button || element is InputView
+            || ((IElementController)element).LogicalChildren.Any(ShowsWords);
 
         /// <summary>What a label shows: its spans, or its text (without the tags of an HTML text).</summary>
         static string TextOf(Label label)
@@ -478,7 +531,8 @@ namespace AndroidHost
 
         static int CountInputs(Element element)
         {
-            if (element is InputView || element is Picker || element is DatePicker || element is Switch || element is CheckBox)
+            if (element is InputView || element is Picker || element is DatePicker || element is TimePicker || element is RangeSlider
+                || element is Switch || element is CheckBox)
                 return 1;
             return ((IElementController)element).LogicalChildren.Sum(CountInputs);
         }
@@ -489,10 +543,13 @@ namespace AndroidHost
             return Find(inputs, name, l => l.Text) ?? Find(inputs, name, l => l.Hint) ?? Find(inputs, name, l => l.Line);
         }
 
-        static T Find<T>(IList<T> candidates, string text, Func<T, string> textOf) where T : class
+        static T Find<T>(IList<T> candidates, string text, Func<T, string> textOf) where T : class => FindAll(candidates, text, textOf).FirstOrDefault();
+
+        /// <summary>The candidates whose text is TEXT, else those whose text contains it, in order.</summary>
+        static List<T> FindAll<T>(IList<T> candidates, string text, Func<T, string> textOf)
         {
-            return candidates.FirstOrDefault(c => string.Equals(textOf(c)?.Trim(), text, StringComparison.OrdinalIgnoreCase))
-                ?? candidates.FirstOrDefault(c => textOf(c)?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0);
+            var same = candidates.Where(c => string.Equals(textOf(c)?.Trim(), text, StringComparison.OrdinalIgnoreCase)).ToList();
+            return same.Count > 0 ? same : candidates.Where(c => textOf(c)?.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0).ToList();
         }
 
         static string Mark(Element element, string text) => ActionOf(new Leaf { Element = element }) != null ? "[" + text + "]" : text;

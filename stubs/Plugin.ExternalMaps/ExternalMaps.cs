@@ -1,6 +1,6 @@
-// Stand-in for Plugin.ExternalMaps (not served here): navigation requests are recorded, no map opens, and the
-// answer is true.
-using System.Collections.Generic;
+// Stand-in for Plugin.ExternalMaps (not served here): each navigation request is reported (Requested), no map
+// opens, and the answer is true.
+using System;
 using System.Threading.Tasks;
 using Plugin.ExternalMaps.Abstractions;
 
@@ -13,21 +13,12 @@ namespace Plugin.ExternalMaps
 
     public class ExternalMapsImplementation : IExternalMaps
     {
-        readonly List<string> requests = new List<string>();
-
-        /// <summary>The requests received, as "name|latitude|longitude|navigationType" (invariant culture).</summary>
-        public IReadOnlyList<string> Requests
-        {
-            get { lock (requests) return requests.ToArray(); }
-        }
+        /// <summary>Raised with the name, latitude and longitude of each request.</summary>
+        public event Action<string, double, double> Requested;
 
         public Task<bool> NavigateTo(string name, double latitude, double longitude, NavigationType navigationType)
         {
-            var request = string.Join("|", name,
-                latitude.ToString(System.Globalization.CultureInfo.InvariantCulture),
-                longitude.ToString(System.Globalization.CultureInfo.InvariantCulture),
-                navigationType);
-            lock (requests) requests.Add(request);
+            Requested?.Invoke(name, latitude, longitude);
             return Task.FromResult(true);
         }
     }

@@ -1,5 +1,6 @@
-// Stand-in for Plugin.Messaging (not served here): the phone dialer can call, records each number, dials nothing.
-using System.Collections.Generic;
+// Stand-in for Plugin.Messaging (not served here): the phone dialer can call, reports each number (Dialed), dials
+// nothing.
+using System;
 
 namespace Plugin.Messaging
 {
@@ -26,19 +27,14 @@ namespace Plugin.Messaging
 
     public class PhoneCallTask : IPhoneCallTask
     {
-        readonly List<string> numbers = new List<string>();
-
-        /// <summary>The numbers passed to MakePhoneCall, in order.</summary>
-        public IReadOnlyList<string> DialedNumbers
-        {
-            get { lock (numbers) return numbers.ToArray(); }
-        }
+        /// <summary>Raised with each number passed to MakePhoneCall.</summary>
+        public event Action<string> Dialed;
 
         public bool CanMakePhoneCall => true;
 
         public void MakePhoneCall(string number)
         {
-            lock (numbers) numbers.Add(number);
+            Dialed?.Invoke(number);
         }
     }
 }

@@ -16,21 +16,25 @@ namespace GalsaVo.Tests
     public class OrderTests
     {
         const string Advil = "7501109765423";
+        const string Cozaar = "7501088505100";
+        const string Crema = "7501035910021";
         const string FajaLumbar = "7501072800020";
         const string Plus = "tap \uF067";
         const string Minus = "tap \uF068";
 
         [Fact]
-        public void AddingAProductFromTheOffersPutsItInTheCart()
+        public void AddingProductsFromTheOffersAndFromADetailWithUnitsPutsThemInTheCart()
         {
             using var session = new AppSession();
-            string screen = session.Run(LoggedIn("tab Ofertas", "tap Agregar"));
+            string screen = session.Run(LoggedIn("tab Ofertas", "tap Agregar", "back",
+                "tap Crema corporal", "tap icon f067", "tap AGREGAR AL CARRITO"));
 
             Assert.Contains("Producto agregado al carrito.", screen);
             Assert.Contains("[cart] | 1", screen);
-            string cart = session.Get("api/ShoppingCart/GetShoppingCart?ClientId=1001");
-            Assert.Contains("\"BarCode\":\"" + Advil + "\"", cart);
-            Assert.Contains("\"Units\":1}", cart);
+            Assert.Contains("Productos agregados al carrito.", After(screen, "> tap AGREGAR AL CARRITO"));
+            var cart = JsonDocument.Parse(session.Get("api/ShoppingCart/GetShoppingCart?ClientId=1001")).RootElement.EnumerateArray()
+                .Select(l => l.GetProperty("BarCode").GetString() + " x" + l.GetProperty("Units").GetInt32());
+            Assert.Equal(new[] { Crema + " x2", Advil + " x1" }, cart.OrderBy(l => l));
         }
 
         [Fact]
@@ -48,7 +52,7 @@ namespace GalsaVo.Tests
         }
 
         [Fact]
-        public void ADeliveryOrderPaidInCashWithInvoicingIsPlacedAndItsNumberShown()
+        public void ADeliveryOrderWithAPrescriptionPhotoPaidInCashWithInvoicingIsPlacedAndItsNumberShown()
         {
             using var session = new AppSession();
             AddHomeAddress(session);
@@ -58,11 +62,12 @@ namespace GalsaVo.Tests
                 Street = "Avenida Revolución", Exterior_Number = "1102", Suburb = "Zona Centro", ZipCode = "22000",
                 City = "Tijuana", State = "Baja California", Email = "cliente@example.com"
             });
-            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
+            session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Cozaar, Units = 1 });
 
+            // Cozaar needs a prescription: ShopApi refuses its order without the photo.
             string screen = session.Run(LoggedIn(
-                "tap cart", "tap delivery-home", "back", "tap Continuar", "tap Casa", "tap Forma de pago",
-                "check OfflineCheckbox", "check Sí", "tap Continuar", "tap LOGA900514AB1", "tap Continuar",
+                "tap cart", "tap delivery-home", "back", "tap Continuar", "tap icon f030", "tap Tomar foto", "tap Confirmar",
+                "tap Casa", "tap Forma de pago", "check OfflineCheckbox", "check Sí", "tap Continuar", "tap LOGA900514AB1", "tap Continuar",
                 "type ContactNumberEntry 6641234567", "tap Realizar pedido"));
 
             Assert.Contains("Tu pedido se realizó con éxito.", screen);

@@ -77,13 +77,13 @@ namespace GalsaVo.Tests
         {
             using var session = new AppSession();
             string screen = session.Run(LoggedIn("tap Mis recordatorios", "tap reminders-add", "type ProductSearch paracetamol",
-                "tap Elegir producto", "pick FrequencyPicker 12", "pick DurationPicker 3", "pick DosePicker 2", "tap GUARDAR"));
+                "tap Elegir producto", "pick time 08:30", "pick FrequencyPicker 12", "pick DurationPicker 3", "pick DosePicker 2", "tap GUARDAR"));
 
             string saved = After(screen, "> tap GUARDAR");
             Assert.Contains("Recordatorio agregado.", saved);
             Assert.Contains("== RemindersPage", saved);
             Assert.Contains("- Paracetamol 500 mg 10 tabletas |", saved);
-            Assert.Contains("| Dosis: 2 | Cada: 12 |", saved);
+            Assert.Contains("| 08:30 a.\u00A0m. | Dosis: 2 | Cada: 12 |", saved);
         }
 
         [Fact]
