@@ -4,7 +4,7 @@ using static GalsaVo.Tests.AppSession;
 namespace GalsaVo.Tests
 {
     /// <summary>
-    /// The store loyalty card and the programmes around it (J26, J28, J29) on the screen. Ana (cliente@example.com) has
+    /// The store loyalty card and the programmes around it (J26, J27, J28, J29) on the screen. Ana (cliente@example.com) has
     /// card 7000123456789012 (phone 6641234567, born 1990-05-14, balance 350.75) not yet linked; Luis
     /// (empleado@example.com) has a linked card and the medicine-programme card CDSO0005001 with three purchases.
     /// </summary>
@@ -37,6 +37,23 @@ namespace GalsaVo.Tests
             Assert.Contains("El teléfono o la fecha de nacimiento no coinciden con la tarjeta.", after);
             Assert.DoesNotContain("Tu Tarjeta Cliente se registró correctamente.", after);
             Assert.DoesNotContain("[350.75]", after);
+        }
+
+        [Fact]
+        public void RequestingAVirtualCardChecksTheFormThenLinksTheNewCardToTheAccount()
+        {
+            using var session = new AppSession();
+            string screen = session.Run(LoggedIn(
+                "menu", "tap Tarjeta Cliente", "back", "tap Solicitar tarjeta virtual", "type NameEntry ", "tap Enviar",
+                "type NameEntry Ana", "tap Femenino", "tap Mexicana", "tap Celular", "type ZipCodeEntry 22105", "tap Enviar",
+                "tap requestcardsuccess_es.png"));
+
+            Assert.Contains("entry LastNameFatherEntry (Apellido paterno): López", Between(screen, "> tap Solicitar", "> type"));
+            Assert.Contains("Escribe tu nombre", Between(screen, "> tap Enviar", "> type NameEntry Ana"));
+            Assert.Contains("== RequestGalnoViaSucessPage", Between(screen, "> type ZipCodeEntry", "> tap requestcard"));
+            string card = Claim(session.Token(CustomerEmail, CustomerPassword), "GalnoVia");
+            Assert.StartsWith("7000", card);
+            Assert.Contains("[" + card + "]", After(screen, "> tap requestcard"));
         }
 
         [Fact]

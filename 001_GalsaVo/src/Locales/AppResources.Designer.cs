@@ -413,6 +413,12 @@ namespace GalsaVo.Locales {
             }
         }
         
+        internal static string GalnoViaRequest {
+            get {
+                return ResourceManager.GetString("GalnoViaRequest", resourceCulture);
+            }
+        }
+        
         internal static string GalnoViaRegisterSub {
             get {
                 return ResourceManager.GetString("GalnoViaRegisterSub", resourceCulture);

@@ -110,6 +110,11 @@ namespace GalsaVo.Views
             NavigationPage.SetBackButtonTitle(this, "Regresar");
         }
 
+        private async void RequestGalnoVia_Tapped(object sender, EventArgs e)
+        {
+            await Navigation.PushAsync(new RequestGalnoViaPage());
+        }
+
         private async void GenerateDigitalGalnoVia_Tapped(object sender, EventArgs e)
         {
             // Points fall back to 0 when the card has not loaded yet.
