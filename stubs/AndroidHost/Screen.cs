@@ -293,13 +293,11 @@ namespace AndroidHost
                     if (IsText(text))
                         Add(leaves, label, text, Mark(label, text));
                     else if (!string.IsNullOrWhiteSpace(text) && Resolve(label, out var target) != null && !ShowsWords(target))
-                    {
-                        var icon = "icon " + string.Join(" ", text.Where(c => !char.IsWhiteSpace(c)).Select(c => ((int)c).ToString("x")));
-                        Add(leaves, label, icon, "[" + icon + "]");
-                    }
+                        Add(leaves, label, Icon(text), "[" + Icon(text) + "]");
                     return;
                 case Button button:
-                    Add(leaves, button, button.Text, "[" + button.Text + "]" + (button.IsEnabled ? "" : " (disabled)"));
+                    var buttonText = string.IsNullOrWhiteSpace(button.Text) || IsText(button.Text) ? button.Text : Icon(button.Text);
+                    Add(leaves, button, buttonText, "[" + buttonText + "]" + (button.IsEnabled ? "" : " (disabled)"));
                     return;
                 case ImageButton imageButton:
                     Add(leaves, imageButton, SourceName(imageButton.Source), "[" + SourceName(imageButton.Source) + "]");
@@ -673,6 +671,9 @@ namespace AndroidHost
                     return "image";
             }
         }
+
+        /// <summary>How a text of only icon-font glyphs shows: their code points, as "icon f067".</summary>
+        static string Icon(string text) => "icon " + string.Join(" ", text.Where(c => !char.IsWhiteSpace(c)).Select(c => ((int)c).ToString("x")));
 
         /// <summary>Text worth showing: not empty and not only icon-font glyphs (private use characters).</summary>
         static bool IsText(string text) => !string.IsNullOrWhiteSpace(text) && text.Any(c => !char.IsWhiteSpace(c) && (c < '\uE000' || c > '\uF8FF'));

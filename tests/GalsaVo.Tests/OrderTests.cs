@@ -19,8 +19,6 @@ namespace GalsaVo.Tests
         const string Cozaar = "7501088505100";
         const string Crema = "7501035910021";
         const string FajaLumbar = "7501072800020";
-        const string Plus = "tap \uF067";
-        const string Minus = "tap \uF068";
 
         [Fact]
         public void AddingProductsFromTheOffersAndFromADetailWithUnitsPutsThemInTheCart()
@@ -43,9 +41,9 @@ namespace GalsaVo.Tests
             using var session = new AppSession();
             session.Post("api/ShoppingCart/CartItem", new { IdClient = 1001, Barcode = Advil, Units = 1 });
 
-            string screen = session.Run(LoggedIn("tap cart", "tap delivery-home", "back", Plus, Minus, Minus));
+            string screen = session.Run(LoggedIn("tap cart", "tap delivery-home", "back", "tap icon f067", "tap icon f068", "tap icon f068"));
 
-            Assert.Contains("Advil 400 mg 24 tabletas | Ibuprofeno | $198.00 | MXN | [\uF068] | 2 | [\uF067]", screen);
+            Assert.Contains("Advil 400 mg 24 tabletas | Ibuprofeno | $198.00 | MXN | [icon f068] | 2 | [icon f067]", screen);
             Assert.Contains("Total $198.00 MXN", screen);
             Assert.Contains("Total $0.00 MXN", After(screen, "== CartPage"));
             Assert.Equal("[]", session.Get("api/ShoppingCart/GetShoppingCart?ClientId=1001"));
