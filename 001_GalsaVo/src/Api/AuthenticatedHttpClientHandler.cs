@@ -51,7 +51,7 @@ namespace GalsaVo.Api
             .RetryAsync(3, async (outcome, retryNumber, context) =>
             {
                 // any handling e.g. log here or adjust some state
-                if (outcome.Result.StatusCode == HttpStatusCode.Unauthorized)
+                if (outcome.Result.StatusCode == HttpStatusCode.Unauthorized && auth != null)
                 {
                     IUserService service = DependencyService.Resolve<IUserService>();
                     string username = await TokenStore.GetData<string>("email");
@@ -115,6 +115,7 @@ namespace GalsaVo.Api
                 Crashes.TrackError(ex);
 
                 Logs.Error($"[REQUEST][{request.RequestUri}] {ex.Message} \n {ex.StackTrace}");
+                throw;
             }
             catch (Exception ex)
             {
@@ -123,7 +124,9 @@ namespace GalsaVo.Api
                 Logs.Error($"[REQUEST][{request.RequestUri}] {ex.Message} \n {ex.StackTrace}");
                 if (result != null)
                     result.StatusCode = HttpStatusCode.Accepted;
-                await Application.Current.MainPage.DisplayAlert("Alert", LocalizationResourceManager.Instance["GenericError"], "OK");
+                await Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert("Alert", LocalizationResourceManager.Instance["GenericError"], "OK"));
+                if (result == null)
+                    throw;
             }
 
             if (Configuration.ShowServiceTimeResponse)
