@@ -22,6 +22,7 @@ namespace GalsaVo.Controls
         }
 
         private event EventHandler click;
+        private TapGestureRecognizer tapRecognizer;
         public event EventHandler Clicked
         {
             add
@@ -29,14 +30,18 @@ namespace GalsaVo.Controls
                 lock (this)
                 {
                     click += value;
-                    // Every added handler gets its own tap recognizer, and each one raises the
+                    // A single tap recognizer is shared by all handlers and raises the
                     // whole shared event.
-                    var tap = new TapGestureRecognizer();
-                    tap.Tapped += (s, e) =>
+                    if (tapRecognizer == null)
                     {
-                        click?.Invoke(s, e);
-                    };
-                    GestureRecognizers.Add(tap);
+                        var tap = new TapGestureRecognizer();
+                        tap.Tapped += (s, e) =>
+                        {
+                            click?.Invoke(s, e);
+                        };
+                        tapRecognizer = tap;
+                        GestureRecognizers.Add(tap);
+                    }
                 }
             }
             remove
@@ -44,9 +49,12 @@ namespace GalsaVo.Controls
                 lock (this)
                 {
                     click -= value;
-                    // Removing any handler clears every gesture recognizer on the label, including
-                    // ones added elsewhere.
-                    GestureRecognizers.Clear();
+                    // The shared tap recognizer is removed once no handlers remain.
+                    if (click == null && tapRecognizer != null)
+                    {
+                        GestureRecognizers.Remove(tapRecognizer);
+                        tapRecognizer = null;
+                    }
                 }
             }
         }
