@@ -48,7 +48,7 @@ namespace GalsaVo.Controls.ui
         /// With no default given, the height starts at 0.0 until a caller sets it.
         /// </summary>
         public static readonly BindableProperty FrameHeightProperty = BindableProperty.Create(nameof(FrameHeight), typeof(double), typeof(AlnotroEntry), defaultBindingMode: BindingMode.TwoWay);
-        public static readonly BindableProperty MaxLengthProperty = BindableProperty.Create(nameof(MaxLength), typeof(int), typeof(AlnotroEntry), defaultBindingMode: BindingMode.TwoWay);
+        public static readonly BindableProperty MaxLengthProperty = BindableProperty.Create(nameof(MaxLength), typeof(int), typeof(AlnotroEntry), int.MaxValue, defaultBindingMode: BindingMode.TwoWay);
         public static readonly BindableProperty ForceNumericProperty = BindableProperty.Create(nameof(ForceNumeric), typeof(bool), typeof(AlnotroEntry), defaultBindingMode: BindingMode.TwoWay);
         /// <summary>
         /// The default must be boxed as a float to match the declared type. A plain int literal
