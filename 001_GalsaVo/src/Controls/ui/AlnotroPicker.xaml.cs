@@ -192,6 +192,7 @@ namespace GalsaVo.Controls.ui
             // check uses ItemPicker.Items but the read uses ItemsSource, so the two must stay the
             // same list, as OnItemsSourceChanged keeps them.
             SelectedItem = ItemPicker.SelectedIndex < 0 || ItemPicker.SelectedIndex > ItemPicker.Items.Count - 1 ? null : ItemsSource[ItemPicker.SelectedIndex];
+            SelectedIndex = ItemPicker.SelectedIndex;
             // The sender passed on is the inner picker, not this control.
             SelectedIndexChanged?.Invoke(sender, e);
         }
