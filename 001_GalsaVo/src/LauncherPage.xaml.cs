@@ -16,6 +16,7 @@ namespace GalsaVo
         /// </summary>
         private bool _isUserSkipOnBoarding;
         private bool _isOnBoardingDisplayed;
+        private Task _loadInitTask;
         private readonly IAppConfigurationService
             _appConfigurationService;
 
@@ -26,9 +27,9 @@ namespace GalsaVo
             _appConfigurationService =
                 DependencyService.Get<IAppConfigurationService>();
 
-            // Runs without awaiting; the animation can finish first, and the handler then sees
-            // _isOnBoardingDisplayed still false and opens the menu.
-            Task.Run(ExecuteLoadInit);
+            // Runs without awaiting; the handler waits for it to complete before reading
+            // _isOnBoardingDisplayed.
+            _loadInitTask = Task.Run(ExecuteLoadInit);
             // Blocks the UI thread until the stored flag is read.
             _isUserSkipOnBoarding =
                 TokenStore.GetData<bool>("skipOnBoarding")
@@ -80,10 +81,12 @@ namespace GalsaVo
         /// Menu opens when onboarding is off or already skipped; onboarding opens only when it is
         /// on and not skipped.
         /// </summary>
-        private void animationView_OnFinishedAnimation(
+        private async void animationView_OnFinishedAnimation(
             object sender,
             EventArgs e)
         {
+            await Task.WhenAny(_loadInitTask);
+
             if (!_isOnBoardingDisplayed)
             {
                 Application.Current.MainPage = new MainMasterDetailPage();

@@ -53,6 +53,12 @@ namespace AndroidHost
                 Show();
                 return true;
             }));
+            // The launcher hands over (to the onboarding tour or the menu) once its splash has ended and ShopApi's
+            // launch settings have come: the first command waits for that (at most 10 seconds).
+            var launcher = Application.Current.MainPage;
+            var start = Stopwatch.StartNew();
+            while (Application.Current.MainPage == launcher && start.ElapsedMilliseconds < 10000)
+                Thread.Sleep(100);
             Settle();
             string line;
             while ((line = Console.ReadLine()) != null)

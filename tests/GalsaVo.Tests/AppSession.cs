@@ -87,8 +87,8 @@ namespace GalsaVo.Tests
             var output = app.StandardOutput.ReadToEndAsync();
             try
             {
-                // The launcher shows the onboarding tour when ShopApi's launch settings arrive before its splash ends:
-                // skip it whenever it shows, so every run goes on from the Home page.
+                // The launcher shows the onboarding tour, which ShopApi's launch settings turn on: skip it, so every
+                // run goes on from the Home page.
                 app.StandardInput.WriteLine("tap Omitir");
                 foreach (var command in commands)
                     app.StandardInput.WriteLine(command is Func<string> later ? later() : (string)command);

@@ -18,7 +18,7 @@ namespace GalsaVo.Tests
         public void TheOnboardingTourShowsOnTheFirstStartOnly()
         {
             using var session = new AppSession { Splash = "3" };
-            string first = session.Run("wait 4", "tap Omitir");
+            string first = session.Run();
             string second = session.Run("wait 4");
 
             Assert.Contains("== OnBoardingPage", first);
