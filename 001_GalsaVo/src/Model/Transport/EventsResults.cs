@@ -106,7 +106,7 @@ namespace GalsaVo.Model.Transport
         /// does not.
         /// </summary>
         [JsonIgnore]
-        public bool CanAddToCart => !IsOutOfStock && (Status.ToUpper() == "A" || Status.ToUpper() == "S");
+        public bool CanAddToCart => !IsOutOfStock && (Status?.ToUpper() == "A" || Status?.ToUpper() == "S");
     }
 
 }
