@@ -92,6 +92,18 @@ namespace GalsaVo.Services
             return true;
         }
 
+        private static JContainer ParseContent(string content)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject(content) as JContainer;
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+        }
+
         /// <summary>
         /// Catches every exception from the call and returns an error ServiceResult, so callers
         /// check Success rather than catch.
@@ -156,9 +168,8 @@ namespace GalsaVo.Services
 
                     var errores = new StringBuilder();
 
-                    // Non-JSON content makes DeserializeObject throw. That exception escapes this
-                    // catch block, because the catch clauses below do not cover it.
-                    if (JsonConvert.DeserializeObject(exception.Content) is JContainer responseObject)
+                    // Non-JSON content yields no parsed object, so the text falls back to "Error".
+                    if (ParseContent(exception.Content) is JContainer responseObject)
                     {
                         var message = responseObject.Value<string>("Message");
                         // ModelState is expected as an object of field to list of messages. Only
@@ -250,7 +261,7 @@ namespace GalsaVo.Services
 
                     var errores = new StringBuilder();
 
-                    if (JsonConvert.DeserializeObject(exception.Content) is JContainer responseObject)
+                    if (ParseContent(exception.Content) is JContainer responseObject)
                     {
                         var message = responseObject.Value<string>("Message");
                         var validations = responseObject.Value<object>("ModelState") as JContainer;
