@@ -400,7 +400,7 @@ namespace GalsaVo.Services
         public async Task<CreateOrderResponse> DeliveryOrderConfirmation(CheckoutReponse checkout)
         {
             var result = await Call<ICartApi, GenericResponse<CreateOrderResponse>>(d => d.DeliveryOrderConfirmation(checkout));
-            return result.Data.Result;
+            return result.Data?.Result ?? new CreateOrderResponse() { Message = new Message() };
         }
 
         public async Task<bool> RegisterRating (long idOrder, int rating, string comments)
