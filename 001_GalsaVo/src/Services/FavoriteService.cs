@@ -69,11 +69,6 @@ namespace GalsaVo.Services
 
             var result = await Call<IFavoriteApi, Model.Product>(api => api.GetFavorite(Id, barCode));
 
-            if (result.Success)
-            {
-                _favoriteRepository.Delete(new FavoriteProduct() { BarCode = barCode });
-            }
-
             return result;
         }
 
