@@ -65,6 +65,9 @@ namespace GalsaVo.Util
                 case "sexual wellness":
                     language = new string[] { "bienestar sexual", "sexual wellness" };
                     break;
+                default:
+                    language = new string[] { input, input };
+                    break;
             }
 
             // Blocks on the stored language. A missing value falls back to "es".
