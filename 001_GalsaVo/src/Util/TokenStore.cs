@@ -48,7 +48,7 @@ namespace GalsaVo.Util
         public static void ClearAll() => SecureStorage.RemoveAll();
 
         /// <summary>
-        /// Logs each known key with its value, with the token and password masked as "***".
+        /// Logs each known key with its value, with the token, password, email and card data masked as "***".
         /// </summary>
         public static async Task GetAllData()
         {
@@ -56,7 +56,7 @@ namespace GalsaVo.Util
             foreach (var item in entension)
             {
                 var test = await SecureStorage.GetAsync(item);
-                Logs.Log("KEY " + item, item == SERVICE_ID || item == PASSWORD_KEY ? "***" : test);
+                Logs.Log("KEY " + item, item == SERVICE_ID || item == PASSWORD_KEY || item == EMAIL_KEY || item == GALNOVIA || item == CDSOCard ? "***" : test);
             }
         }
         public static async Task SaveData(string key, object data)
