@@ -153,6 +153,8 @@ namespace GalsaVo.ViewModels
 
         private object load = new object();
 
+        private int _predictiveRequest;
+
         async Task ExecuteLoadCategoriesCommand()
         {
             IsBusy = true;
@@ -234,6 +236,7 @@ namespace GalsaVo.ViewModels
         {
             // Old suggestions are cleared first, so an empty search ends with an empty list.
             Suggestions.Clear();
+            var request = ++_predictiveRequest;
             if (string.IsNullOrEmpty(text))
             {
                 return;
@@ -249,7 +252,12 @@ namespace GalsaVo.ViewModels
             // check below.
             var listResponse = await EatException(() => _productService.GetPredictiveListWithSugerence(text));
 
-            if (listResponse == null || listResponse.Result == null || !listResponse.Result.Products.Any())
+            if (request != _predictiveRequest)
+            {
+                return;
+            }
+
+            if (listResponse == null || listResponse.Result == null || listResponse.Result.Products == null || !listResponse.Result.Products.Any())
             {
                 IsBusy = false;
                 return;
