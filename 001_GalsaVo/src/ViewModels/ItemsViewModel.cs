@@ -74,6 +74,8 @@ namespace GalsaVo.ViewModels
         /// </summary>
         public object load = new object();
 
+        private int _predictiveRequest;
+
         private double _suggestionBoxHeight = 350;
         public double SuggestionBoxHeight
         {
@@ -214,7 +216,7 @@ namespace GalsaVo.ViewModels
         async Task ExecuteLoadProductsCommand()
         {
             if (string.IsNullOrEmpty(SearchText)) return;
-            if (SearchText.Length < 3) return;
+            if (SearchText.Length < 3) { IsBusy = false; return; }
             IsBusy = true;
 
             var products = await EatException(() => _productService.SearchProduct(SearchText));
@@ -504,6 +506,7 @@ namespace GalsaVo.ViewModels
         async Task ExecuteLoadPredictiveListCommand(string text)
         {
             Suggestions.Clear();
+            var request = ++_predictiveRequest;
 
             if (String.IsNullOrEmpty(text)) return;
 
@@ -513,6 +516,8 @@ namespace GalsaVo.ViewModels
 
             PredectiveListWithSugerenceResponse predectiveListResponse =
             await EatException(() => _productService.GetPredictiveListWithSugerence(text));
+
+            if (request != _predictiveRequest) return;
 
             // With no product suggestions the spelling suggestion is dropped too and the box stays
             // as it was.
