@@ -72,15 +72,24 @@ namespace GalsaVo.ViewModels
         private async Task ExecuteLoadImages()
         {
             IsBusy = true;
-            var images = await _imageService.GetImagesByType("MyOrders");           
-            // Only the first image is used; its route must be an absolute URI or the Uri
-            // constructor throws.
-            if (images != null && images.Count >= 1)
+            try
             {
-                MainImage = Xamarin.Forms.ImageSource.FromUri(new System.Uri(images[0].ImageRoute, System.UriKind.Absolute));
+                var images = await _imageService.GetImagesByType("MyOrders");           
+                // Only the first image is used; its route must be an absolute URI or the Uri
+                // constructor throws.
+                if (images != null && images.Count >= 1)
+                {
+                    MainImage = Xamarin.Forms.ImageSource.FromUri(new System.Uri(images[0].ImageRoute, System.UriKind.Absolute));
+                }
             }
-
-            IsBusy = false;
+            catch (System.Exception ex)
+            {
+                Util.Logs.Exception(ex);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
     }
 }
