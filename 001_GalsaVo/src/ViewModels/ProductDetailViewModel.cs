@@ -173,8 +173,8 @@ namespace GalsaVo.ViewModels
                     return;
                 }
 
-                // Runs before Product is replaced, so the fallback image inside FillImageArray is
-                // built from the previous Product's barcode.
+                // Runs before Product is replaced; the fallback image inside FillImageArray is
+                // built from the fetched product's barcode.
                 await FillImageArray(productDetails);
 
                 Product = productDetails.Product;
@@ -287,7 +287,7 @@ namespace GalsaVo.ViewModels
             // With no usable image, a URL built from the barcode is shown unchecked.
             if(ProductImages.Count() == 0) {
 
-                ProductImages.Add("https://images.example/products/" + Product.BarCode + ".png");
+                ProductImages.Add("https://images.example/products/" + productDetails.Product.BarCode + ".png");
 
             }
           
