@@ -205,6 +205,7 @@ namespace GalsaVo.ViewModels
                         Products.Add(product);
                     }
 
+                    OriginalSearch = Products;
                     HasProducts = Products.Any();
 
                     // Listeners are told only when the service answered with an empty list, not
@@ -258,6 +259,7 @@ namespace GalsaVo.ViewModels
                         Products.Add(product);
                     }
 
+                    OriginalSearch = Products;
                     HasProducts = Products.Any();
 
                     if (!HasProducts)
@@ -306,6 +308,7 @@ namespace GalsaVo.ViewModels
                         Products.Add(product);
                     }
 
+                    OriginalSearch = Products;
                     HasProducts = Products.Any();
                 }
                 catch (Exception ex)
