@@ -187,11 +187,11 @@ namespace GalsaVo.ViewModels
 
         /// <summary>
         /// Checks run in order and the first failure is returned: phone confirmation (prepaid
-        /// only), then an amount above zero, then a non-empty reference.
+        /// with required confirmation only), then an amount above zero, then a non-empty reference.
         /// </summary>
         ServiceResult IsValidInput()
         {
-            if (IsPrepaid)
+            if (IsPrepaidConfirmation)
             {
                 if (PhoneNumber != PhoneNumberConfirmation || string.IsNullOrEmpty(PhoneNumber))
                     return ServiceResult<PaymentUrlResponse>.GetErrorResult("Validar confirmacion número teléfonico");
