@@ -17,6 +17,8 @@ namespace GalsaVo.ViewModels
 
         private bool _showSuggestions;
 
+        private int _suggestionRequest;
+
         private double _suggestionBoxHeight = 350;
 
         public ObservableCollection<InitAd> Ads { get; set; }
@@ -102,6 +104,7 @@ namespace GalsaVo.ViewModels
         {
             // Cleared before the empty check, so an empty or null term still empties the list.
             Suggestions.Clear();
+            int request = ++_suggestionRequest;
 
             if (string.IsNullOrEmpty(text))
                 return;
@@ -116,7 +119,10 @@ namespace GalsaVo.ViewModels
             PredectiveListWithSugerenceResponse autocompleteResponse = await EatException<PredectiveListWithSugerenceResponse>
                 (() => _productService.GetPredictiveListWithSugerence(text));
 
-            if (autocompleteResponse == null || autocompleteResponse.Result == null || !autocompleteResponse.Result.Products.Any())
+            if (request != _suggestionRequest)
+                return;
+
+            if (autocompleteResponse == null || autocompleteResponse.Result == null || autocompleteResponse.Result.Products == null || !autocompleteResponse.Result.Products.Any())
             {
                 IsBusy = false;
                 return;
