@@ -86,7 +86,7 @@ namespace GalsaVo.Views
                     HorizontalTextAlignment = TextAlignment.Start,
                     FontSize = 12,
                     Margin = new Thickness(0),
-                    FontFamily = (string)Application.Current.Resources["BrandBlue"],
+                    FontFamily = Application.Current.Resources["BrandBlue"] as string,
                     TextColor = (Color)Application.Current.Resources["LightBlue"]
                 };
 
@@ -127,13 +127,13 @@ namespace GalsaVo.Views
                 };
 
                 // The 25 / star / 35 column widths match the selected-store card in XAML, so the
-                // icon, text and delete button line up with it. The single row has a fixed height
-                // of 5.
+                // icon, text and delete button line up with it. The single row sizes to its
+                // content.
                 Grid grid = new Grid
                 {
                     RowDefinitions =
                 {
-                    new RowDefinition { Height = new GridLength(5, GridUnitType.Absolute) }
+                    new RowDefinition { Height = GridLength.Auto }
                 },
                     ColumnDefinitions =
                 {
@@ -278,7 +278,7 @@ namespace GalsaVo.Views
                 {
                     RowDefinitions =
                 {
-                    new RowDefinition { Height = new GridLength(5, GridUnitType.Absolute) },
+                    new RowDefinition { Height = GridLength.Auto },
                     new RowDefinition { Height = new GridLength(180) },
                 },
                     Children =
@@ -300,8 +300,8 @@ namespace GalsaVo.Views
                             Orientation = StackOrientation.Horizontal
                         }
                     }.Row(0),
-                    grid2,
-                    commitButton,
+                    grid2.Row(1),
+                    commitButton.Row(1),
 
 
                 }
