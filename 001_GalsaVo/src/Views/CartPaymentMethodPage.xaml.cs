@@ -101,7 +101,8 @@ namespace GalsaVo.Views
             if (_lastPaymentAmount != null && _lastPaymentAmount.BankCardAmount == 0 && _lastPaymentAmount.EmployeeCardAmount == 0 && _lastPaymentAmount.GalnoViaAmount == 0)
             {
                 OnlineCheckbox.IsChecked = true;
-                BankCardSelectedCheckbox.IsChecked = _lastPaymentAmount.BankCardAmount > 0;
+                _vm.IsBankCardSelected = true;
+                BankCardSelectedCheckbox.IsChecked = true;
 
                 OfflineCheckbox.IsChecked = false;
                 OffMoneyCheck.IsChecked = false;
