@@ -25,7 +25,6 @@ namespace GalsaVo.Views
             BindingContext = _viewModel = new FilterItemsPopupPageViewModel();
             InitializeComponent();
             FillFilter(minPrice, maxPrice, brands);
-            CountOffAppliedFilters();
             Logs.Log("brands", brands);
         }
 
@@ -49,8 +48,8 @@ namespace GalsaVo.Views
         {
             await ClosePopup();
             _viewModel.ResetFilter.Execute(null);
-            // This sends the count kept from the last apply or from construction; it is not
-            // recomputed after the reset.
+            // All filters are cleared, so the count sent after the reset is zero.
+            _countOffAppliedFilters = 0;
             MessagingCenter.Send(this, "UpdateFilterCount", _countOffAppliedFilters);
             _resetFiltersCallback?.Invoke(_viewModel.Filter);
         }
@@ -93,8 +92,7 @@ namespace GalsaVo.Views
         private async void  FillFilter(int minPrice, int maxPrice, List<string> brands)
         {
            // FillFilter is async void and runs on from here after the constructor returns, so the
-           // CountOffAppliedFilters call that follows in the constructor can see the filter before
-           // the saved one replaces it.
+           // applied filters are counted at the end of this method, once the filter is loaded.
            var filter = await TokenStore.GetData<FilterOptions>("FILTER");
             if (filter != null)
             {
@@ -128,6 +126,7 @@ namespace GalsaVo.Views
             _viewModel.Brands = _viewModel.Filter.Brands;
             brandPicker.SelectedItem = _viewModel.Filter.SelectedBrand;
             genericOrPatentPicker.SelectedItem = _viewModel.Filter.SelectedGenericOrPatent;
+            CountOffAppliedFilters();
         }
     }
 }
