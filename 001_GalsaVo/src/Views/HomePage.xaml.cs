@@ -26,6 +26,7 @@ namespace GalsaVo.Views
         private readonly HomeViewModel _viewModel;
         bool _alreadySlider;
         bool _continueSlider;
+        int _sliderGeneration;
         private ZXing.Net.Mobile.Forms.ZXingScannerPage scanner;
 
         public HomePage()
@@ -69,11 +70,12 @@ namespace GalsaVo.Views
             if (!_alreadySlider)
             {
                 _continueSlider = true;
+                int generation = ++_sliderGeneration;
                 // Every 10 seconds the banner carousel advances one position; the callback's
                 // return value decides whether Device.StartTimer keeps the timer running.
                 Device.StartTimer(TimeSpan.FromSeconds(10), () =>
                 {
-                    if (_continueSlider)
+                    if (_continueSlider && generation == _sliderGeneration)
                     {
                         // Timer callbacks may not run on the UI thread, so the carousel position
                         // is changed through the main thread.
@@ -91,7 +93,7 @@ namespace GalsaVo.Views
                     }
                     // Returning false once _continueSlider is cleared ends this timer for good, so
                     // a stale timer stops itself at its next tick after the page disappears.
-                    return _continueSlider;
+                    return _continueSlider && generation == _sliderGeneration;
                 });
                 _alreadySlider = true;
             }
