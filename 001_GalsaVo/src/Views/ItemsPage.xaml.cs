@@ -254,7 +254,7 @@ namespace GalsaVo.Views
                         { "item_name", product.Description },
                         { "item_category", product.Category }
                     });
-                    await TabNavigation.LoadCartCount().ConfigureAwait(false);
+                    await TabNavigation.LoadCartCount();
                     // The prescription warning comes after the success popup and the cart count
                     // refresh, and only when the add succeeded.
                     if (product.Prescription)
