@@ -63,38 +63,48 @@ namespace GalsaVo.Views
             var _userService = DependencyService.Resolve<IUserService>();
             var favoriteService = DependencyService.Resolve<IFavoriteService>();
 
-            // IsBusy is cleared only at the end; if any awaited call below throws, it stays true.
+            // IsBusy is cleared in the finally block, even if an awaited call below throws.
             _viewModel.IsBusy = true;
-            var result = await _userService.Login(_viewModel.Username, _viewModel.Password);
-            if (result.Success)
+            try
             {
-                // Favourites and app init are saved before the modal is popped, so the page
-                // underneath sees them when it reappears.
-                await favoriteService.GetFavoritesAndSave();
+                var result = await _userService.Login(_viewModel.Username, _viewModel.Password);
+                if (result.Success)
+                {
+                    // Favourites and app init are saved before the modal is popped, so the page
+                    // underneath sees them when it reappears.
+                    await favoriteService.GetFavoritesAndSave();
 
-                await ExecuteLoadInit();
+                    await ExecuteLoadInit();
 
-                await Navigation.PopModalAsync(true);
+                    await Navigation.PopModalAsync(true);
 
-                // The callback runs before the card balance and analytics calls, so it does not
-                // wait on them.
-                SuccessLoginCallback?.Invoke(true);
+                    // The callback runs before the card balance and analytics calls, so it does not
+                    // wait on them.
+                    SuccessLoginCallback?.Invoke(true);
 
-                await Util.GalnoVia.SaveGalnoViaBalace();
+                    await Util.GalnoVia.SaveGalnoViaBalace();
 
-                _viewModel._analyticsService?.LogEvent("login");
+                    _viewModel._analyticsService?.LogEvent("login");
 
-                Analytics.TrackEvent("LoginPage [success]");
+                    Analytics.TrackEvent("LoginPage [success]");
+                }
+                else
+                {
+                    // The password is cleared on failure so the user must type it again.
+                    _viewModel.Password = string.Empty; 
+                    await Util.DisplayAlert.ShowErrorAsync(result.Message);
+
+                    Analytics.TrackEvent("LoginPage [fail]");
+                }
             }
-            else
+            catch (Exception ex)
             {
-                // The password is cleared on failure so the user must type it again.
-                _viewModel.Password = string.Empty; 
-                await Util.DisplayAlert.ShowErrorAsync(result.Message);
-
-                Analytics.TrackEvent("LoginPage [fail]");
+                await Util.DisplayAlert.ShowErrorAsync(ex.Message);
             }
-            _viewModel.IsBusy = false;
+            finally
+            {
+                _viewModel.IsBusy = false;
+            }
 
         }
 
