@@ -27,31 +27,27 @@ namespace GalsaVo.Views
             On<iOS>().SetUseSafeArea(true);
             this.BindingContext = _vm = new OnBordingViewModel();
             System.Threading.Thread.Sleep(TimeSpan.FromSeconds(2));
-            // The slides are built in a queued main-thread callback, so _views stays null until
-            // this callback has run.
-            MainThread.BeginInvokeOnMainThread(() =>
+            // The slides are built here, so _views is set before the page appears.
+            try
             {
-                try
-                {
-                    // Every slide copies the page's colours so captions match the close icon and
-                    // skip label. iOS plays the file source, and Android uses the ms-appx path to
-                    // the same video.
-                    _views = new View[] {
-                        new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_ProductDetails"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_detalleproducto_display_min.mp4"), SourceAndroid="ms-appx:///ob_detalleproducto_display_min.mp4"}),
-                        new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_ProductDetails_MoreInfo"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_informacion_producto_transparente_min.mp4"), SourceAndroid="ms-appx:///ob_informacion_producto_transparente_min.mp4"}),
-                        new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_ProductDetails_ActiveSubstance"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_detalleproducto_sustanciaactiva_min.mp4"), SourceAndroid="ms-appx:///ob_detalleproducto_sustanciaactiva_min.mp4"}),
-                        new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_Search"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_buscador_min.mp4"), SourceAndroid="ms-appx:///ob_buscador_min.mp4"}),
-                        new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_filters"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_buscador_filtros_min.mp4"), SourceAndroid="ms-appx:///ob_buscador_filtros_min.mp4"})
-                    };
-                }
-                catch (Exception ex)
-                {
-                    // If building a slide fails, _views stays null; the error is logged and
-                    // reported to App Center, and the page still opens.
-                    Logs.Exception(ex);
-                    Crashes.TrackError(ex);
-                }
-            });
+                // Every slide copies the page's colours so captions match the close icon and
+                // skip label. iOS plays the file source, and Android uses the ms-appx path to
+                // the same video.
+                _views = new View[] {
+                    new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_ProductDetails"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_detalleproducto_display_min.mp4"), SourceAndroid="ms-appx:///ob_detalleproducto_display_min.mp4"}),
+                    new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_ProductDetails_MoreInfo"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_informacion_producto_transparente_min.mp4"), SourceAndroid="ms-appx:///ob_informacion_producto_transparente_min.mp4"}),
+                    new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_ProductDetails_ActiveSubstance"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_detalleproducto_sustanciaactiva_min.mp4"), SourceAndroid="ms-appx:///ob_detalleproducto_sustanciaactiva_min.mp4"}),
+                    new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_Search"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_buscador_min.mp4"), SourceAndroid="ms-appx:///ob_buscador_min.mp4"}),
+                    new OnBoardingMovieView(new OnBordingViewModel { Description = LocalizationResourceManager.Instance["Onboarding_filters"], BackgroundColor = _vm.BackgroundColor, LabelsColor=_vm.LabelsColor, SourceType= OnBoardingViewType.Local, SourceIOS=MediaSource.FromFile("ob_buscador_filtros_min.mp4"), SourceAndroid="ms-appx:///ob_buscador_filtros_min.mp4"})
+                };
+            }
+            catch (Exception ex)
+            {
+                // If building a slide fails, _views stays null; the error is logged and
+                // reported to App Center, and the page still opens.
+                Logs.Exception(ex);
+                Crashes.TrackError(ex);
+            }
         }
 
         protected override async void OnAppearing()
