@@ -88,10 +88,10 @@ namespace GalsaVo.Views
                         if (prod != null)
                         {
                             Logs.Log($"Product: {prod.Description}, {units}");
-                            // Only a negative total deletes the product. A total of exactly zero
-                            // takes the else branch and keeps the product in the cart with 0
-                            // units.
-                            if (units < 0)
+                            // A total of zero or less deletes the product. A positive total
+                            // takes the else branch and keeps the product in the cart with that
+                            // many units.
+                            if (units <= 0)
                             {
                                 prod.Units = 0;
                                 _cartViewModel.DeleteProductCommand.Execute(prod);
