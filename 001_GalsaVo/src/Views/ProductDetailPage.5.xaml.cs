@@ -91,7 +91,7 @@ namespace GalsaVo.Views
 						{
 							// Row 0 holds fixed column captions and row 1 holds the bound values,
 							// so every product line repeats its own caption row.
-							return new Grid
+							return new ViewCell { View = new Grid
 							{
 								ColumnDefinitions = {
 									new ColumnDefinition { Width = GridLength.Auto },
@@ -181,7 +181,7 @@ namespace GalsaVo.Views
 										4, 1
 									}
 								}
-							};
+							} };
 						})
 					}, ListView.ItemsSourceProperty, "Items");
 				});
