@@ -18,6 +18,7 @@ namespace GalsaVo.Tests
             using var session = new AppSession();
             string screen = session.Run(LoggedIn(
                 "tap Direcciones de entrega", "tap Agregar dirección", "tap Confirmar", "type Nombre Casa",
+                "pick StatePicker Baja California Sur", "pick CityPicker La Paz",
                 "pick StatePicker Baja California", "pick CityPicker Tijuana", "tap Guardar"));
 
             Assert.Contains("Dirección registrada correctamente.", screen);

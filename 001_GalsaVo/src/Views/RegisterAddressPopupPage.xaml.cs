@@ -180,6 +180,7 @@ namespace GalsaVo.Views
         private void CityPicker_SelectedIndexChanged(object sender, EventArgs e)
         {
             var city = CityPicker.SelectedItem as City;
+            if (city == null) return;
             _viewModel.Address.City = city.Description;
         }
 
