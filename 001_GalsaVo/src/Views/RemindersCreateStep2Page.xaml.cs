@@ -70,21 +70,21 @@ namespace GalsaVo.Views
 
             // Setting SelectedIndex in OnAppearing also raises this handler, so a restored edit
             // value is written back unchanged; nothing is stored until an item is picked.
-            _viewModel.Reminder.FrequencyHours = pickerValue.Value;
+            if (pickerValue != null) _viewModel.Reminder.FrequencyHours = pickerValue.Value;
         }
 
         private void DurationPicker_SelectedIndexChanged(object sender, EventArgs e)
         {
             PickerValue pickerValue = DurationPicker.SelectedItem as PickerValue;
 
-            _viewModel.Reminder.DurationDays = pickerValue.Value;
+            if (pickerValue != null) _viewModel.Reminder.DurationDays = pickerValue.Value;
         }
 
         private void DosePicker_SelectedIndexChanged(object sender, EventArgs e)
         {
             PickerValue pickerValue = DosePicker.SelectedItem as PickerValue;
 
-            _viewModel.Reminder.Dose = pickerValue.Value;
+            if (pickerValue != null) _viewModel.Reminder.Dose = pickerValue.Value;
         }
 
         /// <summary>
