@@ -174,9 +174,9 @@ namespace GalsaVo.Views
                         { "item_name", product.Description },
                         { "item_category", product.Category }
                     });
-                    // After ConfigureAwait(false), later code may run off the UI thread, and that
-                    // includes the prescription popup and resetting IsBusy.
-                    await TabNavigation.LoadCartCount().ConfigureAwait(false);
+                    // Later code resumes on the UI thread, and that includes the prescription
+                    // popup and resetting IsBusy.
+                    await TabNavigation.LoadCartCount();
 
                     // The prescription reminder is shown only after a successful add, on top of
                     // the confirmation popup.
