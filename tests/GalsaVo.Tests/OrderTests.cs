@@ -64,7 +64,10 @@ namespace GalsaVo.Tests
 
             // Cozaar needs a prescription: ShopApi refuses its order without the photo.
             string screen = session.Run(LoggedIn(
-                "tap cart", "tap delivery-home", "back", "tap Continuar", "tap icon f030", "tap Tomar foto", "tap Confirmar",
+                "tap cart", "tap delivery-home", "back", "tap Continuar", "tap icon f030", "tap Tomar foto", "tap Imagen 2",
+                "tap Tomar foto", "tap Confirmar",
+                // Back on the photos, Delete takes only the selected first one: the second still goes with the order.
+                "back", "back", "tap Continuar", "tap icon f030", "tap Eliminar", "tap Confirmar",
                 "tap Casa", "tap Forma de pago", "check OfflineCheckbox", "check Sí", "tap Continuar", "tap LOGA900514AB1", "tap Continuar",
                 "type ContactNumberEntry 6641234567", "tap Realizar pedido"));
 

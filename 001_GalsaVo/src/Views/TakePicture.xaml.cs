@@ -66,9 +66,12 @@ namespace GalsaVo.Views
 
                     );
                 Image1.Source = ImageSource1;
-                // A loaded image 1 is marked as selected, so Delete acts on it until the user taps
-                // a box. When both images exist, both flags end up true.
+                // A loaded image 1 is marked as selected and its box highlighted, so Delete acts on
+                // it until the user taps a box. Only one flag is true at a time.
                 _viewModel.Image1Selected = true;
+                _viewModel.Image2Selected = false;
+                Image1Box.BackgroundColor = (Color)Application.Current.Resources["LightBlue"];
+                Image2Box.BackgroundColor = (Color)Application.Current.Resources["GrisDark"];
             }
 
 
@@ -82,7 +85,7 @@ namespace GalsaVo.Views
 
                 );
                 Image2.Source = ImageSource2;
-                _viewModel.Image2Selected = true;
+                _viewModel.Image2Selected = !_viewModel.HasImage1;
             }
 
             //Validamos si el boton continuar deberá deshabilitarse
