@@ -54,9 +54,7 @@ namespace GalsaVo.ViewModels
                         { "item_category", favorite.Category }
                     });
 
-                    // ConfigureAwait(false) means the popup push below may resume off the UI
-                    // thread.
-                    await TabNavigation.LoadCartCount().ConfigureAwait(false);
+                    await TabNavigation.LoadCartCount();
 
                     if (favorite.Prescription)
                     {

@@ -79,9 +79,8 @@ namespace GalsaVo.ViewModels
                 {
                     await DisplayAlert.ShowAsync(LocalizationResourceManager.Instance["ProductAdded"]);
 
-                    // The cart badge is refreshed only after the alert is dismissed;
-                    // ConfigureAwait(false) means the lines below may run off the UI thread.
-                    await TabNavigation.LoadCartCount().ConfigureAwait(false);
+                    // The cart badge is refreshed only after the alert is dismissed.
+                    await TabNavigation.LoadCartCount();
 
                     _analyticsService?.LogEvent("add_to_cart", new Dictionary<string, string>
                     {

@@ -500,9 +500,7 @@ namespace GalsaVo.Views
                 if (result.Success)
                 {
                     await Util.DisplayAlert.ShowAsync(Util.LocalizationResourceManager.Instance[nameof(AppResources.ProductAdded)]);
-                    // ConfigureAwait(false) means the code after this point may resume off the UI
-                    // thread.
-                    await Util.TabNavigation.LoadCartCount().ConfigureAwait(false);
+                    await Util.TabNavigation.LoadCartCount();
                     if (product.Prescription)
                     {
                         await PopupNavigation.Instance.PushAsync(new PrescriptionAlertPoupPage(), true);

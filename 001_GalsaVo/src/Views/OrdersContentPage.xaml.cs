@@ -63,9 +63,7 @@ namespace GalsaVo.Views
                     new Dictionary<string, string> { { "item_name", product.Description },
                         { "item_category", product.Category } });
 
-                // ConfigureAwait(false) means the prescription popup below may be pushed from a
-                // thread other than the UI thread.
-                await TabNavigation.LoadCartCount().ConfigureAwait(false);
+                await TabNavigation.LoadCartCount();
                 // Prescription products trigger an extra alert, but only after the item was added.
                 if (product.Prescription)
                 {
