@@ -79,6 +79,7 @@ namespace GalsaVo.Views
 
 		private void CityPicker_SelectedIndexChanged(object sender, EventArgs e) {
 			City city = CityPicker.SelectedItem as City;
+			if(city == null) return;
 			_viewModel.Billing.City = city.Description;
 		}
 
