@@ -80,12 +80,11 @@ namespace GalsaVo.Model
         [JsonProperty("Status")] public string Status { get; set; }
 
         /// <summary>
-        /// Status must be non-null here, or ToUpper throws; only "A" or "S", in any case, allows
-        /// adding.
+        /// Only "A" or "S", in any case, allows adding; a null status does not.
         /// </summary>
         [JsonIgnore]
         public bool CanAddToCart =>
-            Cigarette == 0 && !IsOutOfStock && (Status.ToUpper() == "A" || Status.ToUpper() == "S");
+            Cigarette == 0 && !IsOutOfStock && (Status?.ToUpper() == "A" || Status?.ToUpper() == "S");
 
         [JsonProperty("BarCode")] public string BarCode { get; set; }
 

@@ -162,11 +162,11 @@ namespace GalsaVo.Model {
         [JsonIgnore] public bool CanAddToFavorites => Cigarette == 0 && !IsFromTickets;
 
         /// <summary>
-        /// Throws if Status is null; only status "A" or "S" lets an in-stock, non-cigarette item be
-        /// added.
+        /// Only status "A" or "S" lets an in-stock, non-cigarette item be added; a null status
+        /// does not.
         /// </summary>
         [JsonIgnore] public bool CanAddToCart =>
-            Cigarette == 0 && !IsOutOfStock && (Status.ToUpper() == "A" || Status.ToUpper() == "S");
+            Cigarette == 0 && !IsOutOfStock && (Status?.ToUpper() == "A" || Status?.ToUpper() == "S");
 
         bool _isFavorite;
         /// <summary>

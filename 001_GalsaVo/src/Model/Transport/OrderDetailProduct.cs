@@ -101,14 +101,14 @@ namespace GalsaVo.Model.Transport
         
         
         /// <summary>
-        /// Throws if Status is null, because ToUpper is called on it. Only status A or S, in any
-        /// case, in stock and with Cigarette 0 qualifies.
+        /// Only status A or S, in any case, in stock and with Cigarette 0 qualifies; a null
+        /// status does not.
         /// </summary>
         [JsonIgnore]
         public bool CanAddToCart =>
             Cigarette == 0 &&
              !IsOutOfStock &&
-             (Status.ToUpper() == "A" || Status.ToUpper() == "S");
+             (Status?.ToUpper() == "A" || Status?.ToUpper() == "S");
         
 
         #region FRAVORITES
