@@ -23,7 +23,7 @@ namespace GalsaVo.Views
         public CartAddressPage(CartViewModel cartViewModel)
         {
             InitializeComponent();
-            // The address rows: the card cell that CartAddressPage.3.xaml.cs builds.
+            // The address rows: the card cell that CartAddressPage.AddressCell.xaml.cs builds.
             ItemsCollectionView.ItemTemplate = new DataTemplate(() => new bf { parentValues = new object[] { ItemsCollectionView, this } }.LoadDataTemplate());
 
             BindingContext = _vm = new CartAddressViewModel(cartViewModel);

@@ -104,7 +104,7 @@ namespace GalsaVo.Views
         
         // CommitOrder is another app's order flow (CartItemToOrderAdapter, NewOrder, CongratulationsPage,
         // WebViewPaymentPage, ... exist nowhere here), left out of the build; this app's flow is
-        // CreateOrder in OrderDetailPage.3.xaml.cs.
+        // CreateOrder in OrderDetailPage.CreateOrder.xaml.cs.
 #if OTHER_APP_COMMIT_ORDER
         async Task CommitOrder(OrderFailPopupViewModel orderFailModel = null, CreateOrderResponse lastResponse = null)
         {
