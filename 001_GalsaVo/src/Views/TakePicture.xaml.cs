@@ -66,12 +66,9 @@ namespace GalsaVo.Views
 
                     );
                 Image1.Source = ImageSource1;
-                // A loaded image 1 is marked as selected and its box highlighted, so Delete acts on
-                // it until the user taps a box. Only one flag is true at a time.
-                _viewModel.Image1Selected = true;
-                _viewModel.Image2Selected = false;
-                Image1Box.BackgroundColor = (Color)Application.Current.Resources["LightBlue"];
-                Image2Box.BackgroundColor = (Color)Application.Current.Resources["GrisDark"];
+                // A loaded image 1 is selected as by a tap on its box, so Delete acts on it until the
+                // user taps a box. Only one flag is true at a time.
+                Image1TapGestureRecognizer_Tapped(this, EventArgs.Empty);
             }
 
 
