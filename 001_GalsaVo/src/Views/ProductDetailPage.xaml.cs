@@ -112,15 +112,14 @@ namespace GalsaVo.Views
                     { "item_name", product.Description },
                     { "item_category", product.Category },
                 });
-
-                // A true flag clears the page's busy state and a false one clears the suggested
-                // product's own flag. Both are reset only after a successful add.
-                if (isSuggested)
-                    _viewModel.IsBussyAddingProduct = false;
-                else
-                    product.IsBussySuggestAddingProduct = false;
-
             }
+
+            // A true flag clears the page's busy state and a false one clears the suggested
+            // product's own flag, whether or not the add succeeded.
+            if (isSuggested)
+                _viewModel.IsBussyAddingProduct = false;
+            else
+                product.IsBussySuggestAddingProduct = false;
         }
 
         private async void AddCartButton_Clicked(object sender, EventArgs e)
