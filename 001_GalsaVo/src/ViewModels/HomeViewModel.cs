@@ -51,8 +51,8 @@ namespace GalsaVo.ViewModels
         }
 
         /// <summary>
-        /// Guards Ads and Actions against being rebuilt at the same time by the two loaders that
-        /// LoadCommand runs in parallel.
+        /// Guards Ads while the init loader rebuilds it; LoadCommand runs that loader in parallel
+        /// with ExecuteHomeServices.
         /// </summary>
         private object load = new object();
 
@@ -181,8 +181,7 @@ namespace GalsaVo.ViewModels
 
 
         /// <summary>
-        /// Loads the cached init ads. Actions is cleared here too but only filled by
-        /// ExecuteHomeServices.
+        /// Loads the cached init ads. Actions is left to ExecuteHomeServices, which fills it.
         /// </summary>
         async Task ExecuteLoadInit()
         {
@@ -193,7 +192,6 @@ namespace GalsaVo.ViewModels
                 if (ads != null)
                 {
                     Ads.Clear();
-                    Actions.Clear();
                     ads.ForEach(a => { Ads.Add(a); });
                     OnPropertyChanged("Ads");
                     OnPropertyChanged("Actions");
