@@ -53,9 +53,9 @@ namespace GalsaVo.Util
             new ScreenSizeInfo( 720, 1560, ScreenCategories.iPhone),
             new ScreenSizeInfo( 750, 1334, ScreenCategories.iPhone),
             new ScreenSizeInfo( 768, 1280, ScreenCategories.iPhone),
-            new ScreenSizeInfo(1125, 2436, ScreenCategories.iPhoneX),
             new ScreenSizeInfo( 828, 1792, ScreenCategories.iPhoneX),
             new ScreenSizeInfo(1080, 1920, ScreenCategories.XLarge),
+            new ScreenSizeInfo(1125, 2436, ScreenCategories.iPhoneX),
             new ScreenSizeInfo(1242, 2688, ScreenCategories.XLarge),
             new ScreenSizeInfo(1284, 2778, ScreenCategories.XLarge),
 
